@@ -1,0 +1,11 @@
+namespace TELRAVIO.Tree
+{
+	/// <summary>
+	/// ノードの種類
+	/// </summary>
+	public enum NodeType
+	{
+		Drive,
+		Folder,
+	}
+}
