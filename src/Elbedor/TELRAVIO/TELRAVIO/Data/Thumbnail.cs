@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace TELRAVIO.Data {
+namespace TELRAVIO.Data.Pattern {
 	/// <summary>
 	/// サムネイル
 	/// </summary>

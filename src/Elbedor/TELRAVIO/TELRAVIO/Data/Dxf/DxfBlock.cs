@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using TELRAVIO.Properties;
+using TELRAVIO.Data.Pattern;
 
 namespace TELRAVIO.Data.Dxf {
 	/// <summary>
