@@ -239,7 +239,7 @@ namespace TELRAVIO.Tree
         {
             System.Windows.Forms.TreeNode findNode = null;
 
-            string[] splitData = pPath.Split('\\');
+            string[] splitData = pPath.Split(Path.DirectorySeparatorChar);
             TreeNodeCollection parentNodes = this.Nodes;
             foreach (System.Windows.Forms.TreeNode node in parentNodes)
             {
@@ -447,7 +447,7 @@ namespace TELRAVIO.Tree
                 foreach (object obj in baseNode.Nodes)
                 {
                     node = (TreeNodeEx)obj;
-                    makeChildNodesFromPath(node, this.mDeskTopUserPath + "\\" + node.Text, false);
+                    makeChildNodesFromPath(node, Path.Combine(this.mDeskTopUserPath, node.Text), false);
                     if (null != StepTreeMake)
                     {
                         StepTreeMake();

@@ -1087,7 +1087,7 @@ namespace TELRAVIO.Data.Pattern
             patternNo = 0;
             pdt = PatternDataType.None;
 
-            string bFileName = pFileName.Remove(0, pFileName.LastIndexOf('\\') + 1);
+            string bFileName = pFileName.Remove(0, pFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
             string[] AfterSplitStr = bFileName.Split('.');
 
             if (3 == AfterSplitStr.Count())
@@ -1979,7 +1979,7 @@ namespace TELRAVIO.Data.Pattern
         private void updateText()
         {
             //ƒ^ƒCƒgƒ‹•»
-            string bFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf('\\') + 1);//mStyleæ¢≥∞($’◊¿◊ØƒţΩ›”×⁄Ã´)
+            string bFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);//mStyleæ¢≥∞($’◊¿◊ØƒţΩ›”×⁄Ã´)
             mCSafeFileName.Text = mFullFileName = bFileName;
             Size aSafeStringSize = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
             mCSafeFileName.Size = new Size(aSafeStringSize.Width, PatternBlock.MARGIN);

@@ -246,7 +246,7 @@ namespace TELRAVIO.Data.Pattern {
 				//備考ファイルも消す
 				string note_filename = getNoteName(mFullFileName);
 
-				string path = mFilePathName.Substring(0, mFilePathName.LastIndexOf('\\') + 1);
+				string path = mFilePathName.Substring(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 				note_filename = path + note_filename;
 
 				if (System.IO.File.Exists(note_filename)) {
@@ -274,7 +274,7 @@ namespace TELRAVIO.Data.Pattern {
 			TELRAVIO.Window.ReNameBox reNameBox = new TELRAVIO.Window.ReNameBox(mFullFileName);
 			DialogResult result = reNameBox.ShowDialog();
 
-			string path = mFilePathName.Substring(0, mFilePathName.LastIndexOf('\\') + 1);
+			string path = mFilePathName.Substring(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 
 			if (DialogResult.OK == result) {
 

@@ -416,7 +416,7 @@ namespace TELRAVIO.Data.Dxf {
 		/// </summary>
 		private void updateText() {
 			// ファイル名を更新
-			string fileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf('\\') + 1);
+			string fileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 			mCSafeFileName.Text = mFullFileName = fileName;
 			mCTitleDataVer.Text = Resources.Text_PatternDetailed_DataVer;
 			mCTitleNote.Text = Resources.Text_PatternDisp_Note;
