@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TELRAVIO.Tests
+{
+    /// <summary>A folder of its own for a test, removed afterwards.</summary>
+    public sealed class TestFolder : IDisposable
+    {
+        public TestFolder()
+        {
+            Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "telravio-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path);
+        }
+
+        public string Path { get; private set; }
+
+        public string File(string pName)
+        {
+            return System.IO.Path.Combine(Path, pName);
+        }
+
+        public string Write(string pName, byte[] pData)
+        {
+            System.IO.File.WriteAllBytes(File(pName), pData);
+            return File(pName);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path, true);
+        }
+    }
+
+    /// <summary>The program's window as Program starts it, and what it holds.</summary>
+    public static class Ui
+    {
+        public static string OutputDir
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        public static Main ShowMain()
+        {
+            Main main = new Main();
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        public static IEnumerable<T> Find<T>(Control pParent) where T : Control
+        {
+            foreach (Control control in pParent.Controls)
+            {
+                if (control is T)
+                {
+                    yield return (T)control;
+                }
+                foreach (T child in Find<T>(control))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        /// <summary>Runs pAction; the first modal window it opens is handed to pHandle (which closes it).</summary>
+        public static void WithDialog(Action pAction, Action<Form> pHandle)
+        {
+            bool handled = false;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (null != dialog && !handled)
+                {
+                    handled = true;
+                    timer.Stop();
+                    pHandle(dialog);
+                }
+            };
+            timer.Start();
+            try
+            {
+                pAction();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            Assert.True(handled, "no dialog was shown");
+        }
+
+        /// <summary>The windows on this display whose title matches pPattern.</summary>
+        public static List<string> Windows(string pPattern)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --name \"" + pPattern + "\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            using (Process search = Process.Start(info))
+            {
+                string found = search.StandardOutput.ReadToEnd();
+                search.WaitForExit();
+                return found.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            }
+        }
+
+        /// <summary>Starts the built program in pDir on this display and waits for a new window titled as pPattern.</summary>
+        public static bool StartAndWaitForWindow(string pDir, string pPattern)
+        {
+            List<string> before = Windows(pPattern);
+            ProcessStartInfo info = new ProcessStartInfo("mono", "TELRAVIO.exe");
+            info.WorkingDirectory = pDir;
+            info.UseShellExecute = false;
+            using (Process program = Process.Start(info))
+            {
+                try
+                {
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (watch.Elapsed.TotalSeconds < 30)
+                    {
+                        if (Windows(pPattern).Except(before).Any())
+                        {
+                            return true;
+                        }
+                        System.Threading.Thread.Sleep(300);
+                    }
+                    return false;
+                }
+                finally
+                {
+                    program.Kill();
+                    program.WaitForExit();
+                }
+            }
+        }
+    }
+}
