@@ -365,6 +365,7 @@ namespace TELRAVIO.Data.Pattern
             mClickMenuPatInfo.ToolTipText = TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Detailed;
             mClickMenuPatInfo.Click += new EventHandler(mPatternInfo_Click);
             mClickMenu.Items.Add(mClickMenuPatInfo);
+            Controls.Add(mClickMenu);
 
             //Draw¨›√
             mDrawArea = new PictureBox();

@@ -251,6 +251,7 @@ namespace TELRAVIO.Data.Dxf {
 			this.mClickMenuRename.ToolTipText = Resources.Text_PatternDispToolChip_Rename;
 			this.mClickMenuRename.Click += new System.EventHandler(this.mClickMenuRename_Click);
 			this.mClickMenu.Items.Add(this.mClickMenuRename);
+			this.Controls.Add(this.mClickMenu);
 
 			//サムネイルを再レイアウト
 			relayoutControl();
