@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using TELRAVIO.Tree;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -52,6 +53,25 @@ namespace TELRAVIO.Tests
             main.Show();
             Application.DoEvents();
             return main;
+        }
+
+        /// <summary>Expands the tree down to pPath and selects its folder, as the user does.</summary>
+        public static void SelectFolder(Main pMain, string pPath)
+        {
+            TreeNode node = pMain.TreeView.Nodes.Cast<TreeNodeEx>().Single(n => NodeType.Drive == n.Type && pPath.StartsWith(n.DirectoryName));
+            foreach (string part in pPath.Substring(((TreeNodeEx)node).DirectoryName.Length).Split(new[] { System.IO.Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().Single(n => part == n.Text);
+            }
+            pMain.TreeView.SelectedNode = node;
+            Application.DoEvents();
+        }
+
+        /// <summary>The item of pBlock's menu strip whose tool tip is pToolTip.</summary>
+        public static ToolStripItem MenuItem(Control pBlock, string pToolTip)
+        {
+            return Find<ToolStrip>(pBlock).Single().Items.Cast<ToolStripItem>().Single(i => pToolTip == i.ToolTipText);
         }
 
         public static IEnumerable<T> Find<T>(Control pParent) where T : Control

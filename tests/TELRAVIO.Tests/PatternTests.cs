@@ -116,8 +116,7 @@ namespace TELRAVIO.Tests
                 string file = folder.Write("PATG.123.ptg", GData());
                 main.mTreeView_SelectedNode(folder.Path);
                 PatternBlock block = Ui.Find<PatternBlock>(main).Single();
-                ToolStripItem details = Ui.Find<ToolStrip>(block).Single().Items.Cast<ToolStripItem>()
-                    .Single(i => Resources.Text_PatternDispToolChip_Detailed == i.ToolTipText);
+                ToolStripItem details = Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Detailed);
 
                 List<string[]> rows = null;
                 string title = null;
