@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using TELRAVIO.Tree;
 using Xunit;
@@ -89,20 +90,20 @@ namespace TELRAVIO.Tests
             }
         }
 
-        /// <summary>Runs pAction; the first modal window it opens is handed to pHandle (which closes it).</summary>
-        public static void WithDialog(Action pAction, Action<Form> pHandle)
+        /// <summary>Runs pAction; each modal window it opens is handed in turn to the next of pHandlers, which closes it.</summary>
+        public static void WithDialogs(Action pAction, params Action<Form>[] pHandlers)
         {
-            bool handled = false;
+            int handled = 0;
+            Form last = null;
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (null != dialog && !handled)
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (null != dialog && dialog != last && handled < pHandlers.Length)
                 {
-                    handled = true;
-                    timer.Stop();
-                    pHandle(dialog);
+                    last = dialog;
+                    pHandlers[handled++](dialog);
                 }
             };
             timer.Start();
@@ -115,7 +116,20 @@ namespace TELRAVIO.Tests
                 timer.Stop();
                 timer.Dispose();
             }
-            Assert.True(handled, "no dialog was shown");
+            Assert.Equal(pHandlers.Length, handled);
+        }
+
+        /// <summary>The message of a message box.</summary>
+        public static string Message(Form pBox)
+        {
+            return (string)pBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pBox);
+        }
+
+        /// <summary>Types pText into the dialog's text box and presses its OK button.</summary>
+        public static void Answer(Form pDialog, string pText)
+        {
+            Find<TextBox>(pDialog).Single().Text = pText;
+            pDialog.DialogResult = DialogResult.OK;
         }
 
         /// <summary>The windows on this display whose title matches pPattern.</summary>

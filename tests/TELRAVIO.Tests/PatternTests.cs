@@ -120,7 +120,7 @@ namespace TELRAVIO.Tests
 
                 List<string[]> rows = null;
                 string title = null;
-                Ui.WithDialog(details.PerformClick, dialog =>
+                Ui.WithDialogs(details.PerformClick, dialog =>
                 {
                     title = dialog.Text;
                     rows = Ui.Find<ListView>(dialog).Single().Items.Cast<ListViewItem>()

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using TELRAVIO.Data.Pattern;
 using TELRAVIO.Properties;
 using Xunit;
@@ -27,6 +28,56 @@ namespace TELRAVIO.Tests
                     Assert.False(File.Exists(file));
                     Assert.False(File.Exists(note));
                     Assert.Equal(new[] { "PATB.450" }, Ui.Find<PatternBlock>(main).Select(b => b.mFullFileName));
+                }
+            }
+        }
+    
+        [Fact]
+        public void RenameMovesTheFileAndItsNoteToTheNewNameInTheirFolder()
+        {
+            using (TestFolder parent = new TestFolder())
+            {
+                string folder = Path.Combine(parent.Path, "a.b");
+                Directory.CreateDirectory(folder);
+                File.WriteAllBytes(Path.Combine(folder, "PATA.150"), PatternTests.AData());
+                File.WriteAllText(Path.Combine(folder, "150_PATA.txt"), "note of A");
+                using (Main main = Ui.ShowMain())
+                {
+                    Ui.SelectFolder(main, folder);
+                    PatternBlock block = Ui.Find<PatternBlock>(main).Single();
+                    Assert.Equal("150", block.mPattenNo);
+
+                    Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Rename).PerformClick,
+                                   dialog => Ui.Answer(dialog, "PATC.160"));
+
+                    Assert.Equal(new[] { "160_PATC.txt", "PATC.160" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Equal("note of A", File.ReadAllText(Path.Combine(folder, "160_PATC.txt")));
+                    block = Ui.Find<PatternBlock>(main).Single();
+                    Assert.Equal(new[] { "PATC.160", "160" }, new[] { block.mFullFileName, block.mPattenNo });
+                    Assert.Contains("note of A", Ui.Find<Label>(block).Select(l => l.Text));
+                }
+            }
+        }
+
+        [Fact]
+        public void RenameToAnExistingNameIsRefused()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                folder.Write("PATA.150", PatternTests.AData());
+                folder.Write("PATB.450", PatternTests.AData());
+                using (Main main = Ui.ShowMain())
+                {
+                    Ui.SelectFolder(main, folder.Path);
+                    PatternBlock block = Ui.Find<PatternBlock>(main).Single(b => "PATA.150" == b.mFullFileName);
+                    string message = null;
+
+                    Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Rename).PerformClick,
+                                   dialog => Ui.Answer(dialog, "PATB.450"),
+                                   box => { message = Ui.Message(box); box.Close(); });
+
+                    Assert.Equal(Resources.Text_Msg_Error025, message);
+                    Assert.Equal(new[] { "PATA.150", "PATB.450" }, Directory.GetFiles(folder.Path).Select(Path.GetFileName).OrderBy(n => n));
                 }
             }
         }
