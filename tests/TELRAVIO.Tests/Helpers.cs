@@ -119,6 +119,25 @@ namespace TELRAVIO.Tests
             Assert.Equal(pHandlers.Length, handled);
         }
 
+        /// <summary>Picks pFile in an open-file dialog and presses Open.</summary>
+        public static void ChooseFile(Form pDialog, string pFile)
+        {
+            Find<ComboBox>(pDialog).Last(c => typeof(ComboBox) == c.GetType()).Text = pFile;
+            Find<Button>(pDialog).Single(b => "Open" == b.Text).PerformClick();
+        }
+
+        /// <summary>Raises the protected On&lt;pEvent&gt; of pControl, as Windows Forms does.</summary>
+        public static void Raise(Control pControl, string pEvent, EventArgs pArgs)
+        {
+            MethodInfo method = null;
+            for (Type type = pControl.GetType(); null == method; type = type.BaseType)
+            {
+                method = type.GetMethod("On" + pEvent, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, new[] { pArgs.GetType() }, null);
+            }
+            method.Invoke(pControl, new object[] { pArgs });
+            Application.DoEvents();
+        }
+
         /// <summary>The message of a message box.</summary>
         public static string Message(Form pBox)
         {
@@ -145,35 +164,74 @@ namespace TELRAVIO.Tests
                 return found.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             }
         }
+    }
 
-        /// <summary>Starts the built program in pDir on this display and waits for a new window titled as pPattern.</summary>
-        public static bool StartAndWaitForWindow(string pDir, string pPattern)
+    /// <summary>The built program, started from pDir on this display (HOME at pHome when given), its output collected.</summary>
+    public sealed class ProgramRun : IDisposable
+    {
+        private readonly List<string> mBefore = new List<string>();
+        private readonly List<string> mOutput = new List<string>();
+        private readonly Process mProgram;
+
+        public ProgramRun(string pDir, string pHome = null)
         {
-            List<string> before = Windows(pPattern);
+            mBefore = Ui.Windows(".");
             ProcessStartInfo info = new ProcessStartInfo("mono", "TELRAVIO.exe");
             info.WorkingDirectory = pDir;
             info.UseShellExecute = false;
-            using (Process program = Process.Start(info))
+            info.RedirectStandardOutput = true;
+            if (null != pHome)
             {
-                try
-                {
-                    Stopwatch watch = Stopwatch.StartNew();
-                    while (watch.Elapsed.TotalSeconds < 30)
-                    {
-                        if (Windows(pPattern).Except(before).Any())
-                        {
-                            return true;
-                        }
-                        System.Threading.Thread.Sleep(300);
-                    }
-                    return false;
-                }
-                finally
-                {
-                    program.Kill();
-                    program.WaitForExit();
-                }
+                info.EnvironmentVariables["HOME"] = pHome;
             }
+            mProgram = Process.Start(info);
+            mProgram.OutputDataReceived += (sender, e) => { lock (mOutput) { if (null != e.Data) mOutput.Add(e.Data); } };
+            mProgram.BeginOutputReadLine();
+        }
+
+        /// <summary>Waits until the program shows a new window whose title matches pPattern; its id, or null.</summary>
+        public string WaitForWindow(string pPattern)
+        {
+            string window = null;
+            Until(() => null != (window = Ui.Windows(pPattern).Except(mBefore).FirstOrDefault()));
+            return window;
+        }
+
+        /// <summary>Waits until the program has printed pLine.</summary>
+        public bool WaitForOutput(string pLine)
+        {
+            return Until(() => { lock (mOutput) { return mOutput.Contains(pLine); } });
+        }
+
+        public static bool Until(Func<bool> pDone)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < 30)
+            {
+                if (pDone())
+                {
+                    return true;
+                }
+                System.Threading.Thread.Sleep(300);
+            }
+            return false;
+        }
+
+        /// <summary>Runs xdotool with pArguments, as a user at the mouse.</summary>
+        public static void Xdotool(string pArguments)
+        {
+            using (Process tool = Process.Start(new ProcessStartInfo("xdotool", pArguments) { UseShellExecute = false }))
+            {
+                tool.WaitForExit();
+            }
+            System.Threading.Thread.Sleep(1500);
+        }
+
+        public void Dispose()
+        {
+            mProgram.Kill();
+            mProgram.WaitForExit();
+            mProgram.Dispose();
         }
     }
 }

@@ -11,7 +11,10 @@ namespace TELRAVIO.Tests
         [Fact]
         public void StartChecksTheDllVersionsAndShowsTheMainWindow()
         {
-            Assert.True(Ui.StartAndWaitForWindow(Ui.OutputDir, "^TELRAVIO$"));
+            using (ProgramRun program = new ProgramRun(Ui.OutputDir))
+            {
+                Assert.NotNull(program.WaitForWindow("^TELRAVIO$"));
+            }
         }
 
         [Fact]
@@ -25,7 +28,10 @@ namespace TELRAVIO.Tests
                 }
                 File.Copy(folder.File("DragDropController.dll"), folder.File("gardatia32_g2.dll"), true);
 
-                Assert.True(Ui.StartAndWaitForWindow(folder.Path, "^Error$"));
+                using (ProgramRun program = new ProgramRun(folder.Path))
+                {
+                    Assert.NotNull(program.WaitForWindow("^Error$"));
+                }
             }
         }
 

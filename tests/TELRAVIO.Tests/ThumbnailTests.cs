@@ -81,5 +81,28 @@ namespace TELRAVIO.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void DoubleClickStartsThePatternEditorOrTheDxfConverterWithTheFile()
+        {
+            using (TestFolder home = new TestFolder())
+            {
+                string desktop = Path.Combine(home.Path, "Desktop");
+                Directory.CreateDirectory(desktop);
+                File.WriteAllBytes(Path.Combine(desktop, "PATA.150"), PatternTests.AData());
+                File.WriteAllBytes(Path.Combine(desktop, "shape.dxf"), DxfTests.Dxf("AC1015", DxfTests.Line(0, 0, 10, 10)));
+                using (ProgramRun program = new ProgramRun(Ui.OutputDir, home.Path))
+                {
+                    string window = program.WaitForWindow("^TELRAVIO$");
+
+                    ProgramRun.Xdotool("mousemove --window " + window + " 80 12 click 1");                // the Desktop folder
+                    ProgramRun.Xdotool("mousemove --window " + window + " 350 100 click --repeat 2 1");   // the first thumbnail
+                    ProgramRun.Xdotool("mousemove --window " + window + " 600 100 click --repeat 2 1");   // the second
+
+                    Assert.True(program.WaitForOutput("PTNGX.exe " + Path.Combine(desktop, "PATA.150")));
+                    Assert.True(program.WaitForOutput("DXFConverter.exe " + Path.Combine(desktop, "shape.dxf")));
+                }
+            }
+        }
     }
 }

@@ -37,13 +37,6 @@ namespace TELRAVIO.Tests
             return pNode.Nodes.Cast<TreeNode>().Single(n => pText == n.Text);
         }
 
-        private static void raise(Control pControl, string pEvent, EventArgs pArgs)
-        {
-            typeof(Control).GetMethod("On" + pEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { pArgs.GetType() }, null)
-                .Invoke(pControl, new object[] { pArgs });
-            Application.DoEvents();
-        }
-
         /// <summary>Drags pItems over the tree onto pTarget and drops them there, as Windows Forms does.</summary>
         private static void drop(Main pMain, IEnumerable<Control> pItems, TreeNode pTarget, int pKeyState)
         {
@@ -52,9 +45,9 @@ namespace TELRAVIO.Tests
             pTarget.EnsureVisible();
             Point point = pMain.TreeView.PointToScreen(new Point(pTarget.Bounds.X + 2, pTarget.Bounds.Y + pTarget.Bounds.Height / 2));
             DragEventArgs args = new DragEventArgs(data, pKeyState, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
-            raise(pMain.TreeView, "DragEnter", args);
-            raise(pMain.TreeView, "DragOver", args);
-            raise(pMain.TreeView, "DragDrop", args);
+            Ui.Raise(pMain.TreeView, "DragEnter", args);
+            Ui.Raise(pMain.TreeView, "DragOver", args);
+            Ui.Raise(pMain.TreeView, "DragDrop", args);
         }
 
         private static string[] files(string pFolder)
@@ -214,9 +207,9 @@ namespace TELRAVIO.Tests
                     Ui.SelectFolder(main, folder.File("old"));
                     string message = null;
 
-                    raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
+                    Ui.Raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
                     Ui.WithDialogs(() => typeName(main.TreeView, "taken"), box => { message = Ui.Message(box); box.Close(); });
-                    raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
+                    Ui.Raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
                     typeName(main.TreeView, "new");
 
                     Assert.Equal(Resources.Text_Msg_Error010, message);
