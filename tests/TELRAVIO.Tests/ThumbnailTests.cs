@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -103,6 +106,79 @@ namespace TELRAVIO.Tests
                     Assert.True(program.WaitForOutput("DXFConverter.exe " + Path.Combine(desktop, "shape.dxf")));
                 }
             }
+        }
+    
+        private static void click(Thumbnail pBlock)
+        {
+            Ui.Raise(Ui.Find<Label>(pBlock).First(), "MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+        }
+
+        [Fact]
+        public void ClickCtrlClickCtrlAAndEscSelectThumbnails()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                folder.Write("PATA.150", PatternTests.AData());
+                folder.Write("PATB.450", PatternTests.AData());
+                folder.Write("shape.dxf", DxfTests.Dxf("AC1015", DxfTests.Line(0, 0, 10, 10)));
+                using (Main main = Ui.ShowMain())
+                {
+                    Ui.SelectFolder(main, folder.Path);
+                    List<Thumbnail> blocks = Ui.Find<Thumbnail>(main).OrderBy(b => b.ID).ToList();
+                    Func<string> selected = () => string.Concat(blocks.Select(b =>
+                        SystemColors.ControlDark == b.BackColor && Ui.Find<ToolStrip>(b).Single().Visible ? "x" : "-"));
+
+                    click(blocks[0]);
+                    Assert.Equal("x--", selected());
+                    click(blocks[1]);
+                    Assert.Equal("-x-", selected());
+                    Ui.Raise(blocks[1], "KeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                    click(blocks[2]);
+                    Assert.Equal("-xx", selected());
+                    click(blocks[1]);
+                    Assert.Equal("--x", selected());
+                    Ui.Raise(blocks[1], "KeyUp", new KeyEventArgs(Keys.ControlKey));
+                    click(blocks[0]);
+                    Assert.Equal("x--", selected());
+                    Ui.Raise(blocks[0], "KeyDown", new KeyEventArgs(Keys.A | Keys.Control));
+                    Assert.Equal("xxx", selected());
+                    Ui.Raise(blocks[0], "KeyUp", new KeyEventArgs(Keys.Escape));
+                    Assert.Equal("---", selected());
+                }
+            }
+        }
+
+        [Fact]
+        public void NoteIsSavedBesideTheFileShownAndReadBackAndCancelChangesNothing()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                folder.Write("PATG.123.ptg", PatternTests.GData());
+                using (Main main = Ui.ShowMain())
+                {
+                    Ui.SelectFolder(main, folder.Path);
+                    PatternBlock block = Ui.Find<PatternBlock>(main).Single();
+
+                    Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Note).PerformClick,
+                                   dialog => Ui.Answer(dialog, "first note"));
+                    Assert.Contains("first note", Ui.Find<Label>(block).Select(l => l.Text));
+                    Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Note).PerformClick,
+                                   dialog => { Ui.Find<TextBox>(dialog).Single().Text = "changed"; dialog.DialogResult = DialogResult.Cancel; });
+
+                    Assert.Equal("first note", File.ReadAllText(folder.File("ptg_PATG.123.txt")));
+                    main.mTreeView_SelectedNode(folder.Path);
+                    Assert.Contains("first note", Ui.Find<Label>(Ui.Find<PatternBlock>(main).Single()).Select(l => l.Text));
+                }
+            }
+        }
+
+        [Fact]
+        public void NoteFileIsNamedByTheExtensionAndTheNameBesideTheFile()
+        {
+            string dir = Path.Combine("data", "a.b");
+            Assert.Equal(Path.Combine(dir, "ptg_PATG.123.txt"), Thumbnail.getNoteName(Path.Combine(dir, "PATG.123.ptg")));
+            Assert.Equal(Path.Combine(dir, "150_PATA.txt"), Thumbnail.getNoteName(Path.Combine(dir, "PATA.150")));
+            Assert.Equal("dxf_shape.txt", Thumbnail.getNoteName("shape.dxf"));
         }
     }
 }
