@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using TELRAVIO.Data;
 using TELRAVIO.Data.Dxf;
 using TELRAVIO.Data.Pattern;
 using Xunit;
@@ -61,6 +64,71 @@ namespace TELRAVIO.Tests
                 Assert.Contains("shape.dxf", labels);
                 Assert.Contains("AC1015", labels);
             }
+        }
+    
+        /// <summary>The blocks AnalysDXF makes of pPairs (group code / value pairs), as PictureBoxEx asks for them.</summary>
+        private static int analyse(out List<Block> pBlocks, params object[] pPairs)
+        {
+            List<DxfData> data = new List<DxfData>();
+            for (int i = 0; i < pPairs.Length; i += 2)
+            {
+                data.Add(new DxfData((int)pPairs[i], Convert.ToString(pPairs[i + 1], CultureInfo.InvariantCulture)));
+            }
+            pBlocks = new List<Block>();
+            return new AnalysDXF(data).GetBlocks(3, 2, ref pBlocks);
+        }
+
+        private static object[] entities(params object[][] pEntities)
+        {
+            return Concat(new object[] { 0, "SECTION", 2, "ENTITIES" }, Concat(pEntities), new object[] { 0, "ENDSEC", 0, "EOF" });
+        }
+
+        private static string extents(Block pBlock)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.0} {1:0.0} {2:0.0} {3:0.0}", pBlock.Min.X, pBlock.Min.Y, pBlock.Max.X, pBlock.Max.Y);
+        }
+
+        [Fact]
+        public void InsertPlacesTheBlockAndNestingBeyondTheLimitIsRefused()
+        {
+            object[] blocks = { 0, "SECTION", 2, "BLOCKS",
+                                0, "BLOCK", 8, "0", 2, "B", 10, 0, 20, 0, 0, "LINE", 8, "0", 10, 0, 20, 0, 11, 10, 21, 0, 0, "ENDBLK",
+                                0, "BLOCK", 8, "0", 2, "SELF", 10, 0, 20, 0, 0, "INSERT", 8, "0", 2, "SELF", 10, 1, 20, 1, 0, "ENDBLK",
+                                0, "ENDSEC" };
+            List<Block> result;
+
+            Assert.Equal(0, analyse(out result, Concat(blocks, entities(new object[] { 0, "INSERT", 8, "0", 2, "B", 10, 100, 20, 50 }))));
+            Assert.Equal("100.0 50.0 110.0 50.0", extents(result.Single()));
+            Assert.NotEqual(0, analyse(out result, Concat(blocks, entities(new object[] { 0, "INSERT", 8, "0", 2, "SELF", 10, 0, 20, 0 }))));
+        }
+
+        [Fact]
+        public void ArcsAndBulgesSpanTheirSweep()
+        {
+            List<Block> result;
+            object[] arc = { 0, "ARC", 8, "0", 10, 0, 20, 0, 40, 10, 50, 270, 51, 90 };           // through 0 degrees
+            object[] circle = { 0, "CIRCLE", 8, "1", 10, 50, 20, 0, 40, 5 };
+            object[] bulge = { 0, "LWPOLYLINE", 8, "2", 90, 2, 70, 0, 10, 100, 20, 0, 42, 1, 10, 110, 20, 0 }; // a half circle, counterclockwise
+
+            Assert.Equal(0, analyse(out result, entities(arc, circle, bulge)));
+
+            Assert.Equal(new[] { "0.0 -10.0 10.0 10.0", "45.0 -5.0 55.0 5.0", "100.0 -5.0 110.0 0.0" }, result.Select(extents));
+        }
+
+        [Fact]
+        public void TheThreeKindsOfSplinesRunFromTheirFirstToTheirLastControlPoint()
+        {
+            List<Block> result;
+            object[] quadratic = { 0, "SPLINE", 8, "0", 70, 8, 72, 6, 73, 3, 74, 0, 40, 0, 40, 0, 40, 0, 40, 1, 40, 1, 40, 1,
+                                   10, 0, 20, 0, 10, 5, 20, 10, 10, 10, 20, 0 };
+            object[] bezier = { 0, "SPLINE", 8, "1", 70, 8, 72, 8, 73, 4, 74, 0, 40, 0, 40, 0, 40, 0, 40, 0, 40, 1, 40, 1, 40, 1, 40, 1,
+                                10, 100, 20, 0, 10, 100, 20, 10, 10, 110, 20, 10, 10, 110, 20, 0 };
+            object[] bspline = { 0, "SPLINE", 8, "2", 70, 8, 72, 9, 73, 5, 74, 0, 40, 0, 40, 0, 40, 0, 40, 0, 40, 1, 40, 2, 40, 2, 40, 2, 40, 2,
+                                 10, 200, 20, 0, 10, 200, 20, 10, 10, 210, 20, 10, 10, 220, 20, 10, 10, 220, 20, 0 };
+
+            Assert.Equal(0, analyse(out result, entities(quadratic, bezier, bspline)));
+
+            Assert.Equal(new[] { "0.0 0.0 10.0 5.0", "100.0 0.0 110.0 7.5", "200.0 0.0 220.0 10.0" }, result.Select(extents));
         }
     }
 }
