@@ -112,8 +112,10 @@ namespace TELRAVIO.Tests
             }
         }
 
-        [Fact]
-        public void DroppedThumbnailsAreCopiedWithTheirNotes()
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(ShiftKey, false)]
+        public void DroppedThumbnailsAreCopiedOrWithShiftMovedWithTheirNotes(int pKeyState, bool pCopied)
         {
             using (TestFolder folder = new TestFolder())
             {
@@ -127,36 +129,14 @@ namespace TELRAVIO.Tests
                     TreeNode from = main.TreeView.SelectedNode;
                     TreeNode to = child(from.Parent, "to");
 
-                    drop(main, Ui.Find<PatternBlock>(main), to, 0);
+                    drop(main, Ui.Find<PatternBlock>(main), to, pKeyState);
 
-                    Assert.Equal(new[] { "150_PATA.txt", "PATA.150" }, files(folder.File("from")));
-                    Assert.Equal(new[] { "150_PATA.txt", "PATA.150" }, files(folder.File("to")));
-                    Assert.Equal(FolderClosePat, to.ImageIndex);
+                    string[] both = { "150_PATA.txt", "PATA.150" };
+                    Assert.Equal(pCopied ? both : new string[0], files(folder.File("from")));
+                    Assert.Equal(both, files(folder.File("to")));
+                    Assert.Equal(new[] { pCopied ? FolderClosePat : FolderClose, FolderClosePat }, new[] { from.ImageIndex, to.ImageIndex });
                     Assert.Same(from, main.TreeView.SelectedNode);
-                }
-            }
-        }
-
-        [Fact]
-        public void DroppedThumbnailsAreMovedWithShift()
-        {
-            using (TestFolder folder = new TestFolder())
-            {
-                Directory.CreateDirectory(folder.File("from"));
-                Directory.CreateDirectory(folder.File("to"));
-                File.WriteAllBytes(Path.Combine(folder.File("from"), "PATA.150"), PatternTests.AData());
-                File.WriteAllText(Path.Combine(folder.File("from"), "150_PATA.txt"), "note");
-                using (Main main = Ui.ShowMain())
-                {
-                    Ui.SelectFolder(main, folder.File("from"));
-                    TreeNode from = main.TreeView.SelectedNode;
-
-                    drop(main, Ui.Find<PatternBlock>(main), child(from.Parent, "to"), ShiftKey);
-
-                    Assert.Empty(files(folder.File("from")));
-                    Assert.Equal(new[] { "150_PATA.txt", "PATA.150" }, files(folder.File("to")));
-                    Assert.Equal(FolderClose, from.ImageIndex);
-                    Assert.Empty(Ui.Find<PatternBlock>(main));
+                    Assert.Equal(pCopied ? 1 : 0, Ui.Find<PatternBlock>(main).Count());
                 }
             }
         }
