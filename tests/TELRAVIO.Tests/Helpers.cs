@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using TELRAVIO.Step;
 using TELRAVIO.Tree;
 using Xunit;
 
@@ -136,6 +137,22 @@ namespace TELRAVIO.Tests
             }
             method.Invoke(pControl, new object[] { pArgs });
             Application.DoEvents();
+        }
+
+        /// <summary>Presses pKeys on pControl.</summary>
+        public static void Press(Control pControl, Keys pKeys)
+        {
+            Raise(pControl, "KeyDown", new KeyEventArgs(pKeys));
+        }
+
+        /// <summary>Selects the grid's rows of the files named pNames.</summary>
+        public static void SelectRows(DataGridViewEx pGrid, params string[] pNames)
+        {
+            pGrid.ClearSelection();
+            foreach (DataGridViewRow row in pGrid.Rows)
+            {
+                row.Selected = pNames.Contains(row.Cells["mName"].Value as string);
+            }
         }
 
         /// <summary>The message of a message box.</summary>

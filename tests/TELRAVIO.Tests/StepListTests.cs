@@ -24,20 +24,6 @@ namespace TELRAVIO.Tests
             return Ui.Find<DataGridViewEx>(pMain).Single();
         }
 
-        public static void Press(Control pControl, Keys pKeys)
-        {
-            Ui.Raise(pControl, "KeyDown", new KeyEventArgs(pKeys));
-        }
-
-        public static void Select(DataGridViewEx pGrid, params string[] pNames)
-        {
-            pGrid.ClearSelection();
-            foreach (DataGridViewRow row in pGrid.Rows)
-            {
-                row.Selected = pNames.Contains(row.Cells["mName"].Value as string);
-            }
-        }
-
         [Fact]
         public void DelRemovesTheSelectedFilesWithTheirCompanionsAndRows()
         {
@@ -51,9 +37,9 @@ namespace TELRAVIO.Tests
                 {
                     Ui.SelectFolder(main, folder.Path);
                     DataGridViewEx grid = Grid(main);
-                    Select(grid, "STEP1", "SET1");
+                    Ui.SelectRows(grid, "STEP1", "SET1");
 
-                    Press(grid, Keys.Delete);
+                    Ui.Press(grid, Keys.Delete);
 
                     Assert.Equal(new[] { "KEEP.bin", "KEEP.stp" }, Directory.GetFiles(folder.Path).Select(Path.GetFileName).OrderBy(n => n));
                     Assert.Equal(new[] { "KEEP" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["mName"].Value));
@@ -195,12 +181,12 @@ namespace TELRAVIO.Tests
                     Func<string> clipboard = () => main.TreeView.CopyStatus + ":" + string.Join(",", main.TreeView.CopyFiles.Select(f => f.FileName));
                     Action<string, int> menu = (name, item) =>
                     {
-                        Select(grid, name);
+                        Ui.SelectRows(grid, name);
                         grid.SelectedRows[0].ContextMenuStrip.Items[item].PerformClick();
                     };
 
-                    Select(grid, "A");
-                    Press(grid, Keys.Control | Keys.C);
+                    Ui.SelectRows(grid, "A");
+                    Ui.Press(grid, Keys.Control | Keys.C);
                     Assert.Equal("Copy:A", clipboard());
                     menu("B", CopyAppend);
                     Assert.Equal("AddCopy:A,B", clipboard());
@@ -208,8 +194,8 @@ namespace TELRAVIO.Tests
                     Assert.Equal("AddCut:C", clipboard());
                     menu("A", CutAppend);
                     Assert.Equal("AddCut:C,A", clipboard());
-                    Select(grid, "B");
-                    Press(grid, Keys.Control | Keys.X);
+                    Ui.SelectRows(grid, "B");
+                    Ui.Press(grid, Keys.Control | Keys.X);
                     Assert.Equal("Cut:B", clipboard());
                     Assert.Equal(folder.Path, main.TreeView.CopyFiles.Single().Directory);
                 }

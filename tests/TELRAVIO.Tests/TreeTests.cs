@@ -234,8 +234,8 @@ namespace TELRAVIO.Tests
                 {
                     Ui.SelectFolder(main, folder.File("from"));
                     TreeNode from = main.TreeView.SelectedNode;
-                    StepListTests.Select(StepListTests.Grid(main), "STEP1");
-                    StepListTests.Press(StepListTests.Grid(main), Keys.Control | Keys.C);
+                    Ui.SelectRows(StepListTests.Grid(main), "STEP1");
+                    Ui.Press(StepListTests.Grid(main), Keys.Control | Keys.C);
                     main.TreeView.SelectedNode = child(from.Parent, "copied");
                     menu(main.TreeView.SelectedNode, Paste);
 
@@ -244,8 +244,8 @@ namespace TELRAVIO.Tests
                     Assert.Equal(FolderCloseStep, main.TreeView.SelectedNode.ImageIndex);
 
                     main.TreeView.SelectedNode = from;
-                    StepListTests.Select(StepListTests.Grid(main), "STEP1");
-                    StepListTests.Press(StepListTests.Grid(main), Keys.Control | Keys.X);
+                    Ui.SelectRows(StepListTests.Grid(main), "STEP1");
+                    Ui.Press(StepListTests.Grid(main), Keys.Control | Keys.X);
                     main.TreeView.SelectedNode = child(from.Parent, "moved");
                     menu(main.TreeView.SelectedNode, Paste);
 
