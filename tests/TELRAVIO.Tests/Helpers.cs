@@ -57,6 +57,12 @@ namespace TELRAVIO.Tests
             return main;
         }
 
+        /// <summary>The names of the files in pFolder, sorted.</summary>
+        public static string[] Files(string pFolder)
+        {
+            return Directory.GetFiles(pFolder).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray();
+        }
+
         /// <summary>Expands the tree down to pPath and selects its folder, as the user does.</summary>
         public static void SelectFolder(Main pMain, string pPath)
         {
@@ -186,7 +192,7 @@ namespace TELRAVIO.Tests
     /// <summary>The built program, started from pDir on this display (HOME at pHome when given), its output collected.</summary>
     public sealed class ProgramRun : IDisposable
     {
-        private readonly List<string> mBefore = new List<string>();
+        private readonly List<string> mBefore;
         private readonly List<string> mOutput = new List<string>();
         private readonly Process mProgram;
 

@@ -41,7 +41,7 @@ namespace TELRAVIO.Tests
 
                     Ui.Press(grid, Keys.Delete);
 
-                    Assert.Equal(new[] { "KEEP.bin", "KEEP.stp" }, Directory.GetFiles(folder.Path).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Equal(new[] { "KEEP.bin", "KEEP.stp" }, Ui.Files(folder.Path));
                     Assert.Equal(new[] { "KEEP" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["mName"].Value));
                 }
             }
@@ -158,7 +158,7 @@ namespace TELRAVIO.Tests
                     edit("NEW");
                     Ui.WithDialogs(() => edit("KEEP"), box => { message = Ui.Message(box); box.Close(); });
 
-                    Assert.Equal(new[] { "KEEP.bin", "KEEP.stp", "NEW.bin", "NEW.stp" }, Directory.GetFiles(folder.Path).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Equal(new[] { "KEEP.bin", "KEEP.stp", "NEW.bin", "NEW.stp" }, Ui.Files(folder.Path));
                     Assert.Equal(Resources.Text_Msg_Error025, message);
                     Assert.Equal("NEW", cell.Value);
                 }

@@ -53,7 +53,7 @@ namespace TELRAVIO.Tests
                     Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Rename).PerformClick,
                                    dialog => Ui.Answer(dialog, "PATC.160"));
 
-                    Assert.Equal(new[] { "160_PATC.txt", "PATC.160" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Equal(new[] { "160_PATC.txt", "PATC.160" }, Ui.Files(folder));
                     Assert.Equal("note of A", File.ReadAllText(Path.Combine(folder, "160_PATC.txt")));
                     block = Ui.Find<PatternBlock>(main).Single();
                     Assert.Equal(new[] { "PATC.160", "160" }, new[] { block.mFullFileName, block.mPattenNo });
@@ -80,7 +80,7 @@ namespace TELRAVIO.Tests
                                    box => { message = Ui.Message(box); box.Close(); });
 
                     Assert.Equal(Resources.Text_Msg_Error025, message);
-                    Assert.Equal(new[] { "PATA.150", "PATB.450" }, Directory.GetFiles(folder.Path).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Equal(new[] { "PATA.150", "PATB.450" }, Ui.Files(folder.Path));
                 }
             }
         }

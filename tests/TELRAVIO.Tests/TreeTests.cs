@@ -50,11 +50,6 @@ namespace TELRAVIO.Tests
             Ui.Raise(pMain.TreeView, "DragDrop", args);
         }
 
-        private static string[] files(string pFolder)
-        {
-            return Directory.GetFiles(pFolder).Select(Path.GetFileName).OrderBy(n => n).ToArray();
-        }
-
         [Fact]
         public void ExpandingAFolderFillsItsChildrenWithMarkedIconsAndSelectingOneShowsItsFiles()
         {
@@ -132,8 +127,8 @@ namespace TELRAVIO.Tests
                     drop(main, Ui.Find<PatternBlock>(main), to, pKeyState);
 
                     string[] both = { "150_PATA.txt", "PATA.150" };
-                    Assert.Equal(pCopied ? both : new string[0], files(folder.File("from")));
-                    Assert.Equal(both, files(folder.File("to")));
+                    Assert.Equal(pCopied ? both : new string[0], Ui.Files(folder.File("from")));
+                    Assert.Equal(both, Ui.Files(folder.File("to")));
                     Assert.Equal(new[] { pCopied ? FolderClosePat : FolderClose, FolderClosePat }, new[] { from.ImageIndex, to.ImageIndex });
                     Assert.Same(from, main.TreeView.SelectedNode);
                     Assert.Equal(pCopied ? 1 : 0, Ui.Find<PatternBlock>(main).Count());
@@ -156,7 +151,7 @@ namespace TELRAVIO.Tests
                                    box => { message = Ui.Message(box); box.Close(); });
 
                     Assert.Equal(Resources.Text_Msg_Error022, message);
-                    Assert.Equal(new[] { "PATA.150" }, files(folder.Path));
+                    Assert.Equal(new[] { "PATA.150" }, Ui.Files(folder.Path));
                 }
             }
         }
@@ -239,8 +234,8 @@ namespace TELRAVIO.Tests
                     main.TreeView.SelectedNode = child(from.Parent, "copied");
                     menu(main.TreeView.SelectedNode, Paste);
 
-                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, files(folder.File("from")));
-                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, files(folder.File("copied")));
+                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, Ui.Files(folder.File("from")));
+                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, Ui.Files(folder.File("copied")));
                     Assert.Equal(FolderCloseStep, main.TreeView.SelectedNode.ImageIndex);
 
                     main.TreeView.SelectedNode = from;
@@ -249,8 +244,8 @@ namespace TELRAVIO.Tests
                     main.TreeView.SelectedNode = child(from.Parent, "moved");
                     menu(main.TreeView.SelectedNode, Paste);
 
-                    Assert.Empty(files(folder.File("from")));
-                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, files(folder.File("moved")));
+                    Assert.Empty(Ui.Files(folder.File("from")));
+                    Assert.Equal(new[] { "STEP1.bin", "STEP1.stp" }, Ui.Files(folder.File("moved")));
                     Assert.Equal(FolderClose, from.ImageIndex);
                     Assert.Equal("STEP1", StepListTests.Grid(main).Rows.Cast<DataGridViewRow>().Single().Cells["mName"].Value);
                 }
