@@ -155,6 +155,15 @@ namespace TELRAVIO
             mTreeView.CopyStatus = mStepList.CopyStatus;
         }
 
+        /// <summary>
+        /// 行の右クリックメニューを一覧に渡す(Monoは行のContextMenuStripを表示しないため)
+        /// </summary>
+        private void mStepList_MouseDown(object sender, MouseEventArgs e)
+        {
+            int row = mStepList.HitTest(e.X, e.Y).RowIndex;
+            mStepList.ContextMenuStrip = (0 <= row) ? mStepList.Rows[row].ContextMenuStrip : null;
+        }
+
         private void initializeComponent()
         {
             mTreeView = new TreeViewEx();
@@ -171,6 +180,8 @@ namespace TELRAVIO
             mStepList.ParentForm = this;
             mStepList.AllowUserToAddRows = false;
             mStepList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            mStepList.RowTemplate.Height = 21;
+            mStepList.MouseDown += new MouseEventHandler(mStepList_MouseDown);
             mStepList.CopyStatusChanged += new DataGridViewEx.StatusChanged(mStepList_CopyStatusChanged);
 
             SplitContainer right = new SplitContainer();
