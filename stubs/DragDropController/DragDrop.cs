@@ -143,7 +143,9 @@ namespace MishinLibrary.DragDrop
                 e.Effect = DragDropEffects.None;
                 return;
             }
-            e.Effect = (ShiftKeyState == (e.KeyState & ShiftKeyState)) ? DragDropEffects.Move : DragDropEffects.Copy;
+            // Mono leaves KeyState 0 during a drag: Shift is also read from the keyboard
+            bool shift = ShiftKeyState == (e.KeyState & ShiftKeyState) || Keys.Shift == (Control.ModifierKeys & Keys.Shift);
+            e.Effect = shift ? DragDropEffects.Move : DragDropEffects.Copy;
             if (null != DragOver)
             {
                 DragOver(sender, ((Control)sender).PointToClient(new Point(e.X, e.Y)));
