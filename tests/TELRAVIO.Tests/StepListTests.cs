@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Linq;
@@ -105,6 +106,7 @@ namespace TELRAVIO.Tests
                     Assert.Equal(new[] { "E STEP", date(estep), "7k", "E200", "---", "TANAKA ICHIRO SE" }, cells(rows["ES"]));
                     Assert.Equal(new[] { "G SET", date(gset), "5k", "V1.02.03", "GM01", "SATO" }, cells(rows["GT"]));
                     Assert.Equal(new[] { "E SET", date(eset), "9k", "7", "EM02", "---" }, cells(rows["ET"]));
+                    Assert.All(rows.Values, r => Assert.True(Grid(main).RowTemplate.Height <= r.Height));
                 }
             }
         }
@@ -182,7 +184,9 @@ namespace TELRAVIO.Tests
                     Action<string, int> menu = (name, item) =>
                     {
                         Ui.SelectRows(grid, name);
-                        grid.SelectedRows[0].ContextMenuStrip.Items[item].PerformClick();
+                        Rectangle row = grid.GetRowDisplayRectangle(grid.SelectedRows[0].Index, false);
+                        Ui.Raise(grid, "MouseDown", new MouseEventArgs(MouseButtons.Right, 1, row.X + 40, row.Y + 5, 0));
+                        grid.ContextMenuStrip.Items[item].PerformClick();
                     };
 
                     Ui.SelectRows(grid, "A");
