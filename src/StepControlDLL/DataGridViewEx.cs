@@ -156,21 +156,18 @@ namespace TELRAVIO.Step
 				DataGridViewRow   row = Rows[Rows.Count-1];
 				row.Cells[mImage.Name].Value	= Properties.Resources.bSET;
 
-				string []sWork;
-				sWork = finfo.Name.Split('.');
-
-				row.Cells[mName.Name].Value		= sWork[0];
+				row.Cells[mName.Name].Value		= Path.GetFileNameWithoutExtension(finfo.Name);
 				row.Cells[mKind.Name].Value		= "";
 				row.Cells[mDate.Name].Value		= finfo.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
 				row.Cells[mSize.Name].Value		= string.Format("{0}{1}",(int)(finfo.Length/1024),"k");
 				row.Cells[mAuthor.Name].Value	= "";
 
-				FileStream		mFileStream;
+				FileStream		mFileStream = null;
 				string orgData;
 
-				mFileStream		= new FileStream(sFullName, FileMode.Open, FileAccess.Read);
 				try
 				{
+					mFileStream		= new FileStream(sFullName, FileMode.Open, FileAccess.Read);
 					orgData = "";
 					Bitmap bm = null;
 					BinaryReader 	mBinaryReader;
@@ -269,7 +266,10 @@ namespace TELRAVIO.Step
 
 				}finally
 				{
-					mFileStream.Close();
+					if(null!=mFileStream)
+					{
+						mFileStream.Close();
+					}
 				}
 
 
@@ -301,7 +301,7 @@ namespace TELRAVIO.Step
 			{
 				Process proc = new Process();
 				proc.StartInfo.FileName			= m.FullFnameEStep;
-				proc.StartInfo.Arguments		= pFileName;
+				proc.StartInfo.Arguments		= "\"" + pFileName + "\"";
 				proc.StartInfo.WorkingDirectory	= Path.GetDirectoryName(m.FullFnameEStep);
 				proc.Start();
 			}
@@ -328,7 +328,7 @@ namespace TELRAVIO.Step
 			{
 				Process proc = new Process();
 				proc.StartInfo.FileName			= m.FullFnameGStep;
-				proc.StartInfo.Arguments		= pFileName;
+				proc.StartInfo.Arguments		= "\"" + pFileName + "\"";
 				proc.StartInfo.WorkingDirectory	= Path.GetDirectoryName(m.FullFnameGStep);
 				proc.Start();
 			}
@@ -355,7 +355,7 @@ namespace TELRAVIO.Step
 			{
 				Process proc = new Process();
 				proc.StartInfo.FileName			= m.FullFnameESet;
-				proc.StartInfo.Arguments		= pFileName;
+				proc.StartInfo.Arguments		= "\"" + pFileName + "\"";
 				proc.StartInfo.WorkingDirectory	= Path.GetDirectoryName(m.FullFnameESet);
 				proc.Start();
 			}
@@ -382,7 +382,7 @@ namespace TELRAVIO.Step
 			{
 				Process proc = new Process();
 				proc.StartInfo.FileName			= m.FullFnameGSet;
-				proc.StartInfo.Arguments		= pFileName;
+				proc.StartInfo.Arguments		= "\"" + pFileName + "\"";
 				proc.StartInfo.WorkingDirectory	= Path.GetDirectoryName(m.FullFnameGSet);
 				proc.Start();
 			}
@@ -526,6 +526,8 @@ namespace TELRAVIO.Step
 			}
 			catch
 			{
+				// 変更できなかったときは元の名前に戻す
+				dgv[e.ColumnIndex, e.RowIndex].Value = mBeforeName;
 			}
 		}
 

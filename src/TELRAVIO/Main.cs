@@ -132,11 +132,13 @@ namespace TELRAVIO
         {
             try
             {
-                Process proc = new Process();
-                proc.StartInfo.FileName = pProgram;
-                proc.StartInfo.Arguments = pFileName;
-                proc.StartInfo.WorkingDirectory = Path.GetDirectoryName(pProgram);
-                proc.Start();
+                using (Process proc = new Process())
+                {
+                    proc.StartInfo.FileName = pProgram;
+                    proc.StartInfo.Arguments = "\"" + pFileName + "\"";
+                    proc.StartInfo.WorkingDirectory = Path.GetDirectoryName(pProgram);
+                    proc.Start();
+                }
             }
             catch (Exception)
             {

@@ -30,7 +30,7 @@ namespace TELRAVIO.Tests
         {
             using (TestFolder folder = new TestFolder())
             {
-                foreach (string name in new[] { "STEP1.stp", "STEP1.bin", "SET1.dsg", "SET1.dsk", "KEEP.stp", "KEEP.bin" })
+                foreach (string name in new[] { "STEP1.stp", "STEP1.bin", "SET.1.dsg", "SET.1.dsk", "KEEP.stp", "KEEP.bin" })
                 {
                     folder.Write(name, new byte[] { 0x30, 0x31, 0x32, 0x33 });
                 }
@@ -38,7 +38,7 @@ namespace TELRAVIO.Tests
                 {
                     Ui.SelectFolder(main, folder.Path);
                     DataGridViewEx grid = Grid(main);
-                    Ui.SelectRows(grid, "STEP1", "SET1");
+                    Ui.SelectRows(grid, "STEP1", "SET.1");
 
                     Ui.Press(grid, Keys.Delete);
 
@@ -95,13 +95,14 @@ namespace TELRAVIO.Tests
                 string eset = folder.Write("ET.stg", File(9216, 8194, BitConverter.GetBytes((short)7), 8200, Ascii("EM02")));
                 folder.Write("ES.bin", new byte[1]);
                 folder.Write("note.txt", new byte[1]);
+                using (FileStream locked = new FileStream(folder.Write("LK.pgs", new byte[16]), FileMode.Open, FileAccess.Read, FileShare.None))
                 using (Main main = Ui.ShowMain())
                 {
                     Ui.SelectFolder(main, folder.Path);
 
                     Dictionary<string, DataGridViewRow> rows = Grid(main).Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells["mName"].Value);
                     Func<string, string> date = f => new FileInfo(f).LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
-                    Assert.Equal(new[] { "ES", "ET", "GS", "GT" }, rows.Keys.OrderBy(k => k));
+                    Assert.Equal(new[] { "ES", "ET", "GS", "GT", "LK" }, rows.Keys.OrderBy(k => k));
                     Assert.Equal(new[] { "G STEP", date(gstep), "2k", "G100", "---", "SUZUKI" }, cells(rows["GS"]));
                     Assert.Equal(new[] { "E STEP", date(estep), "7k", "E200", "---", "TANAKA ICHIRO SE" }, cells(rows["ES"]));
                     Assert.Equal(new[] { "G SET", date(gset), "5k", "V1.02.03", "GM01", "SATO" }, cells(rows["GT"]));
@@ -116,9 +117,9 @@ namespace TELRAVIO.Tests
         {
             using (TestFolder folder = new TestFolder())
             {
-                string file = folder.Write("ES.stp", new byte[16]);
+                string file = folder.Write("E S.stp", new byte[16]);
                 string program = folder.File("estep.exe");
-                System.IO.File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$0.out\"\n");
+                System.IO.File.WriteAllText(program, "#!/bin/sh\nprintf '%s\\n' \"$@\" > \"$0.out\"\n");
                 Process.Start("chmod", "+x " + program).WaitForExit();
                 using (Main main = Ui.ShowMain())
                 {
@@ -159,6 +160,7 @@ namespace TELRAVIO.Tests
 
                     edit("NEW");
                     Ui.WithDialogs(() => edit("KEEP"), box => { message = Ui.Message(box); box.Close(); });
+                    edit("NO/NAME");
 
                     Assert.Equal(new[] { "KEEP.bin", "KEEP.stp", "NEW.bin", "NEW.stp" }, Ui.Files(folder.Path));
                     Assert.Equal(Resources.Text_Msg_Error025, message);

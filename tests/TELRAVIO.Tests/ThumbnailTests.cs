@@ -92,8 +92,8 @@ namespace TELRAVIO.Tests
             {
                 string desktop = Path.Combine(home.Path, "Desktop");
                 Directory.CreateDirectory(desktop);
-                File.WriteAllBytes(Path.Combine(desktop, "PATA.150"), PatternTests.AData());
-                File.WriteAllBytes(Path.Combine(desktop, "shape.dxf"), DxfTests.Dxf("AC1015", DxfTests.Line(0, 0, 10, 10)));
+                File.WriteAllBytes(Path.Combine(desktop, "PAT A.150"), PatternTests.AData());
+                File.WriteAllBytes(Path.Combine(desktop, "my shape.dxf"), DxfTests.Dxf("AC1015", DxfTests.Line(0, 0, 10, 10)));
                 using (ProgramRun program = new ProgramRun(Ui.OutputDir, home.Path))
                 {
                     string window = program.WaitForWindow("^TELRAVIO$");
@@ -102,8 +102,8 @@ namespace TELRAVIO.Tests
                     ProgramRun.Xdotool("mousemove --window " + window + " 350 100 click --repeat 2 1");   // the first thumbnail
                     ProgramRun.Xdotool("mousemove --window " + window + " 600 100 click --repeat 2 1");   // the second
 
-                    Assert.True(program.WaitForOutput("PTNGX.exe " + Path.Combine(desktop, "PATA.150")));
-                    Assert.True(program.WaitForOutput("DXFConverter.exe " + Path.Combine(desktop, "shape.dxf")));
+                    Assert.True(program.WaitForOutput("PTNGX.exe \"" + Path.Combine(desktop, "PAT A.150") + "\""));
+                    Assert.True(program.WaitForOutput("DXFConverter.exe \"" + Path.Combine(desktop, "my shape.dxf") + "\""));
                 }
             }
         }
@@ -167,7 +167,15 @@ namespace TELRAVIO.Tests
 
                     Assert.Equal("first note", File.ReadAllText(folder.File("ptg_PATG.123.txt")));
                     main.mTreeView_SelectedNode(folder.Path);
-                    Assert.Contains("first note", Ui.Find<Label>(Ui.Find<PatternBlock>(main).Single()).Select(l => l.Text));
+                    block = Ui.Find<PatternBlock>(main).Single();
+                    Assert.Contains("first note", Ui.Find<Label>(block).Select(l => l.Text));
+
+                    // a note that cannot be written is not shown as saved
+                    File.Delete(folder.File("ptg_PATG.123.txt"));
+                    Directory.CreateDirectory(folder.File("ptg_PATG.123.txt"));
+                    Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Note).PerformClick,
+                                   dialog => Ui.Answer(dialog, "lost note"));
+                    Assert.DoesNotContain("lost note", Ui.Find<Label>(block).Select(l => l.Text));
                 }
             }
         }

@@ -137,6 +137,26 @@ namespace TELRAVIO.Tests
         }
 
         [Fact]
+        public void DropWithNoFolderSelectedStillCopies()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                Directory.CreateDirectory(folder.File("to"));
+                folder.Write("PATA.150", PatternTests.AData());
+                using (Main main = Ui.ShowMain())
+                {
+                    Ui.SelectFolder(main, folder.Path);
+                    TreeNode to = child(main.TreeView.SelectedNode, "to");
+                    main.TreeView.SelectedNode = null;
+
+                    drop(main, Ui.Find<PatternBlock>(main), to, 0);
+
+                    Assert.Equal(new[] { "PATA.150" }, Ui.Files(folder.File("to")));
+                }
+            }
+        }
+
+        [Fact]
         public void DropOnTheThumbnailsOwnFolderIsRefused()
         {
             using (TestFolder folder = new TestFolder())
@@ -177,6 +197,7 @@ namespace TELRAVIO.Tests
             {
                 Directory.CreateDirectory(folder.File("old"));
                 Directory.CreateDirectory(folder.File("taken"));
+                folder.Write("file", new byte[1]);
                 using (Main main = Ui.ShowMain())
                 {
                     Ui.SelectFolder(main, folder.File("old"));
@@ -184,6 +205,9 @@ namespace TELRAVIO.Tests
 
                     Ui.Raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
                     Ui.WithDialogs(() => typeName(main.TreeView, "taken"), box => { message = Ui.Message(box); box.Close(); });
+                    Ui.Raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
+                    typeName(main.TreeView, "file");
+                    Assert.Equal("old", main.TreeView.SelectedNode.Text);
                     Ui.Raise(main.TreeView, "KeyUp", new KeyEventArgs(Keys.F2));
                     typeName(main.TreeView, "new");
 

@@ -84,16 +84,24 @@ namespace TELRAVIO
             bool bolRet = true;
 
             // dllバージョン情報の取得
-            System.Diagnostics.FileVersionInfo appVersion;
-            string applicationPath = Application.StartupPath;
-            appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(applicationPath, "gardatia32_g2.dll"));
-            if (DllVersion != appVersion.FileVersion.ToString())
+            try
             {
-                bolRet = false;
+                System.Diagnostics.FileVersionInfo appVersion;
+                string applicationPath = Application.StartupPath;
+                appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(applicationPath, "gardatia32_g2.dll"));
+                if (DllVersion != appVersion.FileVersion.ToString())
+                {
+                    bolRet = false;
+                }
+                appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(applicationPath, "DragDropController.dll"));
+                if (DragDropControllerVersion != appVersion.FileVersion.ToString())
+                {
+                    bolRet = false;
+                }
             }
-            appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(applicationPath, "DragDropController.dll"));
-            if (DragDropControllerVersion != appVersion.FileVersion.ToString())
+            catch (Exception)
             {
+                // dllが無い、またはバージョン情報が無い
                 bolRet = false;
             }
 

@@ -532,7 +532,7 @@ namespace TELRAVIO.Tree
                 }
             }
             mAfterSelectedNode = tv.SelectedNode;
-            setImageSelectNode(NodeState.Before);
+            if (null != mBeforeSelectedNode) setImageSelectNode(NodeState.Before);
             setImageSelectNode(NodeState.After);
 
             tv.SelectedNode = mBeforeSelectedNode;
@@ -617,7 +617,7 @@ namespace TELRAVIO.Tree
             {
                 FileSystem.RenameDirectory(nowPath, e.Label);
             }
-            catch (Exception) { }
+            catch (Exception) { e.CancelEdit = true; }
         }
 
         private void dragEnter(object sender, DragEventArgs e)
@@ -939,6 +939,7 @@ namespace TELRAVIO.Tree
             }
             catch (Exception)
             {
+                return;
             }
             tn.BeginEdit();
         }
@@ -978,7 +979,7 @@ namespace TELRAVIO.Tree
                 }
                 catch (Exception)
                 {
-                    return;
+                    continue;
                 }
                 foreach (string org in rofiles)
                 {

@@ -214,9 +214,8 @@ namespace TELRAVIO.Data.Pattern {
 
 			//OKの場合、テキストデータに書く。
 			if(DialogResult.OK == result) {
-				if (win.Note != mNote) {
+				if (win.Note != mNote && (int)ReadRet.OK == saveNote(mFilePathName, win.Note)) {
 					mNote = win.Note;
-					saveNote(mFilePathName, mNote);
 					mCNote.Text = mNote;
 				}
 			}
@@ -242,7 +241,7 @@ namespace TELRAVIO.Data.Pattern {
 
 			int ret = Other.Shell32.SHFileOperation(ref fo);
 
-			if (0 == ret) {
+			if (0 == ret && !fo.fAnyOperationsAborted) {
 				//備考ファイルも消す
 				string note_filename = getNoteName(mFullFileName);
 
@@ -394,13 +393,13 @@ namespace TELRAVIO.Data.Pattern {
 			filePath = getNoteName(pFileName);
 
 			retCd = (int)ReadRet.OK;
-			System.IO.StreamWriter sw = new System.IO.StreamWriter(filePath);
 			try {
-				sw.Write(pSaveData);
+				using (System.IO.StreamWriter sw = new System.IO.StreamWriter(filePath)) {
+					sw.Write(pSaveData);
+				}
 			} catch (Exception) {
 				retCd = (int)ReadRet.NG;
 			}
-			sw.Close();
 
 			return retCd;
 		}
