@@ -94,7 +94,9 @@ namespace TELRAVIO.Data
                             break;
                         case "SPLINE":
                             {// スプライン
-                                dxfSortData.Add(createSpline(mDxfData, ref i, "", new DxfPoint(0, 0), pResolution));
+                                Spline spline = createSpline(mDxfData, ref i, "", new DxfPoint(0, 0), pResolution);
+                                if (null != spline)
+                                    dxfSortData.Add(spline);
                             }
                             break;
                         case "POLYLINE":
@@ -586,7 +588,7 @@ namespace TELRAVIO.Data
         /// <param name="pLayerName">レイヤーを上書きする名前</param>
         /// <param name="pInsert">図形の挿入位置</param>
         /// <param name="pResolution">補完精度</param>
-        /// <returns>スプラインデータクラス</returns>
+        /// <returns>スプラインデータクラス（ノットが無ければnull）</returns>
         private Spline createSpline(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, int pResolution)
         {
             int control = 0;
@@ -626,6 +628,10 @@ namespace TELRAVIO.Data
 
                     default: break;
                 }
+            }
+            if (0 == knotList.Count)
+            {//ノットの無い（フィットポイントだけの）スプラインは描かない
+                return null;
             }
             resolution = pResolution * 20;
             if (10 < node)
@@ -805,7 +811,9 @@ namespace TELRAVIO.Data
                             break;
                         case "SPLINE":
                             {// スプライン
-                                dataList.Add(createSpline(pDxfdata, ref i, pLayerName, insert, 3));
+                                Spline spline = createSpline(pDxfdata, ref i, pLayerName, insert, 3);
+                                if (null != spline)
+                                    dataList.Add(spline);
                             }
                             break;
                         case "POLYLINE":
@@ -846,6 +854,10 @@ namespace TELRAVIO.Data
                 else
                 {
                     i++;
+                    if (pDxfdata.Count <= i)
+                    {//ブロックが定義されていない
+                        return -1;
+                    }
                 }
                 #endregion
                 #region 図形データを読み取る

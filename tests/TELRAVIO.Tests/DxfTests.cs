@@ -126,9 +126,30 @@ namespace TELRAVIO.Tests
             object[] bspline = { 0, "SPLINE", 8, "2", 70, 8, 72, 9, 73, 5, 74, 0, 40, 0, 40, 0, 40, 0, 40, 0, 40, 1, 40, 2, 40, 2, 40, 2, 40, 2,
                                  10, 200, 20, 0, 10, 200, 20, 10, 10, 210, 20, 10, 10, 220, 20, 10, 10, 220, 20, 0 };
 
-            Assert.Equal(0, analyse(out result, entities(quadratic, bezier, bspline)));
+            object[] quadratic4 = { 0, "SPLINE", 8, "3", 70, 8, 72, 7, 73, 4, 74, 0, 40, 0, 40, 0, 40, 0, 40, 1, 40, 2, 40, 2, 40, 2,
+                                    10, 300, 20, 0, 10, 300, 20, 10, 10, 310, 20, 10, 10, 310, 20, 0 };
+            object[] clamped = { 0, "SPLINE", 8, "4", 70, 8, 72, 9, 73, 5, 74, 0, 40, 0, 40, 0, 40, 0, 40, 0, 40, 30, 40, 60, 40, 60, 40, 60, 40, 60,
+                                 10, 400, 20, 0, 10, 400, 20, 10, 10, 410, 20, 10, 10, 420, 20, 10, 10, 430, 20, 0 };   // steps reach the last knot
+            object[] fitOnly = { 0, "SPLINE", 8, "5", 70, 8, 72, 0, 73, 0, 74, 3, 11, 500, 21, 0, 11, 505, 21, 5, 11, 510, 21, 0 };
 
-            Assert.Equal(new[] { "0.0 0.0 10.0 5.0", "100.0 0.0 110.0 7.5", "200.0 0.0 220.0 10.0" }, result.Select(extents));
+            Assert.Equal(0, analyse(out result, entities(quadratic, bezier, bspline, quadratic4, clamped, fitOnly)));
+
+            Assert.Equal(new[] { "0.0 0.0 10.0 5.0", "100.0 0.0 110.0 7.5", "200.0 0.0 220.0 10.0", "300.0 0.0 310.0 10.0", "400.0 0.0 430.0 10.0" },
+                         result.Select(extents));
+        }
+
+        [Fact]
+        public void AClosed3DPolylineEndsWhereItStarts()
+        {
+            List<Block> result;
+            object[] polyline = { 0, "POLYLINE", 8, "0", 66, 1, 70, 9,
+                                  0, "VERTEX", 8, "0", 10, 0, 20, 0, 70, 32, 0, "VERTEX", 8, "0", 10, 10, 20, 0, 70, 32,
+                                  0, "VERTEX", 8, "0", 10, 10, 20, 10, 70, 32, 0, "SEQEND" };
+
+            Assert.Equal(0, analyse(out result, entities(polyline)));
+
+            DxfBase data = result.Single().Data.Single();
+            Assert.Equal(new[] { 0f, 0f }, new[] { data.Ending.X, data.Ending.Y });
         }
     }
 }

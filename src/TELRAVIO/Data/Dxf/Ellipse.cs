@@ -76,7 +76,7 @@ namespace TELRAVIO.Data.Dxf {
 			}
 			
 			try {
-				pGraphics.DrawBeziers(getDrawPen(pColor), vPoints);
+				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
 			} catch (Exception) {
 				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
 			}

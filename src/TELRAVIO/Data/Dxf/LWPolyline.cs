@@ -181,9 +181,9 @@ namespace TELRAVIO.Data.Dxf {
 					}
 						
 					vADegFinish = vADegFinish < vADegBegin ? vADegFinish + 360 : vADegFinish;
-					for (float j = vADegBegin; j < vADegFinish; j++) {
-						vX = (float)(Math.Cos(Unit.Radians(j)) * vR) + vCenter.X;
-						vY = (float)(Math.Sin(Unit.Radians(j)) * vR) + vCenter.Y;
+					for (float j = vADegBegin; j < vADegFinish + 1; j++) {
+						vX = (float)(Math.Cos(Unit.Radians(Math.Min(j, vADegFinish))) * vR) + vCenter.X;
+						vY = (float)(Math.Sin(Unit.Radians(Math.Min(j, vADegFinish))) * vR) + vCenter.Y;
 						
 						mMin.X = vX < mMin.X ? vX : mMin.X;
 						mMin.Y = vY < mMin.Y ? vY : mMin.Y;

@@ -165,7 +165,7 @@ namespace TELRAVIO.Data.Dxf {
 			mInVertexes = new List<Vertex>();
 			foreach (Vertex vVertex in mVertexes) {
 				// Ignore control points
-				if (FLG_CONTROL == vVertex.VertexFlag) {
+				if (FLG_CONTROL == (FLG_CONTROL & vVertex.VertexFlag)) {
 					continue;
 				}
 				
@@ -180,7 +180,7 @@ namespace TELRAVIO.Data.Dxf {
 				}
 			}
 			
-			if (Curve.Fit == mCurve || Curve.Default == mCurve) {
+			if (Curve.Fit == mCurve || Curve.Default == mCurve || Curve.ThreeDPolyLine == mCurve) {
 				if (mIsClosed && 2 <= mInVertexes.Count) {
 					if (mInVertexes[0].Point.X != mInVertexes[mInVertexes.Count - 1].Point.X || mInVertexes[0].Point.Y != mInVertexes[mInVertexes.Count - 1].Point.Y) {
 						mInVertexes.Add(new Vertex(new DxfPoint(mInVertexes[0].Point.X, mInVertexes[0].Point.Y), 0.0f, 0));
@@ -226,9 +226,9 @@ namespace TELRAVIO.Data.Dxf {
 					}
 						
 					vADegFinish = vADegFinish < vADegBegin ? vADegFinish + 360 : vADegFinish;
-					for (float j = vADegBegin; j < vADegFinish; j++) {
-						vX = (float)(Math.Cos(Unit.Radians(j)) * vR) + vCenter.X;
-						vY = (float)(Math.Sin(Unit.Radians(j)) * vR) + vCenter.Y;
+					for (float j = vADegBegin; j < vADegFinish + 1; j++) {
+						vX = (float)(Math.Cos(Unit.Radians(Math.Min(j, vADegFinish))) * vR) + vCenter.X;
+						vY = (float)(Math.Sin(Unit.Radians(Math.Min(j, vADegFinish))) * vR) + vCenter.Y;
 						
 						mMin.X = vX < mMin.X ? vX : mMin.X;
 						mMin.Y = vY < mMin.Y ? vY : mMin.Y;

@@ -72,7 +72,7 @@ namespace TELRAVIO.Data.Dxf {
 			}
 			
 			try {
-				pGraphics.DrawBeziers(getDrawPen(pColor), vPoints);
+				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
 			} catch (Exception) {
 				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
 			}
@@ -114,7 +114,7 @@ namespace TELRAVIO.Data.Dxf {
 				for (int j = 0; j <= mDivision; j++) {
 					bool vIsNotZero = false;
 					for (i = 0; i < mControlPoint.Count; i++) {
-						if (mNotVector[i] <= vBeginParam && vBeginParam < mNotVector[i + 1]) {
+						if (0.0f != SplineBase(i, 1, vBeginParam, mNotVector)) {
 							vIsNotZero = true;
 							break;
 						}
@@ -182,12 +182,12 @@ namespace TELRAVIO.Data.Dxf {
 							break;
 						}
 					}
-					vX1 = (float)(Math.Pow(1 - vBeginParam, 2) * mControlPoint[i].X);
-					vY1 = (float)(Math.Pow(1 - vBeginParam, 2) * mControlPoint[i].Y);
-					vX2 = 2 * (1 - vBeginParam) * vBeginParam * mControlPoint[i + 1].X;
-					vY2 = 2 * (1 - vBeginParam) * vBeginParam * mControlPoint[i + 1].Y;
-					vX3 = (float)(Math.Pow(vBeginParam, 2) * mControlPoint[i + 2].X);
-					vY3 = (float)(Math.Pow(vBeginParam, 2) * mControlPoint[i + 2].Y);
+					vX1 = SplineBase(i, 3, vBeginParam, vNVect) * mControlPoint[i].X;
+					vY1 = SplineBase(i, 3, vBeginParam, vNVect) * mControlPoint[i].Y;
+					vX2 = SplineBase(i + 1, 3, vBeginParam, vNVect) * mControlPoint[i + 1].X;
+					vY2 = SplineBase(i + 1, 3, vBeginParam, vNVect) * mControlPoint[i + 1].Y;
+					vX3 = SplineBase(i + 2, 3, vBeginParam, vNVect) * mControlPoint[i + 2].X;
+					vY3 = SplineBase(i + 2, 3, vBeginParam, vNVect) * mControlPoint[i + 2].Y;
 					vPoints = new DxfPoint(vX1 + vX2 + vX3, vY1 + vY2 + vY3);
 					mVertexes.Add(vPoints);
 					vBeginParam += vDif;
@@ -231,7 +231,8 @@ namespace TELRAVIO.Data.Dxf {
 			float vResult = 0.0f;
 			
 			if (1 == m) {
-				if (nv[j] <= t && t < nv[j + 1]) {
+				// the last span also holds the end of the knot vector
+				if (nv[j] <= t && t < nv[j + 1] || nv[j] < nv[j + 1] && nv[j + 1] == nv[nv.Count - 1] && nv[j + 1] <= t) {
 					vResult = 1.0f;
 				} else {
 					vResult = 0.0f;

@@ -233,6 +233,10 @@ namespace TELRAVIO.Data.Dxf
             // 初期ブロック
             if (IDMaker.GetOrgID() == this.mID)
             {
+                if (!(null == this.mImage))
+                {
+                    this.mImage.Dispose();
+                }
                 mImage = DxfBitmap.GetBitmap(BLOCK_WIDTH, BLOCK_HEIGHT);
 
                 using (Graphics wGraphics = Graphics.FromImage(mImage))
@@ -342,6 +346,7 @@ namespace TELRAVIO.Data.Dxf
 
                             Font font = new Font("MS UI Gothic", 10, FontStyle.Bold);
                             wGraphics.DrawString(mNumber.ToString(), font, Brushes.Red, 2, 2);
+                            font.Dispose();
                         }
                     }
                 }
@@ -362,6 +367,7 @@ namespace TELRAVIO.Data.Dxf
                     {
                         Font font = new Font("MS UI Gothic", 5);
                         wGraphics.DrawString("NO IMAGE", font, Brushes.Red, 0, 0);
+                        font.Dispose();
 
                         wGraphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
                     }
@@ -376,6 +382,7 @@ namespace TELRAVIO.Data.Dxf
 
                         wGraphics.DrawRectangle(wPen,
                           new Rectangle(1, 1, this.Width - 2, this.Height-2));
+                        wPen.Dispose();
                     }
                 }
             }
@@ -458,6 +465,7 @@ namespace TELRAVIO.Data.Dxf
                     {
                         Font font = new Font("MS UI Gothic", 5);
                         wGraphics.DrawString("NO IMAGE", font, Brushes.Red, 0, 0);
+                        font.Dispose();
 
                         wGraphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
                     }

@@ -316,10 +316,13 @@ namespace TELRAVIO.Data.Dxf
         /// <returns>描画用のPen</returns>
         protected Pen getDrawPen(DrawColor pColor)
         {
-            Pen pen = new Pen(Color.Black);
+            Pen pen;
 
             switch (pColor)
             {
+                default:
+                    pen = new Pen(Color.Black);
+                    break;
                 case DrawColor.Normal:
                     pen = new Pen(Color.White, 1);
                     break;

@@ -181,13 +181,13 @@ namespace TELRAVIO.Data.Dxf
                 {
                     pGraphics.DrawLine(
                         getDrawPen(pColor),
-                        mBegin.X, mBegin.Y,
-                        mInput1.X, mInput1.Y);
+                        pCenter.X + mBegin.X * pDspRatio, pCenter.Y - mBegin.Y * pDspRatio,
+                        pCenter.X + mInput1.X * pDspRatio, pCenter.Y - mInput1.Y * pDspRatio);
 
                     pGraphics.DrawLine(
                         getDrawPen(pColor),
-                        mInput1.X, mInput1.Y, 
-                        mInput2.X, mInput2.Y);
+                        pCenter.X + mInput1.X * pDspRatio, pCenter.Y - mInput1.Y * pDspRatio,
+                        pCenter.X + mInput2.X * pDspRatio, pCenter.Y - mInput2.Y * pDspRatio);
                 }
             }
         }
@@ -253,10 +253,10 @@ namespace TELRAVIO.Data.Dxf
                 float firstCakulationAngle = mBeginAngle;
                 float lastCalulationAngle = mFinishAngle < mBeginAngle ? mFinishAngle + 360.0F : mFinishAngle;
 
-                for (float angle = firstCakulationAngle; angle < lastCalulationAngle; angle += 1.0F)
+                for (float angle = firstCakulationAngle; angle < lastCalulationAngle + 1.0F; angle += 1.0F)
                 {
-                    wMinX = (float)(Math.Cos(Unit.Radians(angle)) * mRadius) + mCenter.X;
-                    wMinY = (float)(Math.Sin(Unit.Radians(angle)) * mRadius) + mCenter.Y;
+                    wMinX = (float)(Math.Cos(Unit.Radians(Math.Min(angle, lastCalulationAngle))) * mRadius) + mCenter.X;
+                    wMinY = (float)(Math.Sin(Unit.Radians(Math.Min(angle, lastCalulationAngle))) * mRadius) + mCenter.Y;
 
                     wPointX = wMinX < wPointX ? wMinX : wPointX;
                     wPointY = wMinY < wPointY ? wMinY : wPointY;
