@@ -131,6 +131,10 @@ namespace TELRAVIO.Data.Pattern
 
                             mDragSender.Attach(lBlk);
                         }
+                        else
+                        {
+                            lBlk.Dispose();
+                        }
 
                         if ("dxf" == lFile.Remove(0, lFile.LastIndexOf('.') + 1).ToLower())
                         {

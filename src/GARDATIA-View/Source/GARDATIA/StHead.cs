@@ -579,7 +579,8 @@ namespace TELRAVIO.GARDATIA
             GData jyknGData;
             GPara mPara = new GPara();
 
-            jyknGData = windt;          //入力データをクラス変数に格納
+            jyknGData = windt;
+            mPara.jyknGData = windt;    //入力データをクラス変数に格納
 
             if (jyknGData.Command0 == 1)
             {

@@ -247,6 +247,10 @@ namespace TELRAVIO.Data.Pattern
         public void GDataChanged()
         {
             relayoutControl();
+            if (null != mImage)
+            {
+                mImage.Dispose();
+            }
             mImage = DxfBitmap.GetBitmap(mDrawArea.Width, mDrawArea.Height);
             updatePosition();
         }
@@ -900,6 +904,7 @@ namespace TELRAVIO.Data.Pattern
                 pGraphics.DrawLines(aPen, aPoints);
                 j += aPoints.Length - 1;
             }
+            aPen.Dispose();
 
             if (!pDrawNeedle)
             {
@@ -926,6 +931,11 @@ namespace TELRAVIO.Data.Pattern
                     pGraphics.FillRectangle(bBackTackingBrush, pNeedles[i].Rect.Left, pNeedles[i].Rect.Top, pNeedles[i].Rect.Width, pNeedles[i].Rect.Height);
                 }
             }
+
+            aBrush.Dispose();
+            bSelectedBrush.Dispose();
+            bUndecidedBrush.Dispose();
+            bBackTackingBrush.Dispose();
 
             drawCodes(pGraphics, pNeedles, pNeedleOffset);
         }
@@ -969,6 +979,7 @@ namespace TELRAVIO.Data.Pattern
                                     DSPCODE_POINT);
                                 Pen aPen = new Pen(DSPCODE_COLOR, 1);
                                 pGraphics.DrawEllipse(aPen, aDrawingPoint.Left, aDrawingPoint.Top, aDrawingPoint.Width, aDrawingPoint.Height);
+                                aPen.Dispose();
                                 break;
                             }
                     }
@@ -986,6 +997,7 @@ namespace TELRAVIO.Data.Pattern
             Pen aPen = new Pen(ORIGIN_COLOR);
             pGraphics.DrawLine(aPen, pOrgPoint.X - 10, pOrgPoint.Y, pOrgPoint.X + 10, pOrgPoint.Y);
             pGraphics.DrawLine(aPen, pOrgPoint.X, pOrgPoint.Y - 10, pOrgPoint.X, pOrgPoint.Y + 10);
+            aPen.Dispose();
             //◊¿œ±≤À≤Ω…÷π€
             if (mIsBoxed)
             {
@@ -1406,6 +1418,7 @@ namespace TELRAVIO.Data.Pattern
                             pGAData[i].ZPos = gadat[i].ZPos;
                             pGAData[i].XPos = gadat[i].XPos;
                             pGAData[i].YPos = gadat[i].YPos;
+                            mGATaioDatas[i] = ushGATaioDatas[i];
                         }
                     }
 
@@ -1547,6 +1560,7 @@ namespace TELRAVIO.Data.Pattern
                                         pGAData[i].ZPos = gadat[i].ZPos;
                                         pGAData[i].XPos = gadat[i].XPos;
                                         pGAData[i].YPos = gadat[i].YPos;
+                                        mGATaioDatas[i] = ushGATaioDatas[i];
                                     }
 
                                     //â∫∑≤£Éfª∏ﬁ®›ÃÇî‘évÇ÷
@@ -1683,6 +1697,7 @@ namespace TELRAVIO.Data.Pattern
                                     pGAData[i].ZPos = gadat[i].ZPos;
                                     pGAData[i].XPos = gadat[i].XPos;
                                     pGAData[i].YPos = gadat[i].YPos;
+                                    mGATaioDatas[i] = ushGATaioDatas[i];
                                 }
                                 // ÷≤ºÆ›Ãﬂ◊Ø›π›ˆ›œ∞≤
                                 System.IO.FileInfo bFile = new System.IO.FileInfo(pFileName);
@@ -1956,9 +1971,9 @@ namespace TELRAVIO.Data.Pattern
             pHead.ushAki18 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             pHead.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             pHead.ushAki22 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
-            pHead.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
+            pHead.ushRateX = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             pHead.ushAki26 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
-            pHead.ushUPCount = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
+            pHead.ushRateY = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             pHead.ushAki30 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
             pHead.bytFileName = br.ReadBytes(pHead.bytFileName.Length);
             pHead.ushAki40 = EDataByteOrder.BigToBigUSht(br.ReadBytes(2));
