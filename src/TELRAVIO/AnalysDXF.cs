@@ -827,7 +827,7 @@ namespace TELRAVIO.Data
                         case "INSERT":
                             {// ブロック展開
                                 List<DxfBase> blockDate = new List<DxfBase>();
-                                error = getBlock(pDxfdata, ref i, pLayerName, insert, angle, ref blockDate);
+                                error = getBlock(pDxfdata, ref i, pLayerName, insert, 0, ref blockDate);//回転はこのブロックの最後で行う
                                 if (0 == error)
                                 {
                                     dataList.AddRange(blockDate);
@@ -912,9 +912,48 @@ namespace TELRAVIO.Data
                 #endregion
             }
 
+            if (0 != angle)
+            {//挿入位置を中心に回転する
+                dataList = dataList.ConvertAll(data => rotate(data, pInsert, angle));
+            }
             pDataList = dataList;
 
             return error;
+        }
+        /// <summary>
+        /// 図形データを回転する
+        /// </summary>
+        /// <param name="pData">図形データ</param>
+        /// <param name="pCenter">回転の中心</param>
+        /// <param name="pAngle">回転角度</param>
+        /// <returns>回転した図形データ</returns>
+        private DxfBase rotate(DxfBase pData, DxfPoint pCenter, float pAngle)
+        {
+            float cos = (float)Math.Cos(pAngle * Math.PI / 180);
+            float sin = (float)Math.Sin(pAngle * Math.PI / 180);
+            Converter<DxfPoint, DxfPoint> vector = p => new DxfPoint(p.X * cos - p.Y * sin, p.X * sin + p.Y * cos);
+            Converter<DxfPoint, DxfPoint> point = p =>
+            {
+                DxfPoint v = vector(new DxfPoint(p.X - pCenter.X, p.Y - pCenter.Y));
+                return new DxfPoint(pCenter.X + v.X, pCenter.Y + v.Y);
+            };
+            Converter<List<Vertex>, List<Vertex>> vertexes = l => l.ConvertAll(v => new Vertex(point(v.Point), v.Bulging, v.VertexFlag));
+
+            Dot dot = pData as Dot;
+            if (null != dot) return new Dot(point(dot.Point), dot.Layer);
+            Line line = pData as Line;
+            if (null != line) return new Line(point(line.First), point(line.Last), line.Layer);
+            Arc arc = pData as Arc;
+            if (null != arc) return new Arc(point(arc.Center), arc.Radius, (arc.BeginAngle + pAngle + 360) % 360, (arc.FinishAngle + pAngle + 360) % 360, arc.Layer);
+            Ellipse ellipse = pData as Ellipse;
+            if (null != ellipse) return new Ellipse(point(ellipse.Center), vector(ellipse.EndPoint), ellipse.Ratio, ellipse.BeginParam, ellipse.FinishParam, ellipse.Division, ellipse.Layer);
+            LWPolyline lwPolyline = pData as LWPolyline;
+            if (null != lwPolyline) return new LWPolyline(lwPolyline.VertexNum, lwPolyline.IsClosed, vertexes(lwPolyline.Vertexes), lwPolyline.Layer);
+            Polyline polyline = pData as Polyline;
+            if (null != polyline) return new Polyline(polyline.PolylineFlag, vertexes(polyline.Vertexes), polyline.Layer);
+            Spline spline = (Spline)pData;
+            return new Spline(spline.SplineFlag, spline.NotVectorNum, spline.ControlPointNum, spline.FitPointNum, spline.NotVector,
+                              spline.ControlPoint.ConvertAll(point), spline.FitPoint.ConvertAll(point), spline.Division, spline.Layer);
         }
         #endregion
     }

@@ -100,6 +100,14 @@ namespace TELRAVIO.Tests
             Assert.Equal(0, analyse(out result, Concat(blocks, entities(new object[] { 0, "INSERT", 8, "0", 2, "B", 10, 100, 20, 50 }))));
             Assert.Equal("100.0 50.0 110.0 50.0", extents(result.Single()));
             Assert.NotEqual(0, analyse(out result, Concat(blocks, entities(new object[] { 0, "INSERT", 8, "0", 2, "SELF", 10, 0, 20, 0 }))));
+
+            // turned a quarter: B alone, and B turned inside TURNED, which is turned again
+            object[] turned = { 0, "SECTION", 2, "BLOCKS", 0, "BLOCK", 8, "0", 2, "TURNED", 10, 0, 20, 0,
+                                0, "INSERT", 8, "0", 2, "B", 10, 20, 20, 0, 50, 90, 0, "ENDBLK", 0, "ENDSEC" };
+            Assert.Equal(0, analyse(out result, Concat(blocks, entities(new object[] { 0, "INSERT", 8, "0", 2, "B", 10, 100, 20, 50, 50, 90 }))));
+            Assert.Equal("100.0 50.0 100.0 60.0", extents(result.Single()));
+            Assert.Equal(0, analyse(out result, Concat(blocks, turned, entities(new object[] { 0, "INSERT", 8, "0", 2, "TURNED", 10, 0, 20, 0, 50, 90 }))));
+            Assert.Equal("-10.0 20.0 0.0 20.0", extents(result.Single()));
         }
 
         [Fact]
