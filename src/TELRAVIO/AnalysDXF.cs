@@ -929,8 +929,8 @@ namespace TELRAVIO.Data
         /// <returns>回転した図形データ</returns>
         private DxfBase rotate(DxfBase pData, DxfPoint pCenter, float pAngle)
         {
-            float cos = (float)Math.Cos(pAngle * Math.PI / 180);
-            float sin = (float)Math.Sin(pAngle * Math.PI / 180);
+            float cos = (float)Math.Cos(Unit.Radians(pAngle));
+            float sin = (float)Math.Sin(Unit.Radians(pAngle));
             Converter<DxfPoint, DxfPoint> vector = p => new DxfPoint(p.X * cos - p.Y * sin, p.X * sin + p.Y * cos);
             Converter<DxfPoint, DxfPoint> point = p =>
             {
