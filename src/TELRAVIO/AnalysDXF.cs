@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 using TELRAVIO.Data.Dxf;
@@ -125,7 +126,7 @@ namespace TELRAVIO.Data
 
                                 List<DxfBase> blockDate = new List<DxfBase>();
 
-                                error = getBlock(mDxfData, ref i, insertLayer, new DxfPoint(0, 0), 0, ref blockDate);
+                                error = getBlock(mDxfData, ref i, insertLayer, new DxfPoint(0, 0), 0, pResolution, ref blockDate);
                                 if (0 == error)
                                 {
                                     dxfSortData.AddRange(blockDate);
@@ -318,8 +319,8 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//X座標
-                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//Y座標
+                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//X座標
+                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//Y座標
                     case 9: break;//header
                     default: break;
                 }
@@ -356,10 +357,10 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 10: sx = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//始点X座標
-                    case 20: sy = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//始点Y座標
-                    case 11: ex = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//終点X座標
-                    case 21: ey = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//終点Y座標
+                    case 10: sx = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//始点X座標
+                    case 20: sy = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//始点Y座標
+                    case 11: ex = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//終点X座標
+                    case 21: ey = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//終点Y座標
                     case 9: break;//header
                     default: break;
                 }
@@ -403,13 +404,13 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//中心X座標
-                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//中心Y座標
-                    case 40: r = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//半径
-                    case 50: sa = (float)(Convert.ToDouble(pDxfdata[i].Value));
-                             tsa = Convert.ToDouble(pDxfdata[i].Value); break;//円弧始点角度
-                    case 51: ea = (float)(Convert.ToDouble(pDxfdata[i].Value));
-                             tea = Convert.ToDouble(pDxfdata[i].Value); break;//円弧終点角度
+                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//中心X座標
+                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//中心Y座標
+                    case 40: r = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//半径
+                    case 50: sa = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture));
+                             tsa = Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture); break;//円弧始点角度
+                    case 51: ea = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture));
+                             tea = Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture); break;//円弧終点角度
                     case 9: break;//header
                     default: break;
                 }
@@ -449,13 +450,13 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 10: xc = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//中心X座標
-                    case 20: yc = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//中心Y座標
-                    case 11: xe = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//終点X座標
-                    case 21: ye = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//終点Y座標
-                    case 40: ratio = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//比率
-                    case 41: angle = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//楕円弧始点角度
-                    case 42: unknow = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//楕円弧終点角度
+                    case 10: xc = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//中心X座標
+                    case 20: yc = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//中心Y座標
+                    case 11: xe = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//終点X座標
+                    case 21: ye = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//終点Y座標
+                    case 40: ratio = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//比率
+                    case 41: angle = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧始点角度
+                    case 42: unknow = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧終点角度
                     case 9: break;//header
                     default: break;
                 }
@@ -504,10 +505,10 @@ namespace TELRAVIO.Data
                             vertex.Add(new Vertex(new DxfPoint(x, y), bulge, 0));
                             x = 0; y = 0; bulge = 0;
                         }
-                        x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X);
+                        x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X);
                         first = true; break;//X座標
-                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//Y座標
-                    case 42: bulge = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//膨らみ
+                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//Y座標
+                    case 42: bulge = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//膨らみ
                     case 9: break;//header
                     default: break;
                 }
@@ -564,9 +565,9 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//X座標
-                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y); break;//Y座標
-                    case 42: bulge = (float)(Convert.ToDouble(pDxfdata[i].Value)); break;//膨らみ
+                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//X座標
+                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y); break;//Y座標
+                    case 42: bulge = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//膨らみ
                     case 9: break;//header
                     case 70: boundary = Convert.ToInt32(pDxfdata[i].Value); break;
                     default: break;
@@ -618,13 +619,13 @@ namespace TELRAVIO.Data
                     case 72: node = Convert.ToInt32(pDxfdata[i].Value); break;//ノット点の数
                     case 73: order = Convert.ToInt32(pDxfdata[i].Value); break;//オーダー点の数
                     case 74: point = Convert.ToInt32(pDxfdata[i].Value); break;//フィットポイントの数
-                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//X座標
-                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y);
+                    case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//X座標
+                    case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y);
                         CPoint.Add(new DxfPoint(x, y)); x = 0; y = 0; break;//Y座標
-                    case 11: fx = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.X); break;//フィットポイントX座標
-                    case 21: fy = (float)(Convert.ToDouble(pDxfdata[i].Value) + pInsert.Y);
+                    case 11: fx = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//フィットポイントX座標
+                    case 21: fy = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y);
                         FPoint.Add(new DxfPoint(fx, fy)); fx = 0; fy = 0; break;//フィットポイントY座標
-                    case 40: knotList.Add((float)(Convert.ToDouble(pDxfdata[i].Value))); break;
+                    case 40: knotList.Add((float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture))); break;
 
                     default: break;
                 }
@@ -692,9 +693,10 @@ namespace TELRAVIO.Data
         /// <param name="pLayerName">レイヤーを上書きする名前</param>
         /// <param name="pInsert">図形の挿入位置</param>
         /// <param name="pAngle">ブロックの回転角度</param>
+        /// <param name="pResolution">補完精度</param>
         /// <param name="pDataList">ブロック図形データ格納用</param>
         /// <returns>0:正常終了 | 0以外:異常終了</returns>
-        private int getBlock(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, float pAngle, ref List<DxfBase> pDataList)
+        private int getBlock(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, float pAngle, int pResolution, ref List<DxfBase> pDataList)
         {
             int error = 0;
             mNestingNum++;
@@ -720,16 +722,16 @@ namespace TELRAVIO.Data
                     int j = i;
                     do
                     {
-                        if (10 == pDxfdata[j].Group) insert.X = (float)(Convert.ToDouble(pDxfdata[j].Value) + pInsert.X);
-                        if (20 == pDxfdata[j].Group) insert.Y = (float)(Convert.ToDouble(pDxfdata[j].Value) + pInsert.Y);
-                        if (50 == pDxfdata[j].Group) angle = (float)(Convert.ToDouble(pDxfdata[j].Value) + pAngle);
+                        if (10 == pDxfdata[j].Group) insert.X = (float)(Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture) + pInsert.X);
+                        if (20 == pDxfdata[j].Group) insert.Y = (float)(Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture) + pInsert.Y);
+                        if (50 == pDxfdata[j].Group) angle = (float)(Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture) + pAngle);
                         if (0 == pDxfdata[j].Group) break;
                         j++;
                     } while (true);
 
                     List<DxfBase> dataList = new List<DxfBase>();
 
-                    error = getBlock_sub(pDxfdata, "BLOCKS", pDxfdata[i].Value, pLayerName, insert, angle, ref dataList);
+                    error = getBlock_sub(pDxfdata, "BLOCKS", pDxfdata[i].Value, pLayerName, insert, angle, pResolution, ref dataList);
                     if (0 == error)
                     {
                         blockDataList.AddRange(dataList);
@@ -753,9 +755,10 @@ namespace TELRAVIO.Data
         /// <param name="pLayerName">レイヤー名</param>
         /// <param name="pInsert">挿入座標</param>
         /// <param name="pAngle">図形の回転（挿入角度）</param>
+        /// <param name="pResolution">補完精度</param>
         /// <param name="pDataList">ブロック図形データ格納用</param>
         /// <returns>0:正常終了 | 0以外:異常終了</returns>
-        private int getBlock_sub(List<DxfData> pDxfdata, string pSection, string pBlockName, string pLayerName, DxfPoint pInsert, float pAngle, ref List<DxfBase> pDataList)
+        private int getBlock_sub(List<DxfData> pDxfdata, string pSection, string pBlockName, string pLayerName, DxfPoint pInsert, float pAngle, int pResolution, ref List<DxfBase> pDataList)
         {
             int error = 0;
             bool secStart = false;
@@ -811,7 +814,7 @@ namespace TELRAVIO.Data
                             break;
                         case "SPLINE":
                             {// スプライン
-                                Spline spline = createSpline(pDxfdata, ref i, pLayerName, insert, 3);
+                                Spline spline = createSpline(pDxfdata, ref i, pLayerName, insert, pResolution);
                                 if (null != spline)
                                     dataList.Add(spline);
                             }
@@ -827,7 +830,7 @@ namespace TELRAVIO.Data
                         case "INSERT":
                             {// ブロック展開
                                 List<DxfBase> blockDate = new List<DxfBase>();
-                                error = getBlock(pDxfdata, ref i, pLayerName, insert, 0, ref blockDate);//回転はこのブロックの最後で行う
+                                error = getBlock(pDxfdata, ref i, pLayerName, insert, 0, pResolution, ref blockDate);//回転はこのブロックの最後で行う
                                 if (0 == error)
                                 {
                                     dataList.AddRange(blockDate);
@@ -873,9 +876,9 @@ namespace TELRAVIO.Data
                         int j = i;
                         do
                         {
-                            if (10 == pDxfdata[j].Group) insert.X = (float)(pInsert.X - Convert.ToDouble(pDxfdata[j].Value));
-                            if (20 == pDxfdata[j].Group) insert.Y = (float)(pInsert.Y - Convert.ToDouble(pDxfdata[j].Value));
-                            if (50 == pDxfdata[j].Group) angle = (float)(pAngle - Convert.ToDouble(pDxfdata[j].Value) + (pAngle));
+                            if (10 == pDxfdata[j].Group) insert.X = (float)(pInsert.X - Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture));
+                            if (20 == pDxfdata[j].Group) insert.Y = (float)(pInsert.Y - Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture));
+                            if (50 == pDxfdata[j].Group) angle = (float)(pAngle - Convert.ToDouble(pDxfdata[j].Value, CultureInfo.InvariantCulture) + (pAngle));
                             if (0 == pDxfdata[j].Group) break;
                             j++;
                         } while (true);
