@@ -28,6 +28,7 @@ namespace TELRAVIO.Tree
         private bool mDroping;
         private System.Windows.Forms.TreeNode mBeforeSelectedNode;
         private System.Windows.Forms.TreeNode mAfterSelectedNode;
+        private ContextMenuStrip mRClickMenu;
 
         /// <summary>
         /// リスト変化イベント
@@ -863,7 +864,7 @@ namespace TELRAVIO.Tree
         /// <returns></returns>
         private ContextMenuStrip makeRClickMenu()
         {
-            
+            if (null != mRClickMenu) return mRClickMenu;//全ノードで共有する
             ContextMenuStrip menu = new ContextMenuStrip()
                                     {
                                         Items = {{Resources.Text_TreeRightClick_Rename, new Bitmap(5,5), this.rename_menu},
@@ -875,6 +876,7 @@ namespace TELRAVIO.Tree
                                                   {Resources.Text_TreeRightClick_Explore, new Bitmap(5,5), this.explore_menu},
                                                   {Resources.Text_TreeRightClick_Property, new Bitmap(5,5), this.property_menu}}
                                     };
+            mRClickMenu = menu;
             return menu;
         }
 
