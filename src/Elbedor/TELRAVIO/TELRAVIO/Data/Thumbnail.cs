@@ -307,8 +307,8 @@ namespace TELRAVIO.Data.Pattern {
 						if (System.IO.File.Exists(path + oriNoteFileName)) {
 							System.IO.File.Move(path + oriNoteFileName, path + note_filename);
 						}
-					} catch {
-
+					} catch (Exception ex) {
+						MessageBox.Show(ex.Message, "TELRAVIO", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					Main main = (Main)this.ParentForm;
 					main.mTreeView_SelectedNode(path);
