@@ -71,11 +71,7 @@ namespace TELRAVIO.Data.Dxf {
 				vPoints[i] = new PointF(pCenter.X + mVertexes[i].X * pDspRatio, pCenter.Y - mVertexes[i].Y * pDspRatio);
 			}
 			
-			try {
-				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
-			} catch (Exception) {
-				pGraphics.DrawLines(getDrawPen(pColor), vPoints);
-			}
+			pGraphics.DrawLines(getDrawPen(pColor), vPoints);
 		}
 		// ________________________ Property ________________________
 		/// <summary>Spline Flag</summary>
