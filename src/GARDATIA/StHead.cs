@@ -139,27 +139,27 @@ namespace TELRAVIO.GARDATIA
             uinGADataSize = (UInt32)(pData[8] << 24);
             uinGADataSize += (UInt32)(pData[9] << 16);
             uinGADataSize += (UInt32)(pData[10] << 8);
-            uinGADataSize += (UInt32)pData[11];
+            uinGADataSize += pData[11];
             none1 = (SByte)pData[12];
             yobi4 = (SByte)pData[13];
             none2 = (SByte)pData[14];
             yobi3 = (SByte)pData[15];
-            intDownCount = (Int32)(pData[16] << 24);
-            intDownCount += (Int32)(pData[17] << 16);
-            intDownCount += (Int32)(pData[18] << 8);
-            intDownCount += (Int32)pData[19];
-            intUpCount = (Int32)(pData[20] << 24);
-            intUpCount += (Int32)(pData[21] << 16);
-            intUpCount += (Int32)(pData[22] << 8);
-            intUpCount += (Int32)pData[23];
-            intNowDownCount = (Int32)(pData[24] << 24);
-            intNowDownCount += (Int32)(pData[25] << 16);
-            intNowDownCount += (Int32)(pData[26] << 8);
-            intNowDownCount += (Int32)pData[27];
-            intNowUpCount = (Int32)(pData[28] << 24);
-            intNowUpCount += (Int32)(pData[29] << 16);
-            intNowUpCount += (Int32)(pData[30] << 8);
-            intNowUpCount += (Int32)pData[31];
+            intDownCount = pData[16] << 24;
+            intDownCount += pData[17] << 16;
+            intDownCount += pData[18] << 8;
+            intDownCount += pData[19];
+            intUpCount = pData[20] << 24;
+            intUpCount += pData[21] << 16;
+            intUpCount += pData[22] << 8;
+            intUpCount += pData[23];
+            intNowDownCount = pData[24] << 24;
+            intNowDownCount += pData[25] << 16;
+            intNowDownCount += pData[26] << 8;
+            intNowDownCount += pData[27];
+            intNowUpCount = pData[28] << 24;
+            intNowUpCount += pData[29] << 16;
+            intNowUpCount += pData[30] << 8;
+            intNowUpCount += pData[31];
             bytFileName[0] = pData[32];
             bytFileName[1] = pData[33];
             bytFileName[2] = pData[34];
@@ -624,7 +624,7 @@ namespace TELRAVIO.GARDATIA
 
             if (Wmode == 1)                           //拡張（ＣＵＳＴＯＭのみ）
             {
-                mPara.mincd = (byte)(mPara.mincd | ((byte)0x20));
+                mPara.mincd = (byte)(mPara.mincd | 0x20);
             }
 
             return mPara;

@@ -934,7 +934,7 @@ namespace TELRAVIO.Step
 			byte[]  data = new byte[4];
 			
 			// stream位置
-			br.BaseStream.Position = (long)StepStartVer;
+			br.BaseStream.Position = StepStartVer;
 
 			// VERだけではなく、上位と下位単位で見るようにした
 			data = br.ReadBytes(StepLenVer);

@@ -613,7 +613,6 @@ namespace TELRAVIO.Tree
                 }
             }
             string nowPath = Path.Combine(getPathFromNode(e.Node.Parent), mBeforeName);
-            string renamePath = Path.Combine(getPathFromNode(e.Node.Parent), e.Label);
             try
             {
                 FileSystem.RenameDirectory(nowPath, e.Label);

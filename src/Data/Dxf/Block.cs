@@ -257,9 +257,6 @@ namespace TELRAVIO.Data.Dxf
             // 描いたdxfブロック
             else
             {
-                float width = mMax.X - mMin.X;
-                float height = mMax.Y - mMin.Y;
-
                 float wWidth = mMax.X - mMin.X;
                 float wHeight = mMax.Y - mMin.Y;
 

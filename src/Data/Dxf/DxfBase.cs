@@ -293,8 +293,8 @@ namespace TELRAVIO.Data.Dxf
             bool bRet;
             double x = 0;
 
-            double mae = Math.Sqrt(Math.Pow((double)pMae.X, 2.0F) + Math.Pow((double)pMae.Y, 2.0F));
-            double usr = Math.Sqrt(Math.Pow((double)pUsr.X, 2.0F) + Math.Pow((double)pUsr.Y, 2.0F));
+            double mae = Math.Sqrt(Math.Pow(pMae.X, 2.0F) + Math.Pow(pMae.Y, 2.0F));
+            double usr = Math.Sqrt(Math.Pow(pUsr.X, 2.0F) + Math.Pow(pUsr.Y, 2.0F));
             double mu = Math.Sqrt(Math.Pow((double)(pMae.X + pUsr.X), 2.0F) + Math.Pow((double)(pMae.Y + pUsr.Y), 2.0F));
 
             x = (mae * mae + usr * usr - mu * mu) / (2.0F * mae * usr);

@@ -327,15 +327,15 @@ namespace TELRAVIO.Data.Dxf {
 
 			for(int i = 0 ; i < pBlocks.Count ; i++) {
 				if(0 == i) {
-					max.X = (float)pBlocks[i].Max.X;
-					max.Y = (float)pBlocks[i].Max.Y;
-					min.X = (float)pBlocks[i].Min.X;
-					min.Y = (float)pBlocks[i].Min.Y;
+					max.X = pBlocks[i].Max.X;
+					max.Y = pBlocks[i].Max.Y;
+					min.X = pBlocks[i].Min.X;
+					min.Y = pBlocks[i].Min.Y;
 				} else {
-					max.X = (max.X < pBlocks[i].Max.X) ? (float)pBlocks[i].Max.X : max.X;
-					max.Y = (max.Y < pBlocks[i].Max.Y) ? (float)pBlocks[i].Max.Y : max.Y;
-					min.X = (min.X > pBlocks[i].Min.X) ? (float)pBlocks[i].Min.X : min.X;
-					min.Y = (min.Y > pBlocks[i].Min.Y) ? (float)pBlocks[i].Min.Y : min.Y;
+					max.X = (max.X < pBlocks[i].Max.X) ? pBlocks[i].Max.X : max.X;
+					max.Y = (max.Y < pBlocks[i].Max.Y) ? pBlocks[i].Max.Y : max.Y;
+					min.X = (min.X > pBlocks[i].Min.X) ? pBlocks[i].Min.X : min.X;
+					min.Y = (min.Y > pBlocks[i].Min.Y) ? pBlocks[i].Min.Y : min.Y;
 				}
 			}
 

@@ -201,8 +201,6 @@ namespace TELRAVIO.Data.Pattern
         /// <param name="pHeight">‰º∫ÞÉçÇ≥</param>
         public void DrawPatternImage(float pWidth, float pHeight)
         {
-            float aImageWidth = pWidth;
-            float aImageHeight = pHeight;
             float aZoomRate = mZoomRate;
 
             if (this.Width < pWidth || this.Height < pHeight)
@@ -274,7 +272,7 @@ namespace TELRAVIO.Data.Pattern
         private void mPatternInfo_Click(object sender, EventArgs e)
         {
             TELRAVIO.Window.DispDetails aDetailWindow = new TELRAVIO.Window.DispDetails(this);
-            DialogResult diaResult = aDetailWindow.ShowDialog();
+            aDetailWindow.ShowDialog();
         }
         #endregion
 
@@ -1296,7 +1294,7 @@ namespace TELRAVIO.Data.Pattern
                     Array.Clear(temp60_6ByteXYD, 0, temp60_6ByteXYD.Length);
 
                     fs.Seek(64, System.IO.SeekOrigin.Begin);
-                    fs.Read(temp3001, 0, (int)HeadBuf.ushGSize);
+                    fs.Read(temp3001, 0, HeadBuf.ushGSize);
                     fs.Read(temp1002, 0, HeadBuf.ushGADataCount * 2);
                     fs.Read(temp60_6ByteXYD, 0, HeadBuf.ushGADataCount * 6);
                 }
@@ -1335,7 +1333,6 @@ namespace TELRAVIO.Data.Pattern
             GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];
             GARDATIA.StrDll st99;
             st99 = new GARDATIA.StrDll();
-            Byte[] HeadBuf = new Byte[64];
             Byte[] temp3001 = new Byte[1];
 
             GARDATIA.stHead GDatHeadBuf;
@@ -1380,7 +1377,7 @@ namespace TELRAVIO.Data.Pattern
 
                         //Gª¸∞¿€∞ƒÞ…÷È“›É
                         fs.Seek(64, System.IO.SeekOrigin.Begin);
-                        fs.Read(temp3001, 0, (int)(GDatHeadBuf.ushGSize));
+                        fs.Read(temp3001, 0, GDatHeadBuf.ushGSize);
                     }
                     else
                     {
@@ -1603,7 +1600,6 @@ namespace TELRAVIO.Data.Pattern
             GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];//ÛcÛ∞ Ù»‹Vo_
             GARDATIA.StrDll st99;//ÛcÛ∞ Ù»‹Vo_
             st99 = new GARDATIA.StrDll();//ÛcÛ∞ Ù»‹Vo_
-            byte[] HeadBuf = new byte[64];//ÛcÛ∞ Ù»‹Vo_
             long pdwReadSize = 0;//ÛcÛ∞ Ù»‹Vo_
             short dat_syu = 32;//ÛcÛ∞ Ù»‹Vo_
             try
@@ -1885,14 +1881,14 @@ namespace TELRAVIO.Data.Pattern
                             {
                                 if (cellCnt - 1 == i)
                                 {
-                                    gHeadListData[index] = (Byte)(0x01);
-                                    gHeadListData[index + 1] = (Byte)(0x1F);
-                                    gHeadListData[index + 2] = (Byte)(0x00);
-                                    gHeadListData[index + 3] = (Byte)(0x00);
-                                    gHeadListData[index + 4] = (Byte)(0x00);
-                                    gHeadListData[index + 5] = (Byte)(0x00);
-                                    gHeadListData[index + 6] = (Byte)(0x00);
-                                    gHeadListData[index + 7] = (Byte)(0x00);
+                                    gHeadListData[index] = 0x01;
+                                    gHeadListData[index + 1] = 0x1F;
+                                    gHeadListData[index + 2] = 0x00;
+                                    gHeadListData[index + 3] = 0x00;
+                                    gHeadListData[index + 4] = 0x00;
+                                    gHeadListData[index + 5] = 0x00;
+                                    gHeadListData[index + 6] = 0x00;
+                                    gHeadListData[index + 7] = 0x00;
                                 }
                                 else
                                 {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -227,7 +226,6 @@ namespace TELRAVIO.Data.Pattern {
 		/// <param name="sender">イベント発生オブジェクト</param>
 		/// <param name="e">イベント引数</param>
 		protected void mClickMenuDelete_Click(object sender, EventArgs e) {
-			List<string> files = new List<string>();
 
 			Other.Shell32.SHFILEOPSTRUCT fo = new Other.Shell32.SHFILEOPSTRUCT();
 			fo.hwnd = this.Handle;
@@ -269,7 +267,6 @@ namespace TELRAVIO.Data.Pattern {
 		/// <param name="sender">イベント発生オブジェクト</param>
 		/// <param name="e">イベント引数</param>
 		protected void mClickMenuRename_Click(object sender, EventArgs e) {
-			List<string> files = new List<string>();
 			TELRAVIO.Window.ReNameBox reNameBox = new TELRAVIO.Window.ReNameBox(mFullFileName);
 			DialogResult result = reNameBox.ShowDialog();
 

@@ -21,7 +21,7 @@ namespace TELRAVIO.Data.Pattern
         /// <param name="pAngle">角度</param>
         public static float Radians(float pAngle)
         {
-            return (float)((Math.PI * pAngle) / (float)(180));
+            return (float)((Math.PI * pAngle) / 180);
         }
 
         /// <summary>
