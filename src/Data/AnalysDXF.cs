@@ -124,12 +124,12 @@ namespace TELRAVIO.Data
                                     }
                                 }
 
-                                List<DxfBase> blockDate = new List<DxfBase>();
+                                List<DxfBase> blockData = new List<DxfBase>();
 
-                                error = getBlock(mDxfData, ref i, insertLayer, new DxfPoint(0, 0), 0, pResolution, ref blockDate);
+                                error = getBlock(mDxfData, ref i, insertLayer, new DxfPoint(0, 0), 0, pResolution, ref blockData);
                                 if (0 == error)
                                 {
-                                    dxfSortData.AddRange(blockDate);
+                                    dxfSortData.AddRange(blockData);
                                 }
                                 else
                                 {
@@ -194,7 +194,7 @@ namespace TELRAVIO.Data
                     end.X = (float)Math.Round(dxfSD.Ending.X, pDigits);
                     end.Y = (float)Math.Round(dxfSD.Ending.Y, pDigits);
 
-                    var block = new Block(BLD_CU.WorkType.POINT_CONT, 70, blockNum++);
+                    var block = new Block(BLD_CU.WorkType.POINT_CONT, Block.BLOCK_HEIGHT, blockNum++);
                     block.AddData(dxfSD);
                     block.Layer = dxfSD.Layer;
                     blocks.Add(block);
@@ -436,8 +436,8 @@ namespace TELRAVIO.Data
             float xc = 0, yc = 0;
             float xe = 0, ye = 0;
             float ratio = 0;
-            float angle = 0;
-            float unknow = 0;
+            float beginParam = 0;
+            float finishParam = 0;
             string layerName = "";
 
             for (int i = pIndex + 1; i < pDxfdata.Count; i++)
@@ -455,8 +455,8 @@ namespace TELRAVIO.Data
                     case 11: xe = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//終点X座標
                     case 21: ye = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//終点Y座標
                     case 40: ratio = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//比率
-                    case 41: angle = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧始点角度
-                    case 42: unknow = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧終点角度
+                    case 41: beginParam = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧始点角度
+                    case 42: finishParam = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture)); break;//楕円弧終点角度
                     case 9: break;//header
                     default: break;
                 }
@@ -465,7 +465,7 @@ namespace TELRAVIO.Data
             {//上書きするレイヤーがあれば上書き
                 layerName = pLayerName;
             }
-            return new Ellipse(new DxfPoint(xc, yc), new DxfPoint(xe, ye), ratio, angle, unknow, 36, layerName);
+            return new Ellipse(new DxfPoint(xc, yc), new DxfPoint(xe, ye), ratio, beginParam, finishParam, 36, layerName);
             
         }
         /// <summary>
@@ -592,10 +592,10 @@ namespace TELRAVIO.Data
         /// <returns>スプラインデータクラス（ノットが無ければnull）</returns>
         private Spline createSpline(List<DxfData> pDxfdata, ref int pIndex, string pLayerName, DxfPoint pInsert, int pResolution)
         {
-            int control = 0;
-            int order = 0;
-            int node = 0;
-            int point = 0;
+            int flag = 0;
+            int controlPointNum = 0;
+            int knotNum = 0;
+            int fitPointNum = 0;
             List<float> knotList = new List<float>();
             List<DxfPoint> CPoint = new List<DxfPoint>();
             List<DxfPoint> FPoint = new List<DxfPoint>();
@@ -614,11 +614,11 @@ namespace TELRAVIO.Data
                 switch (pDxfdata[i].Group)
                 {
                     case 8: layerName = pDxfdata[i].Value; break;//レイヤー名
-                    case 70: control = Convert.ToInt32(pDxfdata[i].Value); break;//フラグ
+                    case 70: flag = Convert.ToInt32(pDxfdata[i].Value); break;//フラグ
                     case 71: break;//undefined
-                    case 72: node = Convert.ToInt32(pDxfdata[i].Value); break;//ノット点の数
-                    case 73: order = Convert.ToInt32(pDxfdata[i].Value); break;//オーダー点の数
-                    case 74: point = Convert.ToInt32(pDxfdata[i].Value); break;//フィットポイントの数
+                    case 72: knotNum = Convert.ToInt32(pDxfdata[i].Value); break;//ノット点の数
+                    case 73: controlPointNum = Convert.ToInt32(pDxfdata[i].Value); break;//制御点の数
+                    case 74: fitPointNum = Convert.ToInt32(pDxfdata[i].Value); break;//フィットポイントの数
                     case 10: x = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.X); break;//X座標
                     case 20: y = (float)(Convert.ToDouble(pDxfdata[i].Value, CultureInfo.InvariantCulture) + pInsert.Y);
                         CPoint.Add(new DxfPoint(x, y)); x = 0; y = 0; break;//Y座標
@@ -635,23 +635,23 @@ namespace TELRAVIO.Data
                 return null;
             }
             resolution = pResolution * 20;
-            if (10 < node)
+            if (10 < knotNum)
             {
                 resolution = pResolution * 30;
             }
-            if (50 < node)
+            if (50 < knotNum)
             {
                 resolution = pResolution * 50;
             }
-            if (100 < node)
+            if (100 < knotNum)
             {
                 resolution = pResolution * 60;
             }
-            if (150 < node)
+            if (150 < knotNum)
             {
                 resolution = pResolution * 70;
             }
-            if (200 < node)
+            if (200 < knotNum)
             {
                 resolution = pResolution * 90;
             }
@@ -663,7 +663,7 @@ namespace TELRAVIO.Data
             {
                 resolution = pResolution * 50;
             }
-            if (ArcRadiusMax < knotList[knotList.Count - 1])
+            if (1000.0f < knotList[knotList.Count - 1])
             {
                 resolution = pResolution * 60;
             }
@@ -671,7 +671,7 @@ namespace TELRAVIO.Data
             {
                 resolution = pResolution * 70;
             }
-            if (DistanceMax < knotList[knotList.Count - 1])
+            if (2000.0f < knotList[knotList.Count - 1])
             {
                 resolution = pResolution * 90;
             }
@@ -681,7 +681,7 @@ namespace TELRAVIO.Data
                 layerName = pLayerName;
             }
 
-            return new Spline(control, node, order, point, knotList, CPoint, FPoint, resolution, layerName);
+            return new Spline(flag, knotNum, controlPointNum, fitPointNum, knotList, CPoint, FPoint, resolution, layerName);
         }
         #endregion
         #region *** ブロック図形データを変換する ***
@@ -829,11 +829,11 @@ namespace TELRAVIO.Data
                             break;
                         case "INSERT":
                             {// ブロック展開
-                                List<DxfBase> blockDate = new List<DxfBase>();
-                                error = getBlock(pDxfdata, ref i, pLayerName, insert, 0, pResolution, ref blockDate);//回転はこのブロックの最後で行う
+                                List<DxfBase> blockData = new List<DxfBase>();
+                                error = getBlock(pDxfdata, ref i, pLayerName, insert, 0, pResolution, ref blockData);//回転はこのブロックの最後で行う
                                 if (0 == error)
                                 {
-                                    dataList.AddRange(blockDate);
+                                    dataList.AddRange(blockData);
 
                                 }
                                 else
@@ -955,7 +955,7 @@ namespace TELRAVIO.Data
             Polyline polyline = pData as Polyline;
             if (null != polyline) return new Polyline(polyline.PolylineFlag, vertexes(polyline.Vertexes), polyline.Layer);
             Spline spline = (Spline)pData;
-            return new Spline(spline.SplineFlag, spline.NotVectorNum, spline.ControlPointNum, spline.FitPointNum, spline.NotVector,
+            return new Spline(spline.SplineFlag, spline.KnotVectorNum, spline.ControlPointNum, spline.FitPointNum, spline.KnotVector,
                               spline.ControlPoint.ConvertAll(point), spline.FitPoint.ConvertAll(point), spline.Division, spline.Layer);
         }
         #endregion

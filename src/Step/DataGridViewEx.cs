@@ -162,19 +162,19 @@ namespace TELRAVIO.Step
 				row.Cells[mSize.Name].Value		= string.Format("{0}{1}",(int)(finfo.Length/1024),"k");
 				row.Cells[mAuthor.Name].Value	= "";
 
-				FileStream		mFileStream = null;
+				FileStream		fileStream = null;
 				string orgData;
 
 				try
 				{
-					mFileStream		= new FileStream(sFullName, FileMode.Open, FileAccess.Read);
+					fileStream		= new FileStream(sFullName, FileMode.Open, FileAccess.Read);
 					orgData = "";
 					Bitmap bm = null;
-					BinaryReader 	mBinaryReader;
+					BinaryReader 	binaryReader;
 					byte []data;
 
 					// BinaryReader クラス
-					mBinaryReader	= new BinaryReader(mFileStream);
+					binaryReader	= new BinaryReader(fileStream);
 					// byte配列
 					data = new byte[1];
 					switch(sExt)
@@ -189,19 +189,19 @@ namespace TELRAVIO.Step
 							row.Cells[mImage.Name].Value = bm;
 
 							data = new byte[8];
-							mBinaryReader.BaseStream.Position = 10;
-							data = mBinaryReader.ReadBytes(8);
+							binaryReader.BaseStream.Position = 10;
+							data = binaryReader.ReadBytes(8);
 
 							orgData = Encoding.UTF8.GetString(data);
 							row.Cells[mVersion.Name].Value	= orgData;
 
 							data = new byte[4];
-							mBinaryReader.BaseStream.Position = 0;
-							data = mBinaryReader.ReadBytes(4);
+							binaryReader.BaseStream.Position = 0;
+							data = binaryReader.ReadBytes(4);
 
 							orgData = Encoding.UTF8.GetString(data);
 							row.Cells[mModel.Name].Value	= orgData;
-							row.Cells[mAuthor.Name].Value	= getAuthor(mBinaryReader, sExt);
+							row.Cells[mAuthor.Name].Value	= getAuthor(binaryReader, sExt);
 							break;
 
 						// ESET
@@ -214,8 +214,8 @@ namespace TELRAVIO.Step
 							row.Cells[mImage.Name].Value = bm;
 
 							data = new byte[2];
-							mBinaryReader.BaseStream.Position = 8194;
-							data = mBinaryReader.ReadBytes(2);
+							binaryReader.BaseStream.Position = 8194;
+							data = binaryReader.ReadBytes(2);
 
 							int nVer = BitConverter.ToInt16(data, 0);
 
@@ -223,8 +223,8 @@ namespace TELRAVIO.Step
 							row.Cells[mVersion.Name].Value	= orgData;
 
 							data = new byte[4];
-							mBinaryReader.BaseStream.Position = 8200;
-							data = mBinaryReader.ReadBytes(4);
+							binaryReader.BaseStream.Position = 8200;
+							data = binaryReader.ReadBytes(4);
 
 							orgData = Encoding.UTF8.GetString(data);
 							row.Cells[mModel.Name].Value	= orgData;
@@ -241,9 +241,9 @@ namespace TELRAVIO.Step
 							bm.MakeTransparent(Color.Magenta);
 							row.Cells[mImage.Name].Value = bm;
 
-							row.Cells[mVersion.Name].Value		= getStepVer(mBinaryReader);
+							row.Cells[mVersion.Name].Value		= getStepVer(binaryReader);
 							row.Cells[mModel.Name].Value		= "---";
-							row.Cells[mAuthor.Name].Value		= getAuthor(mBinaryReader, sExt);
+							row.Cells[mAuthor.Name].Value		= getAuthor(binaryReader, sExt);
 							break;
 
 						// ESTEP
@@ -255,9 +255,9 @@ namespace TELRAVIO.Step
 							bm.MakeTransparent(Color.Magenta);
 							row.Cells[mImage.Name].Value = bm;
 
-							row.Cells[mVersion.Name].Value		= getStepVer(mBinaryReader);
+							row.Cells[mVersion.Name].Value		= getStepVer(binaryReader);
 							row.Cells[mModel.Name].Value		= "---";
-							row.Cells[mAuthor.Name].Value		= getAuthor(mBinaryReader, sExt);
+							row.Cells[mAuthor.Name].Value		= getAuthor(binaryReader, sExt);
 							break;
 					}
 				}
@@ -266,9 +266,9 @@ namespace TELRAVIO.Step
 
 				}finally
 				{
-					if(null!=mFileStream)
+					if(null!=fileStream)
 					{
-						mFileStream.Close();
+						fileStream.Close();
 					}
 				}
 
@@ -866,7 +866,7 @@ namespace TELRAVIO.Step
 			string	author = "";
 			byte[]  author_bit = new byte[StepLenAuthor];
 			byte[]  angou_data = new byte[StepLenAngo];
-			long	omosa_sta = 0,
+			long	author_sta = 0,
 					angou_sta = 0;
 			
 			// 拡張子によって秘密キーの位置を変える
@@ -874,17 +874,17 @@ namespace TELRAVIO.Step
 			{
 				// GSet
 				case GSetFileExtension:
-					omosa_sta = GSetStartAuthor;
+					author_sta = GSetStartAuthor;
 					angou_sta = GSetStartAngo;
 					break;
 				// GStep
 				case GStepFileExtension:
-					omosa_sta = GStepStartAuthor;
+					author_sta = GStepStartAuthor;
 					angou_sta = GStepStartAngo;
 					break;
 				// EStep
 				case EStepFileExtension:
-					omosa_sta = EStepStartAuthor;
+					author_sta = EStepStartAuthor;
 					angou_sta = EStepStartAngo;
 					break;
 
@@ -894,7 +894,7 @@ namespace TELRAVIO.Step
 			}
 			
 			// stream位置
-			br.BaseStream.Position = omosa_sta;
+			br.BaseStream.Position = author_sta;
 			// 位置でバイト配列を読み込む
 			author_bit = br.ReadBytes(StepLenAuthor);
 			
@@ -976,8 +976,8 @@ namespace TELRAVIO.Step
 		// ファイルを削除する
 		private void deleteFiles(DataGridViewSelectedRowCollection pRows)
 		{
-			List<string> list2 = new List<string>();	// 削除するファイル(FullPath)
-			list2.Clear();
+			List<string> deleteList = new List<string>();	// 削除するファイル(FullPath)
+			deleteList.Clear();
 
 			// 行数分ループして、ファイルリストを作成
 			foreach(DataGridViewRow row in pRows)
@@ -1009,18 +1009,18 @@ namespace TELRAVIO.Step
 																			sName+sExt2);
 				if(null!=clFullName && 0!=clFullName.Count)
 				{
-					list2.Add(clFullName[0]);
+					deleteList.Add(clFullName[0]);
 				}
 				if(null!=clFullName2 && 0!=clFullName2.Count)
 				{
-					list2.Add(clFullName2[0]);
+					deleteList.Add(clFullName2[0]);
 				}
 			}
 
 			// Str作成
 			string strSourcePath = "";	// 削除するファイルの一覧
 			int iCnt = 0;
-			foreach(string s in list2)
+			foreach(string s in deleteList)
 			{
 				strSourcePath = strSourcePath + s + '\0';
 				iCnt++;

@@ -17,7 +17,7 @@ namespace TELRAVIO.Tree
             mType = pType;
         }
 
-        public Boolean IsSubDirectoiesAdded
+        public Boolean IsSubDirectoriesAdded
         {
             get { return mIsSubDirectoriesAdded; }
             set { mIsSubDirectoriesAdded = value; }

@@ -172,11 +172,11 @@ namespace TELRAVIO.Tree
             this.Nodes.Add(node);
 
             // マイコンピュータ
-            int imageIdx = 2;
+            int imageIdx = ImageIndexEx.FolderClose;
             foreach (string nowDrive in drives)
             {
                 DriveInfo di = new DriveInfo(nowDrive);
-                imageIdx = 2;
+                imageIdx = ImageIndexEx.FolderClose;
                 if (di.IsReady)
                 {
                     string[] SplitData = di.Name.Split('\\');
@@ -244,7 +244,7 @@ namespace TELRAVIO.Tree
             TreeNodeCollection parentNodes = this.Nodes;
             foreach (System.Windows.Forms.TreeNode node in parentNodes)
             {
-                findNode = this.nodeSarchFromPath(node, splitData, 1);
+                findNode = this.nodeSearchFromPath(node, splitData, 1);
                 if (null != findNode)
                 {
                     break;
@@ -254,7 +254,7 @@ namespace TELRAVIO.Tree
             return findNode;
         }
 
-        private System.Windows.Forms.TreeNode nodeSarchFromPath(System.Windows.Forms.TreeNode pNode, string[] sSplitData, int pNo)
+        private System.Windows.Forms.TreeNode nodeSearchFromPath(System.Windows.Forms.TreeNode pNode, string[] sSplitData, int pNo)
         {
             System.Windows.Forms.TreeNode findNode = null;
             TreeNodeCollection nodes = pNode.Nodes;
@@ -268,7 +268,7 @@ namespace TELRAVIO.Tree
                     }
                     else
                     {
-                        findNode = this.nodeSarchFromPath(node, sSplitData, pNo + 1);
+                        findNode = this.nodeSearchFromPath(node, sSplitData, pNo + 1);
                         break;
                     }
                 }
@@ -682,7 +682,7 @@ namespace TELRAVIO.Tree
         {
             if (!blAdd)
             {
-                if (pParent.IsSubDirectoiesAdded)
+                if (pParent.IsSubDirectoriesAdded)
                 {
                     return;
                 }
@@ -717,7 +717,7 @@ namespace TELRAVIO.Tree
                 tn.ContextMenuStrip = this.makeRClickMenu();
                 pParent.Nodes.Add(tn);
             }
-            pParent.IsSubDirectoiesAdded = true;
+            pParent.IsSubDirectoriesAdded = true;
         }
 
         private List<string> getSubDirectories(string pPath)

@@ -48,7 +48,7 @@ namespace TELRAVIO.Tests
                 {
                     Ui.SelectFolder(main, folder);
                     PatternBlock block = Ui.Find<PatternBlock>(main).Single();
-                    Assert.Equal("150", block.mPattenNo);
+                    Assert.Equal("150", block.mPatternNo);
 
                     Ui.WithDialogs(Ui.MenuItem(block, Resources.Text_PatternDispToolChip_Rename).PerformClick,
                                    dialog => Ui.Answer(dialog, "PATC.160"));
@@ -56,7 +56,7 @@ namespace TELRAVIO.Tests
                     Assert.Equal(new[] { "160_PATC.txt", "PATC.160" }, Ui.Files(folder));
                     Assert.Equal("note of A", File.ReadAllText(Path.Combine(folder, "160_PATC.txt")));
                     block = Ui.Find<PatternBlock>(main).Single();
-                    Assert.Equal(new[] { "PATC.160", "160" }, new[] { block.mFullFileName, block.mPattenNo });
+                    Assert.Equal(new[] { "PATC.160", "160" }, new[] { block.mFullFileName, block.mPatternNo });
                     Assert.Contains("note of A", Ui.Find<Label>(block).Select(l => l.Text));
                 }
             }

@@ -573,13 +573,13 @@ namespace TELRAVIO.Data.Dxf
                 {
                     Spline wSpline = (Spline)wData;
 
-                    List<float> wNotVector = new List<float>();
+                    List<float> wKnotVector = new List<float>();
 
-                    foreach (float wNot in wSpline.NotVector)
+                    foreach (float wKnot in wSpline.KnotVector)
                     {
-                        float wVector = wNot;
+                        float wVector = wKnot;
 
-                        wNotVector.Add(wVector);
+                        wKnotVector.Add(wVector);
                     }
 
                     List<DxfPoint> wControlPoint = new List<DxfPoint>();
@@ -597,8 +597,8 @@ namespace TELRAVIO.Data.Dxf
                     }
 
                     data = new Spline(
-                        wSpline.SplineFlag, wSpline.NotVectorNum, wSpline.ControlPointNum,
-                        wSpline.FitPointNum, wNotVector, wControlPoint, wFitPoint, wSpline.Division, wData.Layer);
+                        wSpline.SplineFlag, wSpline.KnotVectorNum, wSpline.ControlPointNum,
+                        wSpline.FitPointNum, wKnotVector, wControlPoint, wFitPoint, wSpline.Division, wData.Layer);
                 }
 
                 data.IsReversal = wData.IsReversal;

@@ -169,7 +169,7 @@ namespace TELRAVIO.Data.Dxf
             DxfPoint Vertex = new DxfPoint();
 
             double theta = 0;
-            double sita_haba = 0;
+            double halfChord = 0;
             double r = 0;
             double wR = 0;
             double wB = 0;
@@ -179,13 +179,13 @@ namespace TELRAVIO.Data.Dxf
             theta = 4.0F * Math.Atan(bulging);              // 中心角を計算
             wS = (after.X - before.X);
             wT = (after.Y - before.Y);
-            sita_haba = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
-            r = Math.Abs(sita_haba / Math.Sin(theta / 2.0F));  // 半径を求める
+            halfChord = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
+            r = Math.Abs(halfChord / Math.Sin(theta / 2.0F));  // 半径を求める
 
             Center.X = (after.X + before.X) / 2;
             Center.Y = (after.Y + before.Y) / 2;            // 弦の中点座標を求める
 
-            wR = Math.Sqrt(r * r - sita_haba * sita_haba);
+            wR = Math.Sqrt(r * r - halfChord * halfChord);
             wB = r - wR;
 
             wVector.X = Center.X - before.X;
@@ -193,13 +193,13 @@ namespace TELRAVIO.Data.Dxf
 
             if (Math.Abs(theta) <= Math.PI)
             {
-                Vertex.X = (float)(wB / sita_haba * (bulging / Math.Abs(bulging) * wVector.Y));
-                Vertex.Y = (float)(wB / sita_haba * (-bulging / Math.Abs(bulging) * wVector.X));
+                Vertex.X = (float)(wB / halfChord * (bulging / Math.Abs(bulging) * wVector.Y));
+                Vertex.Y = (float)(wB / halfChord * (-bulging / Math.Abs(bulging) * wVector.X));
             }
             else
             {
-                Vertex.X = (float)((2.0F * r - wB) / sita_haba * (bulging / Math.Abs(bulging) * wVector.Y));
-                Vertex.Y = (float)((2.0F * r - wB) / sita_haba * (-bulging / Math.Abs(bulging) * wVector.X));
+                Vertex.X = (float)((2.0F * r - wB) / halfChord * (bulging / Math.Abs(bulging) * wVector.Y));
+                Vertex.Y = (float)((2.0F * r - wB) / halfChord * (-bulging / Math.Abs(bulging) * wVector.X));
             }
 
             return new DxfPoint() { X = Center.X + Vertex.X, Y = Center.Y + Vertex.Y };
@@ -219,7 +219,7 @@ namespace TELRAVIO.Data.Dxf
             DxfPoint xVertex = new DxfPoint();
 
             double theta = 0;
-            double sita_haba = 0;
+            double halfChord = 0;
             double r = 0;
             double wR = 0;
             double wB = 0;
@@ -229,13 +229,13 @@ namespace TELRAVIO.Data.Dxf
             theta = 4.0F * Math.Atan(bulging);              // 中心角を計算
             wS = (after.X - before.X);
             wT = (after.Y - before.Y);
-            sita_haba = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
-            r = Math.Abs(sita_haba / Math.Sin(theta / 2.0F));  // 半径を求める
+            halfChord = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
+            r = Math.Abs(halfChord / Math.Sin(theta / 2.0F));  // 半径を求める
 
             Center.X = (after.X + before.X) / 2;
             Center.Y = (after.Y + before.Y) / 2;            // 弦の中点座標を求める
 
-            wR = Math.Sqrt(r * r - sita_haba * sita_haba);
+            wR = Math.Sqrt(r * r - halfChord * halfChord);
             wB = r - wR;
 
             wVector.X = Center.X - before.X;
@@ -243,13 +243,13 @@ namespace TELRAVIO.Data.Dxf
 
             if (Math.Abs(theta) <= Math.PI)
             {
-                xVertex.X = (float)(wR / sita_haba * (-bulging / Math.Abs(bulging) * wVector.Y));
-                xVertex.Y = (float)(wR / sita_haba * (bulging / Math.Abs(bulging) * wVector.X));
+                xVertex.X = (float)(wR / halfChord * (-bulging / Math.Abs(bulging) * wVector.Y));
+                xVertex.Y = (float)(wR / halfChord * (bulging / Math.Abs(bulging) * wVector.X));
             }
             else
             {
-                xVertex.X = (float)(wR / sita_haba * (bulging / Math.Abs(bulging) * wVector.Y));
-                xVertex.Y = (float)(wR / sita_haba * (-bulging / Math.Abs(bulging) * wVector.X));
+                xVertex.X = (float)(wR / halfChord * (bulging / Math.Abs(bulging) * wVector.Y));
+                xVertex.Y = (float)(wR / halfChord * (-bulging / Math.Abs(bulging) * wVector.X));
             }
 
             return new DxfPoint() { X = Center.X + xVertex.X, Y = Center.Y + xVertex.Y };
@@ -265,7 +265,7 @@ namespace TELRAVIO.Data.Dxf
         protected float makeArcRadius(DxfPoint after, DxfPoint before, float bulging)
         {
             double theta = 0;
-            double sita_haba = 0;  // 弦の長さの半分
+            double halfChord = 0;  // 弦の長さの半分
             float r = 0;
 
             double wS = 0;
@@ -276,8 +276,8 @@ namespace TELRAVIO.Data.Dxf
             wS = (after.X - before.X);
             wT = (after.Y - before.Y);
 
-            sita_haba = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
-            r = (float)Math.Abs(sita_haba / Math.Sin(theta / 2.0F));  // 半径を求める
+            halfChord = Math.Sqrt(wS * wS + wT * wT) / 2.0F;    // 弦の長さを計算
+            r = (float)Math.Abs(halfChord / Math.Sin(theta / 2.0F));  // 半径を求める
 
             return r;
         }

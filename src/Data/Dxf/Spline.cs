@@ -10,13 +10,13 @@ namespace TELRAVIO.Data.Dxf {
 		/// <summary>Spline Flag</summary>
 		private int mSplineFlag;
 		/// <summary>Knot count</summary>
-		private int mNotVectorNum;
+		private int mKnotVectorNum;
 		/// <summary>Control Point Count</summary>
 		private int mControlPointNum;
 		/// <summary>Fit Number</summary>
 		private int mFitPointNum;
 		/// <summary>Knot vector</summary>
-		private List<float> mNotVector;
+		private List<float> mKnotVector;
 		/// <summary>Control Point</summary>
 		private List<DxfPoint> mControlPoint;
 		/// <summary>Fit Point List</summary>
@@ -28,26 +28,26 @@ namespace TELRAVIO.Data.Dxf {
 		// ________________________ Constructor ________________________
 		/// <summary>Constructor</summary>
 		/// <param name="pSplineFlag">Spline Flag</param>
-		/// <param name="pNotVectorNum">Knot count</param>
+		/// <param name="pKnotVectorNum">Knot count</param>
 		/// <param name="pControlPointNum">Control Point Count</param>
 		/// <param name="pFitPointNum">Fit Number</param>
-		/// <param name="pNotVector">Knot vector</param>
+		/// <param name="pKnotVector">Knot vector</param>
 		/// <param name="pControlPoint">Control Point</param>
 		/// <param name="pFitPoint">Fit Point List</param>
 		/// <param name="pDivision">Number of divisions</param>
 		/// <param name="pLayer">Layer</param>
-		public Spline(int pSplineFlag, int pNotVectorNum, int pControlPointNum, int pFitPointNum, List<float> pNotVector, List<DxfPoint> pControlPoint, List<DxfPoint> pFitPoint, int pDivision, string pLayer) :
+		public Spline(int pSplineFlag, int pKnotVectorNum, int pControlPointNum, int pFitPointNum, List<float> pKnotVector, List<DxfPoint> pControlPoint, List<DxfPoint> pFitPoint, int pDivision, string pLayer) :
 		base()
 		{
 			mSplineFlag = pSplineFlag;
-			mNotVectorNum = pNotVectorNum;
+			mKnotVectorNum = pKnotVectorNum;
 			mControlPointNum = pControlPointNum;
 			mFitPointNum = pFitPointNum;
-			mNotVector = pNotVector;
+			mKnotVector = pKnotVector;
 			
 			// Round Off Knot Vectors
-			for (int i = 0; i < mNotVector.Count; i++) {
-				mNotVector[i] = (float)Math.Round(mNotVector[i], 4);
+			for (int i = 0; i < mKnotVector.Count; i++) {
+				mKnotVector[i] = (float)Math.Round(mKnotVector[i], 4);
 			}
 			mControlPoint = pControlPoint;
 			mFitPoint = pFitPoint;
@@ -77,13 +77,13 @@ namespace TELRAVIO.Data.Dxf {
 		/// <summary>Spline Flag</summary>
 		public int SplineFlag { get { return mSplineFlag; } }
 		/// <summary>Knot count</summary>
-		public int NotVectorNum { get { return mNotVectorNum; } }
+		public int KnotVectorNum { get { return mKnotVectorNum; } }
 		/// <summary>Control Point Count</summary>
 		public int ControlPointNum { get { return mControlPointNum; } }
 		/// <summary>Fit Number</summary>
 		public int FitPointNum { get { return mFitPointNum; } }
 		/// <summary>Knot vector</summary>
-		public List<float> NotVector { get { return mNotVector; } }
+		public List<float> KnotVector { get { return mKnotVector; } }
 		/// <summary>Control Point</summary>
 		public List<DxfPoint> ControlPoint { get { return mControlPoint; } }
 		/// <summary>Fit Point List</summary>
@@ -101,30 +101,30 @@ namespace TELRAVIO.Data.Dxf {
 			DxfPoint vPoints;
 			
 			bool vIsUniformed = false;
-			vIsUniformed = checkUniformed(mNotVector);
+			vIsUniformed = checkUniformed(mKnotVector);
 			
 			// Uniform nodes
-			if (4 == mNotVectorNum - mControlPointNum && !vIsUniformed) {
-				vBeginParam = mNotVector[0];
-				vDif = (mNotVector[mNotVector.Count - 1] - mNotVector[0]) / mDivision;
+			if (4 == mKnotVectorNum - mControlPointNum && !vIsUniformed) {
+				vBeginParam = mKnotVector[0];
+				vDif = (mKnotVector[mKnotVector.Count - 1] - mKnotVector[0]) / mDivision;
 				for (int j = 0; j <= mDivision; j++) {
 					bool vIsNotZero = false;
 					for (i = 0; i < mControlPoint.Count; i++) {
-						if (0.0f != SplineBase(i, 1, vBeginParam, mNotVector)) {
+						if (0.0f != SplineBase(i, 1, vBeginParam, mKnotVector)) {
 							vIsNotZero = true;
 							break;
 						}
 					}
 					
 					if (vIsNotZero) {
-						vX1 = SplineBase(i - 3, 4, vBeginParam, mNotVector) * mControlPoint[i - 3].X;
-						vY1 = SplineBase(i - 3, 4, vBeginParam, mNotVector) * mControlPoint[i - 3].Y;
-						vX2 = SplineBase(i - 2, 4, vBeginParam, mNotVector) * mControlPoint[i - 2].X;
-						vY2 = SplineBase(i - 2, 4, vBeginParam, mNotVector) * mControlPoint[i - 2].Y;
-						vX3 = SplineBase(i - 1, 4, vBeginParam, mNotVector) * mControlPoint[i - 1].X;
-						vY3 = SplineBase(i - 1, 4, vBeginParam, mNotVector) * mControlPoint[i - 1].Y;
-						vX4 = SplineBase(i, 4, vBeginParam, mNotVector) * mControlPoint[i].X;
-						vY4 = SplineBase(i, 4, vBeginParam, mNotVector) * mControlPoint[i].Y;
+						vX1 = SplineBase(i - 3, 4, vBeginParam, mKnotVector) * mControlPoint[i - 3].X;
+						vY1 = SplineBase(i - 3, 4, vBeginParam, mKnotVector) * mControlPoint[i - 3].Y;
+						vX2 = SplineBase(i - 2, 4, vBeginParam, mKnotVector) * mControlPoint[i - 2].X;
+						vY2 = SplineBase(i - 2, 4, vBeginParam, mKnotVector) * mControlPoint[i - 2].Y;
+						vX3 = SplineBase(i - 1, 4, vBeginParam, mKnotVector) * mControlPoint[i - 1].X;
+						vY3 = SplineBase(i - 1, 4, vBeginParam, mKnotVector) * mControlPoint[i - 1].Y;
+						vX4 = SplineBase(i, 4, vBeginParam, mKnotVector) * mControlPoint[i].X;
+						vY4 = SplineBase(i, 4, vBeginParam, mKnotVector) * mControlPoint[i].Y;
 						vPoints = new DxfPoint(vX1 + vX2 + vX3 + vX4, vY1 + vY2 + vY3 + vY4);
 						mVertexes.Add(vPoints);
 					}
@@ -132,7 +132,7 @@ namespace TELRAVIO.Data.Dxf {
 					int valForCut = (int)((vBeginParam + vDif) * 10000);
 					vBeginParam = valForCut / 10000f;
 				}
-			} else if (4 == mNotVectorNum - mControlPointNum && vIsUniformed) { // Non-uniform Knot Spline
+			} else if (4 == mKnotVectorNum - mControlPointNum && vIsUniformed) { // Non-uniform Knot Spline
 				for (i = 0; i < mControlPointNum - 2; i += 3) {
 					for (float j = 0.0f; j < 1.0f; j += 0.1f) {
 						vX1 = (float)(Math.Pow(1 - j, 3) * mControlPoint[i].X);
@@ -161,10 +161,10 @@ namespace TELRAVIO.Data.Dxf {
 				mVertexes.Add(vPoints);
 			} else {
 				List<float> vNVect = new List<float>();
-				float vX = 0 - mNotVector[0];
+				float vX = 0 - mKnotVector[0];
 
-				for (i = 0; i < mNotVector.Count; i++) {
-					vNVect.Add(mNotVector[i] + vX);
+				for (i = 0; i < mKnotVector.Count; i++) {
+					vNVect.Add(mKnotVector[i] + vX);
 				}
 				for (i = 0; i < vNVect.Count; i++) {
 					vNVect[i] = vNVect[i] / vNVect[vNVect.Count - 1];
@@ -194,20 +194,20 @@ namespace TELRAVIO.Data.Dxf {
 		}
 
 		/// <summary>knot vector check</summary>
-		private bool checkUniformed(List<float> pNotVector) {
+		private bool checkUniformed(List<float> pKnotVector) {
 			int i = 0;
 			// Determine the first four knots of a nonuniform Nth
-			if (pNotVector[i] != pNotVector[i + 1] || pNotVector[i + 1] != pNotVector[i + 2] || pNotVector[i + 2] != pNotVector[i + 3]) {
+			if (pKnotVector[i] != pKnotVector[i + 1] || pKnotVector[i + 1] != pKnotVector[i + 2] || pKnotVector[i + 2] != pKnotVector[i + 3]) {
 				return false;
 			} else { // Determine 4 knots or later and (Number of knot vectors - 4)
-				for (i = 4; i <= pNotVector.Count - 7; i += 3) {
-					if (pNotVector[i] != pNotVector[i + 1] || pNotVector[i + 1] != pNotVector[i + 2]) {
+				for (i = 4; i <= pKnotVector.Count - 7; i += 3) {
+					if (pKnotVector[i] != pKnotVector[i + 1] || pKnotVector[i + 1] != pKnotVector[i + 2]) {
 						return false;
 					}
 				}
 				
 				//Knot vector end four check
-				if (pNotVector[i] != pNotVector[i + 1] || pNotVector[i + 1] != pNotVector[i + 2] || pNotVector[i + 2] != pNotVector[i + 3]) {
+				if (pKnotVector[i] != pKnotVector[i + 1] || pKnotVector[i + 1] != pKnotVector[i + 2] || pKnotVector[i + 2] != pKnotVector[i + 3]) {
 					return false;
 				} else {
 					return true;

@@ -60,7 +60,7 @@ namespace TELRAVIO.Data.Pattern
         private bool mIsActive;
         private bool mIsBoxed;
         private PatternDataType mPatDataType;
-        public string mPattenNo;
+        public string mPatternNo;
         public string mPatternName;
         public string mTotalStitches;
         public string mActualStitches;
@@ -565,7 +565,7 @@ namespace TELRAVIO.Data.Pattern
             PointF aProcessPoint;
             PointF aCenterPoint;
             PointF aHPPoint = new PointF();
-            NeedlePoint aNeedleRenge = new NeedlePoint();
+            NeedlePoint aNeedleRange = new NeedlePoint();
             int bFirstSewindex = 0;
 
             List<PointF> bDrawPointer = new List<PointF>();
@@ -617,17 +617,17 @@ namespace TELRAVIO.Data.Pattern
             int i = 1;
             for (; i < mBADataCount; i++)
             {
-                NeedlePoint aDrawNeeple = new NeedlePoint();
-                aDrawNeeple.Rect = new RectangleF();
+                NeedlePoint aDrawNeedle = new NeedlePoint();
+                aDrawNeedle.Rect = new RectangleF();
 
                 //∂∑›“°ÅÀ¡«
                 if (0 < (mGATaioDatas[i - 1] & 0xC000))
                 {
-                    aDrawNeeple.IsTacking = true;
+                    aDrawNeedle.IsTacking = true;
                 }
                 else
                 {
-                    aDrawNeeple.IsTacking = false;
+                    aDrawNeedle.IsTacking = false;
                 }
 
                 switch (mGADatas[i - 1].Control & 0x1F)
@@ -647,7 +647,7 @@ namespace TELRAVIO.Data.Pattern
 
                                 //zoom
                                 bDrawPointer.Add(new PointF((bDrawPointer[0].X + bDrawReference.X * pZoomRate), (bDrawPointer[0].Y - (bDrawReference.Y * pZoomRate))));
-                                bNeedle.Add(aDrawNeeple);
+                                bNeedle.Add(aDrawNeedle);
                                 bLineType.Add(true);
                             }
                             break;
@@ -671,7 +671,7 @@ namespace TELRAVIO.Data.Pattern
 
                                 //zoom
                                 bDrawPointer.Add(new PointF((bDrawPointer[0].X + bDrawReference.X * pZoomRate), (bDrawPointer[0].Y - (bDrawReference.Y * pZoomRate))));
-                                bNeedle.Add(aDrawNeeple);
+                                bNeedle.Add(aDrawNeedle);
                                 bLineType.Add(false);
                             }
                             break;
@@ -685,7 +685,7 @@ namespace TELRAVIO.Data.Pattern
                             {
                                 //“›Ã‚›ƒﬁæﬂƒÿ…€⁄
                                 bDrawPointer.Add(new PointF(bDrawPointer[bDrawPointer.Count - 1].X, bDrawPointer[bDrawPointer.Count - 1].Y));
-                                bNeedle.Add(aDrawNeeple);
+                                bNeedle.Add(aDrawNeedle);
                                 bLineType.Add(false);
                             }
                             break;
@@ -710,14 +710,14 @@ namespace TELRAVIO.Data.Pattern
                 aDrawPatterns[i] = bDrawPointer[i];
 
                 //◊ÿœæ«∏ﬁÃÞ√◊ÿöæ≤ΩﬁºÆ›ºÿÃﬁ€òç
-                aNeedleRenge = bNeedle[i];
-                RectangleF aNeedleRect = aNeedleRenge.Rect;
+                aNeedleRange = bNeedle[i];
+                RectangleF aNeedleRect = aNeedleRange.Rect;
                 aNeedleRect.X = aDrawPatterns[i].X - (bNeedleSize) / 2;
                 aNeedleRect.Y = aDrawPatterns[i].Y - (bNeedleSize) / 2;
                 aNeedleRect.Width = bNeedleSize;
                 aNeedleRect.Height = bNeedleSize;
-                aNeedleRenge.Rect = aNeedleRect;
-                bNeedle[i] = aNeedleRenge;
+                aNeedleRange.Rect = aNeedleRect;
+                bNeedle[i] = aNeedleRange;
             }
             for (i = 0; i < mNeedles.Length; i++)
             {
@@ -1234,7 +1234,7 @@ namespace TELRAVIO.Data.Pattern
                 mCTitleSewingNo.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_ActualStitches;
                 mCTitleNote.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_Note;
 
-                mCPatternNo.Text = mPattenNo = Convert.ToString(patternNo);
+                mCPatternNo.Text = mPatternNo = Convert.ToString(patternNo);
 
                 //Æ›œ∞≤¿ﬁ÷∏≥Åõƒﬂ≤π∏Þæ◊∞ƒﬁ®›Ãﬁ®›ÃµºÆ›◊≥≤ÿΩﬁºÆ›
                 if (!("BA" == mType || "A" == mType))
@@ -1269,9 +1269,9 @@ namespace TELRAVIO.Data.Pattern
         {
             Int32 iRet = 0;
             gad = new GARDATIA.GAData[20000];
-            Byte[] temp3001 = new Byte[1];
-            Byte[] temp1002 = new Byte[1];
-            Byte[] temp60_6ByteXYD = new Byte[1];
+            Byte[] gDataBytes = new Byte[1];
+            Byte[] taioDataBytes = new Byte[1];
+            Byte[] gaDataBytes = new Byte[1];
             GARDATIA.stHead HeadBuf;
             System.IO.FileStream fs = new System.IO.FileStream(pFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             try
@@ -1285,18 +1285,18 @@ namespace TELRAVIO.Data.Pattern
                 int GDataSize = 64 + (HeadBuf.ushGSize + (int)(HeadBuf.uinGADataSize / 6) * 2 + (int)HeadBuf.uinGADataSize);
                 if (fs.Length == GDataSize)
                 {
-                    temp3001        = new Byte[HeadBuf.ushGSize];
-                    temp1002        = new Byte[2 * HeadBuf.ushGADataCount];
-                    temp60_6ByteXYD = new Byte[6 * HeadBuf.ushGADataCount];
+                    gDataBytes    = new Byte[HeadBuf.ushGSize];
+                    taioDataBytes = new Byte[2 * HeadBuf.ushGADataCount];
+                    gaDataBytes   = new Byte[6 * HeadBuf.ushGADataCount];
 
-                    Array.Clear(temp3001       , 0, temp3001.Length);
-                    Array.Clear(temp1002       , 0, temp1002.Length);
-                    Array.Clear(temp60_6ByteXYD, 0, temp60_6ByteXYD.Length);
+                    Array.Clear(gDataBytes   , 0, gDataBytes.Length);
+                    Array.Clear(taioDataBytes, 0, taioDataBytes.Length);
+                    Array.Clear(gaDataBytes  , 0, gaDataBytes.Length);
 
                     fs.Seek(64, System.IO.SeekOrigin.Begin);
-                    fs.Read(temp3001, 0, HeadBuf.ushGSize);
-                    fs.Read(temp1002, 0, HeadBuf.ushGADataCount * 2);
-                    fs.Read(temp60_6ByteXYD, 0, HeadBuf.ushGADataCount * 6);
+                    fs.Read(gDataBytes, 0, HeadBuf.ushGSize);
+                    fs.Read(taioDataBytes, 0, HeadBuf.ushGADataCount * 2);
+                    fs.Read(gaDataBytes, 0, HeadBuf.ushGADataCount * 6);
                 }
                 else
                 {
@@ -1311,13 +1311,13 @@ namespace TELRAVIO.Data.Pattern
             {
                 fs.Close();
             }
-            for (int i = 0; i < temp60_6ByteXYD.Length / 6; i++)
+            for (int i = 0; i < gaDataBytes.Length / 6; i++)
             {
-                gad[i].Control = temp60_6ByteXYD[i * 6];
-                gad[i].ZPos = temp60_6ByteXYD[i * 6 + 1];
-                Byte[] ary = new Byte[2] { temp60_6ByteXYD[i * 6 + 3], temp60_6ByteXYD[i * 6 + 2] };
+                gad[i].Control = gaDataBytes[i * 6];
+                gad[i].ZPos = gaDataBytes[i * 6 + 1];
+                Byte[] ary = new Byte[2] { gaDataBytes[i * 6 + 3], gaDataBytes[i * 6 + 2] };
                 gad[i].XPos = BitConverter.ToInt16(ary, 0);
-                ary = new Byte[2] { temp60_6ByteXYD[i * 6 + 5], temp60_6ByteXYD[i * 6 + 4] };
+                ary = new Byte[2] { gaDataBytes[i * 6 + 5], gaDataBytes[i * 6 + 4] };
                 gad[i].YPos = BitConverter.ToInt16(ary, 0);
             }
             return iRet;
@@ -1331,9 +1331,9 @@ namespace TELRAVIO.Data.Pattern
             short[] ushGATaioDatas = new short[20000];
             GARDATIA.GData[] gdat = new GARDATIA.GData[5000];
             GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];
-            GARDATIA.StrDll st99;
-            st99 = new GARDATIA.StrDll();
-            Byte[] temp3001 = new Byte[1];
+            GARDATIA.StrDll strDll;
+            strDll = new GARDATIA.StrDll();
+            Byte[] gDataBytes = new Byte[1];
 
             GARDATIA.stHead GDatHeadBuf;
 
@@ -1371,13 +1371,13 @@ namespace TELRAVIO.Data.Pattern
                     int GDataSize = 64 + (GDatHeadBuf.ushGSize + (int)(GDatHeadBuf.uinGADataSize / 6) * 2 + (int)GDatHeadBuf.uinGADataSize);
                     if (fs.Length == GDataSize)
                     {
-                        temp3001 = new Byte[GDatHeadBuf.ushGSize];
+                        gDataBytes = new Byte[GDatHeadBuf.ushGSize];
 
-                        Array.Clear(temp3001, 0, temp3001.Length);
+                        Array.Clear(gDataBytes, 0, gDataBytes.Length);
 
                         //Gª¸∞¿€∞ƒÞ…÷È“›É
                         fs.Seek(64, System.IO.SeekOrigin.Begin);
-                        fs.Read(temp3001, 0, GDatHeadBuf.ushGSize);
+                        fs.Read(gDataBytes, 0, GDatHeadBuf.ushGSize);
                     }
                     else
                     {
@@ -1393,7 +1393,7 @@ namespace TELRAVIO.Data.Pattern
                 if (0 == iRet)
                 {
                     //Ã®≤›œÆéﬁ╩›ƒ¿œºﬁØƒﬁºÆﬁ›
-                    gBufToGdata(temp3001, ref gdat, 5000);
+                    gBufToGdata(gDataBytes, ref gdat, 5000);
 
                     Byte[] VersionCHK;
                     VersionCHK = new Byte[] { (Byte)"X120"[0], 
@@ -1401,7 +1401,7 @@ namespace TELRAVIO.Data.Pattern
                                               (Byte)"X120"[2], 
                                               (Byte)"X120"[3] };
 
-                    short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref st99, VersionCHK);
+                    short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
                     if (bret != 0)
                     {
@@ -1422,9 +1422,9 @@ namespace TELRAVIO.Data.Pattern
                     if (0 == iRet)
                     {
                         //≤›ﬁÙ’∏∞›ŸÙ
-                        dCount = st99.B_DATA_CNT * 8;
+                        dCount = strDll.B_DATA_CNT * 8;
                         mGDataSize = dCount.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
-                        dCount = st99.TECADD * 6;
+                        dCount = strDll.TECADD * 6;
                         mADataSize = dCount.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
                     }
                     else
@@ -1450,8 +1450,8 @@ namespace TELRAVIO.Data.Pattern
             short[] ushGATaioDatas = new short[20000];
             GARDATIA.GData[] gdat = new GARDATIA.GData[5000];
             GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];
-            GARDATIA.StrDll st99;
-            st99 = new GARDATIA.StrDll();
+            GARDATIA.StrDll strDll;
+            strDll = new GARDATIA.StrDll();
             byte[] HeadBuf = new byte[64];
             long pdwReadSize = 0;
             //pd_chk_dat_kaishuƒƒ\ÉbÉhÇ™Ç¬Ç≠ÇÈ
@@ -1478,7 +1478,7 @@ namespace TELRAVIO.Data.Pattern
             if (0 == iRet)
             {
                 //¡ÿ€ðÕΩﬁ≤ºÆ◊ÿ◊€
-                stEDataHead EDataHeaderBuff = eDaraHeadGet(fs);
+                stEDataHead EDataHeaderBuff = eDataHeadGet(fs);
                 mTableNo = (EDataHeaderBuff.shtTableNo + 1).ToString();
 
                 //Êó≤µÉTÉCÉYÇä‹ÇﬁÉoÉCÉgêî
@@ -1515,7 +1515,7 @@ namespace TELRAVIO.Data.Pattern
                     mDataVer = System.Text.Encoding.ASCII.GetString(eaVer);
 
                     readText.CopyTo(bBATempBuff, 0);
-                    iRet = TELRAVIO.GARDATIA.Gardatia32.pd_bb2gg_byte(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref st99, ref HeadBuf[0], ref bBATempBuff[0], ref pdwReadSize);
+                    iRet = TELRAVIO.GARDATIA.Gardatia32.pd_bb2gg_byte(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, ref HeadBuf[0], ref bBATempBuff[0], ref pdwReadSize);
                     if (0 == iRet)
                     {
                         Array.Resize(ref readText, (int)pdwReadSize);
@@ -1543,7 +1543,7 @@ namespace TELRAVIO.Data.Pattern
                                                           (Byte)"X120"[2], 
                                                           (Byte)"X120"[3] };
 
-                                short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref st99, VersionCHK);
+                                short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
                                 if (bret != 0)
                                 {
@@ -1564,9 +1564,9 @@ namespace TELRAVIO.Data.Pattern
                                     //(≤›ﬁÙ€ª≤ºÆ›…÷È“›Ñ[BYTE]
                                     //ixÃﬁ€í[BYTE])
                                     int DataSize;
-                                    DataSize = st99.B_DATA_CNT * 8;
+                                    DataSize = strDll.B_DATA_CNT * 8;
                                     mGDataSize = DataSize.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
-                                    DataSize = st99.TECADD * 4;
+                                    DataSize = strDll.TECADD * 4;
                                     mADataSize = DataSize.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
                                 }
                             }
@@ -1598,8 +1598,8 @@ namespace TELRAVIO.Data.Pattern
             short[] ushGATaioDatas = new short[20000];//ÛcÛ∞ Ù»‹Vo_
             GARDATIA.GData[] gdat = new GARDATIA.GData[5000];//ÛcÛ∞ Ù»‹Vo_
             GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.StrDll st99;//ÛcÛ∞ Ù»‹Vo_
-            st99 = new GARDATIA.StrDll();//ÛcÛ∞ Ù»‹Vo_
+            GARDATIA.StrDll strDll;//ÛcÛ∞ Ù»‹Vo_
+            strDll = new GARDATIA.StrDll();//ÛcÛ∞ Ù»‹Vo_
             long pdwReadSize = 0;//ÛcÛ∞ Ù»‹Vo_
             short dat_syu = 32;//ÛcÛ∞ Ù»‹Vo_
             try
@@ -1637,7 +1637,7 @@ namespace TELRAVIO.Data.Pattern
                 if (0 == iRet)
                 {
                     readText.CopyTo(bBATempBuff, 0);
-                    st99.TECADD = (short)(readCount / 4);
+                    strDll.TECADD = (short)(readCount / 4);
 
                     if (PatternDataType.AData == pType)
                     {
@@ -1650,7 +1650,7 @@ namespace TELRAVIO.Data.Pattern
                         dat_syu = 32;
                     }
 
-                    iRet = TELRAVIO.GARDATIA.Gardatia32.pgx_aa_ba2gg(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref st99, ref bBATempBuff[0], dat_syu, ref pdwReadSize);
+                    iRet = TELRAVIO.GARDATIA.Gardatia32.pgx_aa_ba2gg(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, ref bBATempBuff[0], dat_syu, ref pdwReadSize);
 
                     if (0 == iRet)
                     {
@@ -1678,7 +1678,7 @@ namespace TELRAVIO.Data.Pattern
                                                       (Byte)"X120"[2], 
                                                       (Byte)"X120"[3] };
 
-                            short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref st99, VersionCHK);
+                            short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
                             if (bret != 0)
                             {
@@ -1946,7 +1946,7 @@ namespace TELRAVIO.Data.Pattern
             return pHead;
         }
 
-        private stEDataHead eDaraHeadGet(System.IO.FileStream fs)
+        private stEDataHead eDataHeadGet(System.IO.FileStream fs)
         {
             System.IO.BinaryReader br = new System.IO.BinaryReader(fs);
 

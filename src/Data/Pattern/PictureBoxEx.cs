@@ -33,7 +33,7 @@ namespace TELRAVIO.Data.Pattern
         /// <summary>
         /// サムネイルのラベル構成領域
         /// </summary>
-        public const int THUMNAIL_LABEL_HEIGHT = 150;
+        public const int THUMBNAIL_LABEL_HEIGHT = 150;
 
         private const int POSITION_CHECK_LEVEL = 2;
 
@@ -409,7 +409,7 @@ namespace TELRAVIO.Data.Pattern
             // Y軸サイズを求める
             int lThumbnailSizeY;
             lThumbnailSizeY = (int)(lThumbnailSizeX * 3.0 / 4.0);
-            lThumbnailSizeY += THUMNAIL_LABEL_HEIGHT;
+            lThumbnailSizeY += THUMBNAIL_LABEL_HEIGHT;
 
             lThumbnailSize.Width = lThumbnailSizeX;
             lThumbnailSize.Height = lThumbnailSizeY;
