@@ -117,7 +117,7 @@ namespace TELRAVIO.GARDATIA
             if (null == pData) return;
 
             //Headerは64ﾊﾞｲﾄ
-            if (64 > pData.Length) return;
+            if (Gardatia32.HEADER_SIZE > pData.Length) return;
 
             if (null == bytPatNo)
                 bytPatNo = new byte[4];
@@ -224,10 +224,10 @@ namespace TELRAVIO.GARDATIA
         /// <param name="pData"></param>
         public static GAData[] FromByteArray(byte[] pData)
         {
-            GAData[] stcRet = new GAData[pData.Length / 6];
+            GAData[] stcRet = new GAData[pData.Length / Gardatia32.GA_DATA_SIZE];
 
             int iIndex = 0;
-            for (int i = 0; i < (pData.Length / 6); i++)
+            for (int i = 0; i < (pData.Length / Gardatia32.GA_DATA_SIZE); i++)
             {
                 stcRet[i].Control = pData[iIndex++];
                 stcRet[i].ZPos = pData[iIndex++];
@@ -306,11 +306,11 @@ namespace TELRAVIO.GARDATIA
         public static GData[] FromByteArray(byte[] pData)
         {
             //領域作成
-            GData[] stcRet = new GData[pData.Length / 8];
+            GData[] stcRet = new GData[pData.Length / Gardatia32.G_DATA_SIZE];
 
             //データ取り込み
             int iIndex = 0;
-            for (int i = 0; i < (pData.Length / 8); i++)
+            for (int i = 0; i < (pData.Length / Gardatia32.G_DATA_SIZE); i++)
             {
                 stcRet[i].Command0 = pData[iIndex++];
                 stcRet[i].Command1 = pData[iIndex++];
@@ -436,10 +436,10 @@ namespace TELRAVIO.GARDATIA
 
         public static TaiouData[] FromByteArray(byte[] pData)
         {
-            TaiouData[] stcRet = new TaiouData[pData.Length / 2];
+            TaiouData[] stcRet = new TaiouData[pData.Length / Gardatia32.TAIOU_DATA_SIZE];
 
             int iIndex = 0;
-            for (int i = 0; i < (pData.Length / 2); i++)
+            for (int i = 0; i < (pData.Length / Gardatia32.TAIOU_DATA_SIZE); i++)
             {
                 stcRet[i].Command1 = pData[iIndex++];
                 stcRet[i].Command0 = pData[iIndex++];

@@ -168,7 +168,7 @@ namespace TELRAVIO.Data.Dxf
             mData = new List<DxfBase>();
             mIsSelected = false;
 
-            mGDatas = new GARDATIA.GData[5000];
+            mGDatas = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
             mInitLocat = Point.Empty;
 
             //描画を安定させる

@@ -156,10 +156,10 @@ namespace TELRAVIO.Data.Pattern
                 updateText();
 
                 //ƒAƒŒ®Ý∏≈ï¬Ã©Ä∞ÃÁ≤À®›Ã
-                mGDatas = new GARDATIA.GData[5000];
-                mGADatas = new GARDATIA.GAData[20000];
+                mGDatas = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
+                mGADatas = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
                 mAbsPoints = new System.Drawing.PointF[20001];
-                mGATaioDatas = new short[20000];
+                mGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
                 mNeedles = new PointF[1];
                 mMin = new PointF();
                 mMax = new PointF();
@@ -1268,7 +1268,7 @@ namespace TELRAVIO.Data.Pattern
         private int readGAData(string pFileName, ref GARDATIA.GAData[] gad)
         {
             Int32 iRet = 0;
-            gad = new GARDATIA.GAData[20000];
+            gad = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
             Byte[] gDataBytes = new Byte[1];
             Byte[] taioDataBytes = new Byte[1];
             Byte[] gaDataBytes = new Byte[1];
@@ -1282,7 +1282,7 @@ namespace TELRAVIO.Data.Pattern
                 mHeader = HeadBuf;
                 HeadBuf.ushGADataCount = (ushort)(HeadBuf.uinGADataSize / 6);
 
-                int GDataSize = 64 + (HeadBuf.ushGSize + (int)(HeadBuf.uinGADataSize / 6) * 2 + (int)HeadBuf.uinGADataSize);
+                int GDataSize = GARDATIA.Gardatia32.HEADER_SIZE + (HeadBuf.ushGSize + (int)(HeadBuf.uinGADataSize / 6) * 2 + (int)HeadBuf.uinGADataSize);
                 if (fs.Length == GDataSize)
                 {
                     gDataBytes    = new Byte[HeadBuf.ushGSize];
@@ -1293,7 +1293,7 @@ namespace TELRAVIO.Data.Pattern
                     Array.Clear(taioDataBytes, 0, taioDataBytes.Length);
                     Array.Clear(gaDataBytes  , 0, gaDataBytes.Length);
 
-                    fs.Seek(64, System.IO.SeekOrigin.Begin);
+                    fs.Seek(GARDATIA.Gardatia32.HEADER_SIZE, System.IO.SeekOrigin.Begin);
                     fs.Read(gDataBytes, 0, HeadBuf.ushGSize);
                     fs.Read(taioDataBytes, 0, HeadBuf.ushGADataCount * 2);
                     fs.Read(gaDataBytes, 0, HeadBuf.ushGADataCount * 6);
@@ -1327,10 +1327,10 @@ namespace TELRAVIO.Data.Pattern
         {
             int iRet = 0;
             int dCount;
-            GARDATIA.GAData[] gadat = new GARDATIA.GAData[20000];
-            short[] ushGATaioDatas = new short[20000];
-            GARDATIA.GData[] gdat = new GARDATIA.GData[5000];
-            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];
+            GARDATIA.GAData[] gadat = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            short[] ushGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            GARDATIA.GData[] gdat = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
+            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[GARDATIA.Gardatia32.MAX_INPOS_SIZE];
             GARDATIA.StrDll strDll;
             strDll = new GARDATIA.StrDll();
             Byte[] gDataBytes = new Byte[1];
@@ -1352,7 +1352,7 @@ namespace TELRAVIO.Data.Pattern
             }
 
             //Æ∞››ƒﬂ√»∞ÀÆ›ºﬁŸøº€›
-            if (fs.Length < 64)
+            if (fs.Length < GARDATIA.Gardatia32.HEADER_SIZE)
             {
                 iRet = -1;
             }
@@ -1368,7 +1368,7 @@ namespace TELRAVIO.Data.Pattern
                     mThickness = GDatHeadBuf.shtPfRevise.ToString();
                     mTableNo = (GDatHeadBuf.shtTableNo + 1).ToString();
 
-                    int GDataSize = 64 + (GDatHeadBuf.ushGSize + (int)(GDatHeadBuf.uinGADataSize / 6) * 2 + (int)GDatHeadBuf.uinGADataSize);
+                    int GDataSize = GARDATIA.Gardatia32.HEADER_SIZE + (GDatHeadBuf.ushGSize + (int)(GDatHeadBuf.uinGADataSize / 6) * 2 + (int)GDatHeadBuf.uinGADataSize);
                     if (fs.Length == GDataSize)
                     {
                         gDataBytes = new Byte[GDatHeadBuf.ushGSize];
@@ -1376,7 +1376,7 @@ namespace TELRAVIO.Data.Pattern
                         Array.Clear(gDataBytes, 0, gDataBytes.Length);
 
                         //Gª¸∞¿€∞ƒÞ…÷È“›É
-                        fs.Seek(64, System.IO.SeekOrigin.Begin);
+                        fs.Seek(GARDATIA.Gardatia32.HEADER_SIZE, System.IO.SeekOrigin.Begin);
                         fs.Read(gDataBytes, 0, GDatHeadBuf.ushGSize);
                     }
                     else
@@ -1393,13 +1393,13 @@ namespace TELRAVIO.Data.Pattern
                 if (0 == iRet)
                 {
                     //Ã®≤›œÆéﬁ╩›ƒ¿œºﬁØƒﬁºÆﬁ›
-                    gBufToGdata(gDataBytes, ref gdat, 5000);
+                    gBufToGdata(gDataBytes, ref gdat, GARDATIA.Gardatia32.MAX_GDATA_SIZE);
 
                     Byte[] VersionCHK;
-                    VersionCHK = new Byte[] { (Byte)"X120"[0], 
-                                              (Byte)"X120"[1], 
-                                              (Byte)"X120"[2], 
-                                              (Byte)"X120"[3] };
+                    VersionCHK = new Byte[] { (Byte)GARDATIA.Gardatia32.STR_DataVersion[0], 
+                                              (Byte)GARDATIA.Gardatia32.STR_DataVersion[1], 
+                                              (Byte)GARDATIA.Gardatia32.STR_DataVersion[2], 
+                                              (Byte)GARDATIA.Gardatia32.STR_DataVersion[3] };
 
                     short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
@@ -1445,14 +1445,14 @@ namespace TELRAVIO.Data.Pattern
             int iRet;
             Byte[] readText = new Byte[8];
             iRet = 0;
-            Byte[] bBATempBuff = new Byte[200000 + 64];
-            GARDATIA.GAData[] gadat = new GARDATIA.GAData[20000];
-            short[] ushGATaioDatas = new short[20000];
-            GARDATIA.GData[] gdat = new GARDATIA.GData[5000];
-            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];
+            Byte[] bBATempBuff = new Byte[200000 + GARDATIA.Gardatia32.HEADER_SIZE];
+            GARDATIA.GAData[] gadat = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            short[] ushGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            GARDATIA.GData[] gdat = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
+            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[GARDATIA.Gardatia32.MAX_INPOS_SIZE];
             GARDATIA.StrDll strDll;
             strDll = new GARDATIA.StrDll();
-            byte[] HeadBuf = new byte[64];
+            byte[] HeadBuf = new byte[GARDATIA.Gardatia32.HEADER_SIZE];
             long pdwReadSize = 0;
             //pd_chk_dat_kaishuƒƒ\ÉbÉhÇ™Ç¬Ç≠ÇÈ
             
@@ -1470,7 +1470,7 @@ namespace TELRAVIO.Data.Pattern
                 return iRet;
             }
             //Æ∞››ƒﬂ√»∞ÀÆ›ºﬁŸøº€›
-            if (fs.Length < 64)
+            if (fs.Length < GARDATIA.Gardatia32.HEADER_SIZE)
             {
                 iRet = -1;
             }
@@ -1482,7 +1482,7 @@ namespace TELRAVIO.Data.Pattern
                 mTableNo = (EDataHeaderBuff.shtTableNo + 1).ToString();
 
                 //Êó≤µÉTÉCÉYÇä‹ÇﬁÉoÉCÉgêî
-                int EDataSize = 64 + (EDataHeaderBuff.ushBSize + (int)(EDataHeaderBuff.uinADataSize / 4) * 2 + (int)EDataHeaderBuff.uinADataSize);
+                int EDataSize = GARDATIA.Gardatia32.HEADER_SIZE + (EDataHeaderBuff.ushBSize + (int)(EDataHeaderBuff.uinADataSize / 4) * 2 + (int)EDataHeaderBuff.uinADataSize);
                 if (fs.Length == EDataSize)
                 {
                     try
@@ -1523,7 +1523,7 @@ namespace TELRAVIO.Data.Pattern
 
                         bBATempBuff.CopyTo(readText, 0);
 
-                        Array.Resize(ref readText, 64 + ((readText[4] << 8) + readText[5]));
+                        Array.Resize(ref readText, GARDATIA.Gardatia32.HEADER_SIZE + ((readText[4] << 8) + readText[5]));
 
                         if (null == readText)
                         {
@@ -1535,13 +1535,13 @@ namespace TELRAVIO.Data.Pattern
                             {
                                 readText = DeleteNonsupportedCode(readText);
 
-                                BufToGdata(readText, ref gdat, 5000);
+                                BufToGdata(readText, ref gdat, GARDATIA.Gardatia32.MAX_GDATA_SIZE);
 
                                 Byte[] VersionCHK;
-                                VersionCHK = new Byte[] { (Byte)"X120"[0], 
-                                                          (Byte)"X120"[1], 
-                                                          (Byte)"X120"[2], 
-                                                          (Byte)"X120"[3] };
+                                VersionCHK = new Byte[] { (Byte)GARDATIA.Gardatia32.STR_DataVersion[0], 
+                                                          (Byte)GARDATIA.Gardatia32.STR_DataVersion[1], 
+                                                          (Byte)GARDATIA.Gardatia32.STR_DataVersion[2], 
+                                                          (Byte)GARDATIA.Gardatia32.STR_DataVersion[3] };
 
                                 short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
@@ -1593,15 +1593,15 @@ namespace TELRAVIO.Data.Pattern
         {
             Byte[] readText = new Byte[8];
             int iRet = 0;
-            Byte[] bBATempBuff = new Byte[200000 + 64];
-            GARDATIA.GAData[] gadat = new GARDATIA.GAData[20000];//ÛcÛ∞ Ù»‹Vo_
-            short[] ushGATaioDatas = new short[20000];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.GData[] gdat = new GARDATIA.GData[5000];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[300];//ÛcÛ∞ Ù»‹Vo_
+            Byte[] bBATempBuff = new Byte[200000 + GARDATIA.Gardatia32.HEADER_SIZE];
+            GARDATIA.GAData[] gadat = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
+            short[] ushGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
+            GARDATIA.GData[] gdat = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
+            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[GARDATIA.Gardatia32.MAX_INPOS_SIZE];//ÛcÛ∞ Ù»‹Vo_
             GARDATIA.StrDll strDll;//ÛcÛ∞ Ù»‹Vo_
             strDll = new GARDATIA.StrDll();//ÛcÛ∞ Ù»‹Vo_
             long pdwReadSize = 0;//ÛcÛ∞ Ù»‹Vo_
-            short dat_syu = 32;//ÛcÛ∞ Ù»‹Vo_
+            short dat_syu = GARDATIA.Gardatia32.INT_DF_BA_DATA;//ÛcÛ∞ Ù»‹Vo_
             try
             {
                 //AÀ∞ƒÞª∂›Ë€…€ƒﬁ°“Ê◊∂“›º“Ω≤ºﬁÊÆ›¥›(3000)=‹º“›ƒ€¨ÿº€›Ê◊¥(0300)‹∏ﬁ≤ºÆ›Æ›(4=256)/2=512
@@ -1642,12 +1642,12 @@ namespace TELRAVIO.Data.Pattern
                     if (PatternDataType.AData == pType)
                     {
                         //AÀ∞ƒÞª∂›Ë€…€ƒﬁ°œø•◊œ∞≤
-                        dat_syu = 16;
+                        dat_syu = GARDATIA.Gardatia32.INT_DF_A_DATA;
                     }
                     else
                     {
                         //BAÀ∞ƒÞª∂›Ë€…€ƒﬁ°œø•◊œ∞≤
-                        dat_syu = 32;
+                        dat_syu = GARDATIA.Gardatia32.INT_DF_BA_DATA;
                     }
 
                     iRet = TELRAVIO.GARDATIA.Gardatia32.pgx_aa_ba2gg(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, ref bBATempBuff[0], dat_syu, ref pdwReadSize);
@@ -1660,7 +1660,7 @@ namespace TELRAVIO.Data.Pattern
 
                         bBATempBuff.CopyTo(readText, 0);
 
-                        Array.Resize(ref readText, 64 + ((readText[4] << 8) + readText[5]));
+                        Array.Resize(ref readText, GARDATIA.Gardatia32.HEADER_SIZE + ((readText[4] << 8) + readText[5]));
 
                         if (null == readText)
                         {
@@ -1670,13 +1670,13 @@ namespace TELRAVIO.Data.Pattern
                         {
                             readText = DeleteNonsupportedCode(readText);
 
-                            BufToGdata(readText, ref gdat, 5000);
+                            BufToGdata(readText, ref gdat, GARDATIA.Gardatia32.MAX_GDATA_SIZE);
 
                             Byte[] VersionCHK;
-                            VersionCHK = new Byte[] { (Byte)"X120"[0], 
-                                                      (Byte)"X120"[1], 
-                                                      (Byte)"X120"[2], 
-                                                      (Byte)"X120"[3] };
+                            VersionCHK = new Byte[] { (Byte)GARDATIA.Gardatia32.STR_DataVersion[0], 
+                                                      (Byte)GARDATIA.Gardatia32.STR_DataVersion[1], 
+                                                      (Byte)GARDATIA.Gardatia32.STR_DataVersion[2], 
+                                                      (Byte)GARDATIA.Gardatia32.STR_DataVersion[3] };
 
                             short bret = TELRAVIO.GARDATIA.Gardatia32.pdverchn(ref gadat[0], ref ushGATaioDatas[0], ref gdat[0], ref gInposi[0], ref strDll, VersionCHK);
 
@@ -1809,11 +1809,11 @@ namespace TELRAVIO.Data.Pattern
         /// <param name="pLength">ÃﬁÒõΩ–º–≤ºÆ›…÷È“›Ñ</param>
         public void BufToGdata(Byte[] pBuf, ref GARDATIA.GData[] pGdat, int pLength)
         {
-            int ss = (pBuf.Length - 64) / 8;
+            int ss = (pBuf.Length - GARDATIA.Gardatia32.HEADER_SIZE) / 8;
             pGdat = new GARDATIA.GData[1];
             Array.Resize(ref pGdat, pLength);
 
-            for (int i = 0, j = 64; i < ss; i++)
+            for (int i = 0, j = GARDATIA.Gardatia32.HEADER_SIZE; i < ss; i++)
             {
                 pGdat[i].Command0 = pBuf[j++];
                 pGdat[i].Command1 = pBuf[j++];
@@ -1856,7 +1856,7 @@ namespace TELRAVIO.Data.Pattern
 
             for (int i = 0; i < cellCnt; i++)
             {
-                int index = 64 + (i * 8);
+                int index = GARDATIA.Gardatia32.HEADER_SIZE + (i * 8);
                 nuicmd1 = gHeadListData[index];
                 nuicmd2 = gHeadListData[index + 1];
                 if (0x01 == nuicmd1)
