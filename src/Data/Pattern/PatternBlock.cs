@@ -8,11 +8,11 @@ using System.Linq;
 namespace TELRAVIO.Data.Pattern
 {
     /// <summary>
-    /// ƒpƒ^[ƒ“ƒuƒƒbƒNƒNƒ‰ƒX
+    /// パターンブロッククラス
     /// </summary>
     public class PatternBlock : Thumbnail, Drawing
     {
-        #region ’è”
+        #region 定数
         public const int BLOCK_WIDTH = 70;
         public const int BLOCK_HEIGHT = 70;
         public const int NEEDLE_POINT = 5;
@@ -21,7 +21,7 @@ namespace TELRAVIO.Data.Pattern
         public const int MARGIN = 20;
         #endregion
 
-        #region •Ï”
+        #region 変数
         public Brush DSP2HP_COLOR = Brushes.Magenta;
         public Brush DSPCODE_COLOR = Brushes.Magenta;
         private Color NORMAL_NEEDLE = Color.White;
@@ -73,26 +73,26 @@ namespace TELRAVIO.Data.Pattern
         public string mTableNo;
         #endregion
 
-        #region ŒöŠJŒ^
+        #region 公開型
         /// <summary>
-        /// ƒpƒ^[ƒ“ƒCƒ[ƒWæ“¾
+        /// パターンイメージ取得
         /// </summary>
         public Bitmap Image { get { return mImage; } }
         /// <summary>
-        /// ÅÊ’uæ“¾E’è
+        /// 最小位置取得・設定
         /// </summary>
         public PointF Min { get { return mMin; } set { mMin = value; } }
         /// <summary>
-        /// ÅÀ’uæ“¾E’è
+        /// 最大位置取得・設定
         /// </summary>
         public PointF Max { get { return mMax; } set { mMax = value; } }
         /// <summary>
-        /// ƒpƒ^[ƒ“ŽíŽæ“¾
+        /// パターン種別取得
         /// </summary>
         public PatternDataType PatDataType { get { return mPatDataType; } }
         #endregion
 
-        #region ƒpƒ^[ƒ“îˆ•\Ž¦
+        #region 針位置
         private struct NeedlePoint
         {
             private RectangleF mRect;
@@ -113,7 +113,7 @@ namespace TELRAVIO.Data.Pattern
 
         #region public
         /// <summary>
-        /// fƒtƒHƒ‹ƒgƒRƒ“ƒXƒgƒ‰ƒNƒ^
+        /// デフォルトコンストラクタ
         /// </summary>
         public PatternBlock()
         {
@@ -122,12 +122,12 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ƒRƒ“ƒXƒgƒ‰ƒNƒ^
+        /// コンストラクタ
         /// </summary>
-        /// <param name="pID">ƒ{ƒ^ƒ“±ÌÞ²Ý¯ÄŽ¯Ê∫ÞÝ∏ÞÃßÝ≤(ØÃßÝ≤∞Ù¼®›Ã)</param>
-        /// <param name="pFileName">ƒpƒX±ÌßÙ∏ÞÏ</param>
-        /// <param name="pWidth">‰º∫ÞÉå¯Ñ</param>
-        /// <param name="pHeight">‰º∫ÞÉçÇ≥</param>
+        /// <param name="pID">識別ID</param>
+        /// <param name="pFileName">パス付きファイル名</param>
+        /// <param name="pWidth">ブロック幅</param>
+        /// <param name="pHeight">ブロック高さ</param>
         public PatternBlock(int pID, string pFileName, int pWidth, int pHeight)
         {
             int bRet;
@@ -139,23 +139,17 @@ namespace TELRAVIO.Data.Pattern
 
             if (0 == bRet)
             {
-                //‰º∫ÞÉpƒX
                 mFilePathName = pFileName;
 
-                //±≤À≤Ω≤Â¨∞ÃßŒÆ
                 Size = new Size(pWidth, pHeight);
 
-                //¨∞ÃßŒÆª≤∏Ý
                 this.Click += new EventHandler(click);
 
-                //±≤À≤Ω≤Ã◊ÿÇÕÖÑ
                 this.initializeComponent();
 
-                //÷∏≥ÂµÃÿ∂Ø
-                //ƒ^ƒCƒgƒ‹•»
+                //タイトル表示
                 updateText();
 
-                //ƒAƒŒ®Ý∏≈ï¬Ã©Ä∞ÃÁ≤À®›Ã
                 mGDatas = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
                 mGADatas = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
                 mAbsPoints = new System.Drawing.PointF[20001];
@@ -169,11 +163,9 @@ namespace TELRAVIO.Data.Pattern
                 mIsDispCode = true;
                 mID = pID;
 
-                //±›∞ƒÞÇ≤«›ÃÞÝ≤«À›ÄØ
                 bRet = readPatternData(pFileName, bPatDataType, bSafePatternNo);
                 if (0 == bRet)
                 {
-                    //…€∞ƒÞ¨ÿØ∞¿®›Ã”ÇÃ◊•“›Ñ∏≈
                     for (int i = 0; i < mGADatas.Length; i++)
                     {
                         if (31 == mGADatas[i].Control)
@@ -182,7 +174,6 @@ namespace TELRAVIO.Data.Pattern
                             break;
                         }
                     }
-                    //ÃßœÆÃ≥µÃÿ∂Ø
                     updatePosition();
 
                     this.SetStyle(
@@ -195,10 +186,10 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ƒpƒ^[ƒ“ƒCƒ[ƒW•`‰æ
+        /// パターンイメージ描画
         /// </summary>
-        /// <param name="pWidth">‰º∫ÞÉå¯Ñ</param>
-        /// <param name="pHeight">‰º∫ÞÉçÇ≥</param>
+        /// <param name="pWidth">パターンの幅</param>
+        /// <param name="pHeight">パターンの高さ</param>
         public void DrawPatternImage(float pWidth, float pHeight)
         {
             float aZoomRate = mZoomRate;
@@ -219,10 +210,9 @@ namespace TELRAVIO.Data.Pattern
 
             aZoomRate = getImageFitZoomRate(pWidth, pHeight) * 0.9f;
 
-            //ª◊Ô”∏≈ÅìÇ÷ÇÃÃ®◊µŸ ÌÆ(Ãﬂ◊Ø)
             using (Graphics aGraphics = Graphics.FromImage(mImage))
             {
-                //•`‰æ
+                //描画
                 drawPatternImage(
                     mImage.Width,
                     mImage.Height,
@@ -231,16 +221,16 @@ namespace TELRAVIO.Data.Pattern
                     aGraphics,
                     false,
                     false,
-                    new PointF()//•`‰æ…≥“›Ãﬁ€òç¿≤ˆ—¿≥ÿ¿›
+                    new PointF()
                     );
             }
 
-            mDrawArea.BackColor = Color.Black;//Background‚ø≥∏ý±ƒ“›ÃﬁÌæ¡«
+            mDrawArea.BackColor = Color.Black;
             mDrawArea.Image = mImage; 
         }
 
         /// <summary>
-        /// ƒKƒŒƒf[ƒ^•ÏX’Ê’m
+        /// Gデータ変更通知
         /// </summary>
         public void GDataChanged()
         {
@@ -254,7 +244,7 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ƒpƒ^[ƒ“•`‰æ
+        /// パターン描画
         /// </summary>
         public void Draw()
         {
@@ -263,12 +253,12 @@ namespace TELRAVIO.Data.Pattern
         }
         #endregion
 
-        #region ƒCƒxƒ“ƒgƒnƒ“ƒhƒ‰
+        #region イベントハンドラ
         /// <summary>
-        /// ƒpƒ^[ƒ“ÇÃØŸ∂Ø±›∞ƒÞ≤π∏Þ™¿“›Ã≠ﬂ∏Þ¨›Ãﬁ®›Ã
+        /// パターン詳細ウィンドウを表示
         /// </summary>
-        /// <param name="sender">∆∞¿µÃßŸ«§Â›Ò</param>
-        /// <param name="e">‰›ÅºßŸ—ÿ∞</param>
+        /// <param name="sender">イベント発生オブジェクト</param>
+        /// <param name="e">イベント引数</param>
         private void mPatternInfo_Click(object sender, EventArgs e)
         {
             TELRAVIO.Window.DispDetails aDetailWindow = new TELRAVIO.Window.DispDetails(this);
@@ -277,13 +267,12 @@ namespace TELRAVIO.Data.Pattern
         #endregion
 
 
-        #region ±≤À≤Ω≤Ã◊ÿ∂ŸÌçﬁ™¿
+        #region 内部処理
         /// <summary>
-        /// ±≤À≤Ω⁄»ͨí^∂Ì√≤ƒ◊ÿÇÕÖÑ
+        /// コントロールを作成して配置する
         /// </summary>
         private void initializeComponent()
         {
-            //ÕŸƒÿ
             System.Drawing.Font fn = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 8.0F);
             mCTotalStitch = new Label();
             mCTotalStitch.Font = fn;
@@ -300,7 +289,6 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCTotalStitch);
 
-            //≥ŸÙ∏Øƒ”›ŸÙ
             mCSafeFileName = new Label();
             mCSafeFileName.Font = fn;
             {
@@ -315,7 +303,6 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCSafeFileName);
 
-            //∆∞¿µ› ÿÙž
             mClickMenu = new ToolStrip();
             mClickMenu.Size = new Size(80, MARGIN);
             mClickMenu.Location = new Point(7, mCSafeFileName.Location.Y + mCSafeFileName.Height + 5 + 2);
@@ -323,7 +310,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenu.GripStyle = ToolStripGripStyle.Hidden;
             mClickMenu.Visible = false;
 
-            //∆∞¿µ› ÿÙž-Ã®≤›ÃﬁÌæ
             mClickMenuMemo = new ToolStripButton();
             Bitmap icon_memo = TELRAVIO.Properties.Resources.b16_Rem;
             mClickMenuMemo.Image = icon_memo;
@@ -332,7 +318,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenuMemo.Click += new EventHandler(mInputNote_Click);
             mClickMenu.Items.Add(mClickMenuMemo);
 
-            //∆∞¿µ› ÿÙž-±›ﬁŸŸ¬
             mClickMenuEdit = new ToolStripButton();
             Bitmap icon_edit = TELRAVIO.Properties.Resources.b16_Edit;
             mClickMenuEdit.Image = icon_edit;
@@ -341,7 +326,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenuEdit.Click += new EventHandler(mClickMenuEditPattern_Click);
             mClickMenu.Items.Add(mClickMenuEdit);
 
-            //∆∞¿µ› ÿÙž-∑—›ÿ¿
             mClickMenuDelete = new ToolStripButton();
             Bitmap icon_delete = TELRAVIO.Properties.Resources.b16_DELETE;
             mClickMenuDelete.Image = icon_delete;
@@ -350,7 +334,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenuDelete.Click += new EventHandler(mClickMenuDelete_Click);
             mClickMenu.Items.Add(mClickMenuDelete);
 
-            //∆∞¿µ› ÿÙž-Ã‡ÊìŸÛº
             mClickMenuRename = new ToolStripButton();
             Bitmap icon_rename = TELRAVIO.Properties.Resources.b16_RENAME;
             mClickMenuRename.Image = icon_rename;
@@ -359,7 +342,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenuRename.Click += new EventHandler(mClickMenuRename_Click);
             mClickMenu.Items.Add(mClickMenuRename);
 
-            //∆∞¿µ› ÿÙž-¨›Ãﬁ®›ÃœØ ››¯
             mClickMenuPatInfo = new ToolStripButton();
             Bitmap icon_detail = TELRAVIO.Properties.Resources.b16_Details2;
             mClickMenuPatInfo.Image = icon_detail;
@@ -369,7 +351,6 @@ namespace TELRAVIO.Data.Pattern
             mClickMenu.Items.Add(mClickMenuPatInfo);
             Controls.Add(mClickMenu);
 
-            //Draw¨›√
             mDrawArea = new PictureBox();
             mDrawArea.BorderStyle = BorderStyle.None;
             mDrawArea.Click += new EventHandler(mCLabelCommon_Click);
@@ -379,8 +360,6 @@ namespace TELRAVIO.Data.Pattern
             mDrawArea.MouseDoubleClick += new MouseEventHandler(mCLabelCommonPat_MouseDoubleClick);
             Controls.Add(mDrawArea);
 
-            //±›∞›Ã®≤›Ã◊ÿÇÕÖÑ
-            //PatternNo-itemÇ 
             mCTitlePatternNo = new Label();
             mCTitlePatternNo.Font = fn;
             {
@@ -394,7 +373,6 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCTitlePatternNo);
 
-            //ÕŸƒÿ-±›∞›Ã®ƒÞ
             mCPatternNo = new Label();
             mCPatternNo.Font = fn;
             {
@@ -408,7 +386,6 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCPatternNo);
 
-            //FileName-itemÇ 
             mCTitleFileName = new Label();
             mCTitleFileName.Font = fn;
             {
@@ -422,7 +399,7 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCTitleFileName);
 
-            //FileName-itemÇﬁ
+            //FileName-item
             mCFileName = new Label();
             mCFileName.Font = fn;
             {
@@ -450,7 +427,7 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCTitleDataType);
 
-            //DataType-itemÇﬁ
+            //DataType-item
             mCDataType = new Label();
             mCDataType.Font = fn;
             {
@@ -520,22 +497,21 @@ namespace TELRAVIO.Data.Pattern
             }
             Controls.Add(mCNote);
 
-            //’Ê≥ÌÕ”›◊ ‹ ﬂÿÙž
             relayoutControl();
             ContextMenuStrip = makeSelectMenu();
         }
 
         /// <summary>
-        /// ƒpƒ^[ƒ“ÉCƒ[ƒW•`‰æ
+        /// パターンイメージ描画
         /// </summary>
-        /// <param name="pWidth">•</param>
-        /// <param name="pHeight">‚‚³</param>
-        /// <param name="pZoomRate">Âı’u</param>
-        /// <param name="pDrawNeedle">”÷¿◊¿◊ŸÛº</param>
-        /// <param name="pGraphics">•`‰ææ½∏</param>
-        /// <param name="pHasInternalOffset">¿∞›ƒÞ√≤š¿≤ˆ</param>
-        /// <param name="pHasExternalOffset">¿≤βÃ√≤š¿≤ˆ</param>
-        /// <param name="pExternalOffset">¿≤βÃ√≤š¿≤ˆÃﬁ€òç≤±›Â›Ò</param>
+        /// <param name="pWidth">幅</param>
+        /// <param name="pHeight">高さ</param>
+        /// <param name="pZoomRate">拡大率</param>
+        /// <param name="pDrawNeedle">針位置を描くか</param>
+        /// <param name="pGraphics">描画先</param>
+        /// <param name="pHasInternalOffset">自身の位置だけずらすか</param>
+        /// <param name="pHasExternalOffset">外部のオフセットだけずらすか</param>
+        /// <param name="pExternalOffset">外部のオフセット</param>
         private void drawPatternImage(
             float pWidth,
             float pHeight,
@@ -546,10 +522,8 @@ namespace TELRAVIO.Data.Pattern
             bool pHasExternalOffset,
             PointF pExternalOffset)
         {
-            //–ÕΩﬁ›¿—◊ ‹œÆÚ›Ñ¿À∞Ÿ
             if (mBADataCount <= 0)
             {
-                //1ª∏ÞﬂÄ§ÀÃﬁÒ◊Ù
                 return;
             }
 
@@ -572,55 +546,45 @@ namespace TELRAVIO.Data.Pattern
             List<bool> bLineType = new List<bool>();
             List<NeedlePoint> bNeedle = new List<NeedlePoint>();
 
-            //≤œø¿€∞ºﬁ
             PointF bDstCenterPoint = new PointF(pWidth / 2, pHeight / 2);
             bDstCenterPoint = Unit.DrawToGARDATIA(bDstCenterPoint);
 
-            //ƒpƒ^[ƒ“≥µœÆÃÓºÆ›
             aProcessPoint = new PointF((mStartPosition.X - mCenter.X), (mStartPosition.Y - mCenter.Y));
-            //zoom¢æ
             aProcessPoint.X = aProcessPoint.X * pZoomRate;
             aProcessPoint.Y = aProcessPoint.Y * pZoomRate;
 
-            //≥µœÆÃÓºÆ›ÅÀ
-            //…÷Ì“∏ﬁ€ÿÇÕŸ∆∞¿µÇÃïœç◊
             bDrawPointer.Add(new PointF());
             bNeedle.Add(new NeedlePoint());
             bLineType.Add(false);
             bDrawPointer[0] = new PointF((bDstCenterPoint.X + aProcessPoint.X), (bDstCenterPoint.Y - (aProcessPoint.Y)));
             mNeedles[0] = new PointF((bDstCenterPoint.X + aProcessPoint.X), (bDstCenterPoint.Y - (aProcessPoint.Y)));
 
-            //9’çé≈ììóàì_Ç≈ÇÕÉXÉ^Å[Ég’n_Ç‡ÉJÉEÉìÉg
             if (!mIsFirstBlock || (0 != mStartPosition.X || 0 != mStartPosition.Y))
             {
-                //ÕΩﬁ›¿——ŸÙß±›ŸÙÇÃä÷éZ(9:’çé≈)
                 for (bFirstSewindex = 0;
                      bFirstSewindex < mBADataCount;
                      bFirstSewindex++)
                 {
-                    if (mGADatas[bFirstSewindex].Control != 03 && mGADatas[bFirstSewindex].Control != 27)//1’n∂∑¡«∆˚√≤ƒﬂÒ÷ª≥¿∂Ø
+                    if (mGADatas[bFirstSewindex].Control != 03 && mGADatas[bFirstSewindex].Control != 27)
                     {
                         break;
                     }
                     else
                     {
-                        //9’çé≈çsÇí«â¡
-                        //4ÅA28ÅÅÉäÉsÅ[ÉgÇã∞Ç·Ç¶ÇÈÅB
                         aHPPoint.X += mGADatas[bFirstSewindex].XPos;
                         aHPPoint.Y += mGADatas[bFirstSewindex].YPos;
                     }
                 }
             }
 
-            PointF bMoveReference = new PointF();//¿∞æ≠Ÿ
-            PointF bDrawReference = new PointF();//ÕŸƒÿæﬂƒÿ
+            PointF bMoveReference = new PointF();
+            PointF bDrawReference = new PointF();
             int i = 1;
             for (; i < mBADataCount; i++)
             {
                 NeedlePoint aDrawNeedle = new NeedlePoint();
                 aDrawNeedle.Rect = new RectangleF();
 
-                //∂∑›“°ÅÀ¡«
                 if (0 < (mGATaioDatas[i - 1] & 0xC000))
                 {
                     aDrawNeedle.IsTacking = true;
@@ -632,7 +596,7 @@ namespace TELRAVIO.Data.Pattern
 
                 switch (mGADatas[i - 1].Control & 0x1F)
                 {
-                    case 1:     //256ÿ NÈhô  N:’çé≈åãâ èIìπî∫Ç¢î€¿– 
+                    case 1:
                         {
                             mNeedles[i] = new PointF();
                             bMoveReference.X += mGADatas[i - 1].XPos;
@@ -640,7 +604,7 @@ namespace TELRAVIO.Data.Pattern
 
                             mNeedles[i].X = mNeedles[0].X + bMoveReference.X * pZoomRate;
                             mNeedles[i].Y = mNeedles[0].Y - (bMoveReference.Y * pZoomRate);
-                            if (bFirstSewindex < i)//…€∞ƒÞàÍî‘æ ÷ÆŒﬂ
+                            if (bFirstSewindex < i)
                             {
                                 bDrawReference.X += mGADatas[i - 1].XPos;
                                 bDrawReference.Y += mGADatas[i - 1].YPos;
@@ -652,11 +616,9 @@ namespace TELRAVIO.Data.Pattern
                             }
                             break;
                         }
-                    case 3://768XA 5 X–ÉhÏ                    N:’çé≈åãâ èIìπî∫Ç¢î€¿– 
-                    case 27://864ÿú ÙÆ X–ÉhìñÈhë≈ç¿ﬁ        N:’çé≈åãâ èIìπî∫Ç¢î€¿– 
+                    case 3:
+                    case 27:
                         {
-                            //EMOÇ‹Ç∏“õºÆ›ºÿÇÕÔæ≠Ÿ…€⁄
-                            //’çé≈åãâ »øÇ…◊ł۰∏Þ¨›Ãﬁ…€∞ƒÞÇ∆æﬂƒÿ◊ÿÇÕÖ∫∏Þ
                             mNeedles[i] = new PointF();
                             bMoveReference.X += mGADatas[i - 1].XPos;
                             bMoveReference.Y += mGADatas[i - 1].YPos;
@@ -664,7 +626,7 @@ namespace TELRAVIO.Data.Pattern
                             mNeedles[i].X = mNeedles[0].X + bMoveReference.X * pZoomRate;
                             mNeedles[i].Y = mNeedles[0].Y - (bMoveReference.Y * pZoomRate);
 
-                            if (bFirstSewindex < i)//…€∞ƒÞàÍî‘æ ÷ÆŒﬂ
+                            if (bFirstSewindex < i)
                             {
                                 bDrawReference.X += mGADatas[i - 1].XPos;
                                 bDrawReference.Y += mGADatas[i - 1].YPos;
@@ -676,14 +638,12 @@ namespace TELRAVIO.Data.Pattern
                             }
                             break;
                         }
-                    default:    //Ã®≤›ÃﬁÌæöæﬂƒÿ€‹▀  //◊ÿœæ«∏ﬁ)N:∑◊Ì€‹▀4(ΩÿœÊÆ›4,¨بê4,ÕäﬁÁà⁄Æ—4)ÿÛΩ¬¿4 ”⁄4
+                    default:
                         {
-                            //Ô æ≠Ÿ…€⁄*æﬂƒÿ…€⁄
                             mNeedles[i].X = mNeedles[i - 1].X;
                             mNeedles[i].Y = mNeedles[i - 1].Y;
-                            if (bFirstSewindex < i)//…€∞ƒÞàÍî‘æ ÷ÆŒﬂ
+                            if (bFirstSewindex < i)
                             {
-                                //“›Ã‚›ƒﬁæﬂƒÿ…€⁄
                                 bDrawPointer.Add(new PointF(bDrawPointer[bDrawPointer.Count - 1].X, bDrawPointer[bDrawPointer.Count - 1].Y));
                                 bNeedle.Add(aDrawNeedle);
                                 bLineType.Add(false);
@@ -693,23 +653,16 @@ namespace TELRAVIO.Data.Pattern
                 }
             }
 
-            //Ê®Î≤øÇÉGÉâÅ[ÇÕÉXÉ^Å[Ég’n_ÇÕçÌèúóvÇ»Çµ
-
-            //ÿÛΩ¬¿’Êﬂ€ľﬂë§
             PointF[] aDrawPatterns = new PointF[bDrawPointer.Count];
-            //Label◊ﬂ¿Ÿ¿ÿØÃ◊ÿœÆÃﬁ€òç
             PointF aPatternOffset = new PointF((aHPPoint.X * pZoomRate), (aHPPoint.Y * pZoomRate));
             float bNeedleSize = NEEDLE_POINT;
             for (i = 0; i < bDrawPointer.Count; i++)
             {
-                //¿ÒŸ¿◊ÛΩ¬¿’Æ¿€ŸŸΩﬁæﬂƒÿ«÷µÈﬂ€™º≤ºÆ›
                 aCenterPoint = new PointF(bDrawPointer[i].X + aPatternOffset.X, bDrawPointer[i].Y - aPatternOffset.Y);
 
-                //Picturerbox§ÈÕœÆÃﬁ€òç…÷π€ŸŸΩﬁæﬂƒÿ÷µÈﬂ€Ãﬁö◊≤
                 bDrawPointer[i] = Unit.GARDATIAToDraw(aCenterPoint);
                 aDrawPatterns[i] = bDrawPointer[i];
 
-                //◊ÿœæ«∏ﬁÃÞ√◊ÿöæ≤ΩﬁºÆ›ºÿÃﬁ€òç
                 aNeedleRange = bNeedle[i];
                 RectangleF aNeedleRect = aNeedleRange.Rect;
                 aNeedleRect.X = aDrawPatterns[i].X - (bNeedleSize) / 2;
@@ -723,10 +676,8 @@ namespace TELRAVIO.Data.Pattern
             {
                 mNeedles[i] = Unit.GARDATIAToDraw(mNeedles[i]);
             }
-            //¨ÕÑÃﬁ€òç◊ÿœæ«∏ﬁ
             for (i = 0; i < bFirstSewindex; i++)
             {
-                //‚∑’Îº≥∏ÛºÆ›ÇÃﬁ€òç
                 mNeedles[i].X = mNeedles[bFirstSewindex].X;
                 mNeedles[i].Y = mNeedles[bFirstSewindex].Y;
             }
@@ -794,34 +745,27 @@ namespace TELRAVIO.Data.Pattern
 
                     if (lineTypeChanged)
                     {
-                        //µƒˇ¿◊¡«•◊œæ«∏ﬁÇÃï™äÑï€ë∂
                         aDrawPointsList.Add(aSplittedPoints.ToArray());
                         aSplittedPoints.Clear();
 
-                        //◊ÿœæ«∏ﬁÃÃßŸÃﬁÒõþΩ¬¿’Æﬁ€ÿ(ΩºÆﬂπ›Ω§ºÆ›ÀºﬁŸΩ¬¿’Æﬁ€ÿ)
-                        aSplittedPoints.Add(aDrawPatterns[i - 1]);//◊ÿœæ«∏ﬁ
-                        aSplittedPoints.Add(aDrawPatterns[i]);//ﬁ®œŸŸΩ
+                        aSplittedPoints.Add(aDrawPatterns[i - 1]);
+                        aSplittedPoints.Add(aDrawPatterns[i]);
                     }
                     else
                     {
-                        //◊ÿœæ«∏ﬁªØΩ≥œ∏ﬁ◊ÿœæ«∏ﬁÃÃßŸÃﬁÒõþΩ¬¿’ÆﬁÆ›
                         aSplittedPoints.Add(aDrawPatterns[i]);
                     }
                 }
             }
             if (0 < aSplittedPoints.Count)
             {
-                //ÃßŸÃﬁÒõþΩ¬¿’ÆﬁÆ›π›Ω§Ã◊ÿœæ«∏ﬁÇ‹Ç¢ÇÃÇ≈π›Ω§Ãﬂ
                 aDrawPointsList.Add(aSplittedPoints.ToArray());
             }
 
-            //∞≥ºﬁÕΩﬁŸÇ÷Ãﬁ€òç
             Graphics g = pGraphics;
 
             if (mImage.Width == pWidth && mImage.Height == pHeight)
             {
-                //‘ÿÆÃﬂÕΩﬁŸÇÊÇËÇ‡Èº…€∞ƒÞÕΩﬁŸÇ™àÍÇ¬ÇæÇØÇÃèÍçáÇÕÇ±Ç±
-                //’Ê≥ÌÕ…€∞ƒÞÇâÊñ ÇÃé¿ç€àâíuÇ÷Ãﬁ€òç
                 if (!pHasInternalOffset && !pHasExternalOffset)
                 {
                     g.Clear(Color.Transparent);
@@ -840,7 +784,6 @@ namespace TELRAVIO.Data.Pattern
                         drawNeedles(tmp, aDrawPointsList, bLineType, bNeedle, bFirstSewindex, pDrawNeedle, bFirstSewindex);
                     }
 
-                    //»˘Ê◊ÿÆÃﬂ»Ê◊ÿé¿ç€ÉTÉCÉYÇ÷Ãﬁ€òç
                     float bBitmapW = bitmap.Width;
                     float bBitmapH = bitmap.Height;
                     float bPosY = (Height - bBitmapH) / 2;
@@ -868,7 +811,6 @@ namespace TELRAVIO.Data.Pattern
                 }
             }
 
-            //◊¿œ±≤À≤Ω…÷π€
             if (mIsBoxed)
             {
                 g.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
@@ -883,14 +825,10 @@ namespace TELRAVIO.Data.Pattern
         private void drawNeedles(Graphics pGraphics, List<PointF[]> pLinePointsList, List<bool> pIsSewingLine, List<NeedlePoint> pNeedles, int pOffset, bool pDrawNeedle, int pNeedleOffset)
         {
             int j = 1;
-            //◊ÿœæ«∏ﬁÃÃßŸÃﬁÒõþΩ¬¿’Æﬁ€ÿÇÕÖÑÇÕÖ∫∏Þ
             Pen aPen = new Pen(mNeedleColor);
 
             foreach (var aPoints in pLinePointsList)
             {
-                //◊ÿœæ«∏ﬁÃÃßŸÃﬁÒú›Ò›‘ΩÄ
-                //◊ÿœΩ¿ÆŸƒﬁÆﬂÃßŸÇ¥
-                //j:Æ›ÕΩﬁŸÃﬁÒ–º∏ﬁº≤ºÉºÆ›1Ç‡Àƒﬁ∞“›Ñ✾þÛ±ÇÃﬁœº ﬁ˘‹˚‘≤¥º≤ºÆ›(5+1)-1(1)=5Ç≈Àƒﬁ∞“›Ñ◊ÿœæ«∏ﬁÇÕ5º≤ºÇ≈’Äﬁ∏ﬁ◊ÃﬂÒ≥√≤⁄ΩΩ
                 if (pIsSewingLine[j])
                 {
                     aPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
@@ -968,7 +906,7 @@ namespace TELRAVIO.Data.Pattern
                             {
                                 continue;
                             }
-                        default://Ãﬁÿ√≤›ÿØ∂ŸÔÅÀπ›Ω§…€∞ƒÞÇ∆æﬂƒÿŸΩﬁæﬂƒÿ÷µÈﬂ€™º≤ºÆ›Äﬁ›‚›»›
+                        default:
                             {
                                 aDrawingPoint = new RectangleF(
                                     pNeedles[i - pNeedleOffset].Rect.X - DSPCODE_POINT / 2 + pNeedles[i - pNeedleOffset].Rect.Width / 2, 
@@ -986,17 +924,16 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ÿÛΩ¬¿’ÃßœÆ›ºÿÇÃ◊ÿöæ≤Ω…€∞ƒÞÃﬂŸﬁ∞Ãﬂõ›Ñ
+        /// 原点マークを描画
         /// </summary>
-        /// <param name="pOrgPoint">…€∞ƒÞÃﬂŸﬁ∞Ãﬂõ›ÑœÆ›º</param>
-        /// <param name="pGraphics">•`‰ææ½∏</param>
+        /// <param name="pOrgPoint">原点の位置</param>
+        /// <param name="pGraphics">描画先</param>
         private void drawOrgBlock(Graphics pGraphics, PointF pOrgPoint)
         {
             Pen aPen = new Pen(ORIGIN_COLOR);
             pGraphics.DrawLine(aPen, pOrgPoint.X - 10, pOrgPoint.Y, pOrgPoint.X + 10, pOrgPoint.Y);
             pGraphics.DrawLine(aPen, pOrgPoint.X, pOrgPoint.Y - 10, pOrgPoint.X, pOrgPoint.Y + 10);
             aPen.Dispose();
-            //◊¿œ±≤À≤Ω…÷π€
             if (mIsBoxed)
             {
                 pGraphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, mImage.Width - 1, mImage.Height - 1));
@@ -1004,7 +941,7 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// »´ÿØ∞¿ƒ›ÿŸÇÃœÆ›ºÿÇÃÁ≤€—Éfª∏ﬁ®›Ãﬁ®›Ãǿ≤ˆ
+        /// 各針位置の絶対座標と最大・最小・中心を算出
         /// </summary>
         private void updatePosition()
         {
@@ -1019,13 +956,13 @@ namespace TELRAVIO.Data.Pattern
 
             for (int i = 0; i < mBADataCount; i++)
             {
-                byte bCommand = mGADatas[i].Control;//…€∞ƒÞ¨ÿØ∞¿ÿ¿›ƒﬁ◊¿œ
+                byte bCommand = mGADatas[i].Control;
 
                 switch (bCommand & 0x1F)
                 {
-                    case 1://Ÿﬁ∞ÃﬂõÑ
-                    case 3://…€÷ª≥
-                    case 27://…€÷ª≥/…€⁄πﬁ›ŸŸΩﬁØÃß¿›ÿØ∞¿∞ŸÃﬁ€òç
+                    case 1:
+                    case 3:
+                    case 27:
                         {
                             aCenterPoint.X += mGADatas[i].XPos;
                             aCenterPoint.Y += mGADatas[i].YPos;
@@ -1057,16 +994,15 @@ namespace TELRAVIO.Data.Pattern
                 }
             }
 
-            //æ≠∂‰¿
             mCenter = new PointF((mMin.X + ((mMax.X - mMin.X) / 2)), (mMin.Y + ((mMax.Y - mMin.Y) / 2)));
         }
 
         /// <summary>
-        /// ◊ÿöæ≤Ω“›ÃﬁŸ∆ƒ∏≈µµ≤Ω‹∏Þ ÌÆ º“›Ñ(=◊ÿöæ≤ <= ◊ŸÛºÌÆ¿◊ÿöæ≤Ω≠Ÿºﬁ)¡jΩa‹ØÁｄ“×¡«˚√≤Ãﬁ€òç
+        /// イメージに収まる拡大率を取得
         /// </summary>
-        /// <param name="pWidth">ÿÛΩ¬¿’Æÿﬁ«€ÿﬂ€Â¥›∏Ãﬁªﬁ›◊ ‹</param>
-        /// <param name="pHeight">ÿÛΩ¬¿’Æÿﬁ«€ÿﬂ€Â¥›∏Ãﬁªﬁ›◊ ‹</param>
-        /// <returns>ÿÛΩ¬¿’Æÿﬁ«€ÿﬂ€Â¥›∏Ãﬁª≤πﬁ€ƒﬁÕΩﬁŸ∆∞¿¶—√’</returns>
+        /// <param name="pWidth">パターンの幅</param>
+        /// <param name="pHeight">パターンの高さ</param>
+        /// <returns>拡大率</returns>
         private float getImageFitZoomRate(float pWidth, float pHeight)
         {
             float bBitmapW = mImage.Width;
@@ -1086,12 +1022,12 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ƒpƒ^[ƒ“ÉtÉ@ÉCÉãñºåüç∏
+        /// パターンファイル名検査
         /// </summary>
-        /// <param name="pFileName">ÉpÉX/ÉtÉ@ÉCÉãñº</param>
-        /// <param name="pdt">ÉpÉ^Å[ÉìÉ^ÉCÉv</param>
-        /// <param name="patternNo">ÉpÉ^Å[ÉìNO</param>
-        /// <returns>0:³≤›≥/-1:•Ï≤›≥</returns>
+        /// <param name="pFileName">パス/ファイル名</param>
+        /// <param name="pdt">パターンタイプ</param>
+        /// <param name="patternNo">パターンNO</param>
+        /// <returns>0:正常/-1:異常</returns>
         private int checkPatternFileName(string pFileName, ref PatternDataType pdt, ref int patternNo)
         {
             int bRetVal = 0;
@@ -1107,7 +1043,6 @@ namespace TELRAVIO.Data.Pattern
                 {
                     if (!Int32.TryParse(AfterSplitStr[1], out patternNo))
                     {
-                        //û°¿∞≥
                         patternNo = -1;
                     }
                     if (100 <= patternNo && 999 >= patternNo)
@@ -1121,7 +1056,6 @@ namespace TELRAVIO.Data.Pattern
                 }
                 else
                 {
-                    //È›ﬁŸロ®⁄≤◊ÿﬂ≤π∏Þª∂›Ë€…€ƒﬁ°ƒﬁ°
                     pdt = PatternDataType.None;
                 }
             }
@@ -1132,7 +1066,6 @@ namespace TELRAVIO.Data.Pattern
                     patternNo = -1;
                 }
 
-                //›é›Å€ãÒÁÇÕû°¿∞Øå
                 if (400 <= patternNo && 499 >= patternNo)
                 {
                     pdt = PatternDataType.BAData;
@@ -1152,8 +1085,6 @@ namespace TELRAVIO.Data.Pattern
             }
             else
             {
-                //È›ﬁŸãÒÁﬂ≤◊ÿ≥“›
-                //÷ÀﬁΩﬁŸ›ﬂÿØ∞¿”∂◊¿œÕﬂ≤øØƒﬁÃßŸ
                 pdt = PatternDataType.None;
             }
 
@@ -1166,11 +1097,11 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// ƒpƒ^[ƒ“ÉfÅ[É^èÓïÒìÆìI
+        /// パターンデータ情報読込
         /// </summary>
-        /// <param name="pFileName">•‹≤Ÿπ›ÿØ∞¿™Ã±≤◊ÿ</param>
-        /// <param name="pdt">ÕΩﬁŸÃﬁ¿ø∞ƒﬁœº◊ﬂ€ƒﬁ</param>
-        /// <returns>0:≥“êÙ/-1:≤œ◊</returns>
+        /// <param name="pFileName">ファイル名</param>
+        /// <param name="pdt">パターンタイプ</param>
+        /// <returns>0:正常/-1:異常</returns>
         private int readPatternData(string pFileName, PatternDataType pdt, int patternNo)
         {
             int bRetVal = 0;
@@ -1178,10 +1109,10 @@ namespace TELRAVIO.Data.Pattern
             mCDataType.Text = "";
             mPatDataType = pdt;
                             
-            //updatetimeÇÃÉZÉbÉg
+            //updatetimeのセット
             mDate = System.IO.File.GetLastWriteTime(pFileName).ToString();
 
-            //É|ÉbÉvÉAÉbÉvï\é¶
+            //ポップアップ表示
             mGDataSize = "-";
             mADataSize = "-";
             mDataVer = "-";
@@ -1189,10 +1120,9 @@ namespace TELRAVIO.Data.Pattern
             mTableNo = "-";
             mType = "";
 
-            //É|ÉbÉvÉAÉbÉvï\é¶
+            //ポップアップ表示
             int iRet = -1;
 
-            //¬≤÷ƒﬁº∞ƒﬁœºﬁ÷∞›ƒﬁ⁄¨ÿØ∞¿(›ﬁØ∏ﬁÇ¡Ã®≤›ÃɨÉxÉãÇ…Ç≤ﬁ˙Ãﬂ)
             switch (pdt)
             {
                 case PatternDataType.GData:
@@ -1219,16 +1149,13 @@ namespace TELRAVIO.Data.Pattern
                     break;
             }
 
-            //É|ÉbÉvÉAÉbÉvï\é¶(Åõ+Ÿﬁ∞ÃﬂõÑGÉçÅ[µπ⁄¨ÿØ∞¿…÷Æ›Ñ)
             if (0 == iRet)
             {
                 mCDataType.Text = mType;
             }
 
-            //Èﬂ““¬Õﬂ≤ºÆ››–ΩÃﬂ≤ºﬁº∞ƒﬁœº«ÃÈ„›‹ÿØ∞¿
             if (PatternDataType.None != pdt && 0 == iRet)
             {
-                //Label◊ﬂ¿Ÿ¿ÿØÃ◊ÿœÆÃﬁ€òç
                 mCTitlePatternNo.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_PatternNo;
                 mCTitleDataType.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_Type;
                 mCTitleSewingNo.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_ActualStitches;
@@ -1236,14 +1163,11 @@ namespace TELRAVIO.Data.Pattern
 
                 mCPatternNo.Text = mPatternNo = Convert.ToString(patternNo);
 
-                //Æ›œ∞≤¿ﬁ÷∏≥Åõƒﬂ≤π∏Þæ◊∞ƒﬁ®›Ãﬁ®›ÃµºÆ›◊≥≤ÿΩﬁºÆ›
                 if (!("BA" == mType || "A" == mType))
                 {
-                    //…úÆ›œ∞≤¿ﬁµ›Ã©◊≥≤ÿΩﬁºÆ›(ƒﬁœ)
                     mCTotalStitch.Text = mTotalStitches = getTotalGACount(ref mGADatas).ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitStitches;
                 }
 
-                //◊¿œ°€∞ƒÞ≥≤ÿΩﬁºÆ›
                 bRetVal = getNuiCount(ref mGADatas);
                 mCSewingNo.Text = mActualStitches = Convert.ToString(bRetVal) + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitStitches;
 
@@ -1276,9 +1200,7 @@ namespace TELRAVIO.Data.Pattern
             System.IO.FileStream fs = new System.IO.FileStream(pFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             try
             {
-                //¡ÿ€ðÕΩﬁ≤ºÆ◊ÿ◊€
                 HeadBuf = gHeadGet(fs);
-                //Æ∞››ƒﬂ√∫ﬁ€√Ÿ€ºﬁŸ æﬁﬁ¨ÿØ∞¿
                 mHeader = HeadBuf;
                 HeadBuf.ushGADataCount = (ushort)(HeadBuf.uinGADataSize / 6);
 
@@ -1337,10 +1259,8 @@ namespace TELRAVIO.Data.Pattern
 
             GARDATIA.stHead GDatHeadBuf;
 
-            //pd_chk_dat_kaishuƒƒ\ÉbÉhÇ™Ç¬Ç≠ÇÈ
             System.IO.FileStream fs = null;
 
-            //“ƒ…≤πÃ±≤◊ÿÙºÆ›
             try
             {
                 fs = new System.IO.FileStream(pFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -1351,7 +1271,6 @@ namespace TELRAVIO.Data.Pattern
                 return iRet;
             }
 
-            //Æ∞››ƒﬂ√»∞ÀÆ›ºﬁŸøº€›
             if (fs.Length < GARDATIA.Gardatia32.HEADER_SIZE)
             {
                 iRet = -1;
@@ -1360,11 +1279,8 @@ namespace TELRAVIO.Data.Pattern
             {
                 if (0 == iRet)
                 {
-                    //¡ÿ€ðÕΩﬁ≤ºÆ◊ÿ◊€
                     GDatHeadBuf = gHeadGet(fs);
-                    //“›Ê≥ÇÆ›ªﬁ›◊ ‹ŒﬂÕŸƒÿ
                     mDataVer = System.Text.Encoding.ASCII.GetString(GDatHeadBuf.bytVersion);
-                    //•Ê€≥∞ÿπ›Æ›ªﬁ›◊ ‹ŒﬂÕŸƒÿ
                     mThickness = GDatHeadBuf.shtPfRevise.ToString();
                     mTableNo = (GDatHeadBuf.shtTableNo + 1).ToString();
 
@@ -1375,7 +1291,6 @@ namespace TELRAVIO.Data.Pattern
 
                         Array.Clear(gDataBytes, 0, gDataBytes.Length);
 
-                        //Gª¸∞¿€∞ƒÞ…÷È“›É
                         fs.Seek(GARDATIA.Gardatia32.HEADER_SIZE, System.IO.SeekOrigin.Begin);
                         fs.Read(gDataBytes, 0, GDatHeadBuf.ushGSize);
                     }
@@ -1392,7 +1307,6 @@ namespace TELRAVIO.Data.Pattern
             {
                 if (0 == iRet)
                 {
-                    //Ã®≤›œÆéﬁ╩›ƒ¿œºﬁØƒﬁºÆﬁ›
                     gBufToGdata(gDataBytes, ref gdat, GARDATIA.Gardatia32.MAX_GDATA_SIZE);
 
                     Byte[] VersionCHK;
@@ -1421,7 +1335,6 @@ namespace TELRAVIO.Data.Pattern
 
                     if (0 == iRet)
                     {
-                        //≤›ﬁÙ’∏∞›ŸÙ
                         dCount = strDll.B_DATA_CNT * 8;
                         mGDataSize = dCount.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
                         dCount = strDll.TECADD * 6;
@@ -1454,11 +1367,9 @@ namespace TELRAVIO.Data.Pattern
             strDll = new GARDATIA.StrDll();
             byte[] HeadBuf = new byte[GARDATIA.Gardatia32.HEADER_SIZE];
             long pdwReadSize = 0;
-            //pd_chk_dat_kaishuƒƒ\ÉbÉhÇ™Ç¬Ç≠ÇÈ
             
             System.IO.FileStream fs = null;
             
-            //“ƒ…≤πÃ±≤◊ÿÙºÆ›
             try
             {
                 fs = new System.IO.FileStream(pFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -1469,7 +1380,6 @@ namespace TELRAVIO.Data.Pattern
                 iRet = -1;
                 return iRet;
             }
-            //Æ∞››ƒﬂ√»∞ÀÆ›ºﬁŸøº€›
             if (fs.Length < GARDATIA.Gardatia32.HEADER_SIZE)
             {
                 iRet = -1;
@@ -1477,11 +1387,9 @@ namespace TELRAVIO.Data.Pattern
 
             if (0 == iRet)
             {
-                //¡ÿ€ðÕΩﬁ≤ºÆ◊ÿ◊€
                 stEDataHead EDataHeaderBuff = eDataHeadGet(fs);
                 mTableNo = (EDataHeaderBuff.shtTableNo + 1).ToString();
 
-                //Êó≤µÉTÉCÉYÇä‹ÇﬁÉoÉCÉgêî
                 int EDataSize = GARDATIA.Gardatia32.HEADER_SIZE + (EDataHeaderBuff.ushBSize + (int)(EDataHeaderBuff.uinADataSize / 4) * 2 + (int)EDataHeaderBuff.uinADataSize);
                 if (fs.Length == EDataSize)
                 {
@@ -1506,7 +1414,6 @@ namespace TELRAVIO.Data.Pattern
             {
                 if (0 == iRet)
                 {
-                    // Versionæ≤º«Æ›ªﬁ›◊ ‹ŒﬂÕŸƒÿãÊÌ
                     Byte[] eaVer;
                     eaVer = new Byte[] { readText[60]
                                        , readText[61]
@@ -1560,9 +1467,6 @@ namespace TELRAVIO.Data.Pattern
                                         mGATaioDatas[i] = ushGATaioDatas[i];
                                     }
 
-                                    //â∫∑≤£Éfª∏ﬁ®›ÃÇî‘évÇ÷
-                                    //(≤›ﬁÙ€ª≤ºÆ›…÷È“›Ñ[BYTE]
-                                    //ixÃﬁ€í[BYTE])
                                     int DataSize;
                                     DataSize = strDll.B_DATA_CNT * 8;
                                     mGDataSize = DataSize.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
@@ -1594,17 +1498,16 @@ namespace TELRAVIO.Data.Pattern
             Byte[] readText = new Byte[8];
             int iRet = 0;
             Byte[] bBATempBuff = new Byte[200000 + GARDATIA.Gardatia32.HEADER_SIZE];
-            GARDATIA.GAData[] gadat = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
-            short[] ushGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.GData[] gdat = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[GARDATIA.Gardatia32.MAX_INPOS_SIZE];//ÛcÛ∞ Ù»‹Vo_
-            GARDATIA.StrDll strDll;//ÛcÛ∞ Ù»‹Vo_
-            strDll = new GARDATIA.StrDll();//ÛcÛ∞ Ù»‹Vo_
-            long pdwReadSize = 0;//ÛcÛ∞ Ù»‹Vo_
-            short dat_syu = GARDATIA.Gardatia32.INT_DF_BA_DATA;//ÛcÛ∞ Ù»‹Vo_
+            GARDATIA.GAData[] gadat = new GARDATIA.GAData[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            short[] ushGATaioDatas = new short[GARDATIA.Gardatia32.MAX_GADATA_SIZE];
+            GARDATIA.GData[] gdat = new GARDATIA.GData[GARDATIA.Gardatia32.MAX_GDATA_SIZE];
+            GARDATIA.InPos[] gInposi = new GARDATIA.InPos[GARDATIA.Gardatia32.MAX_INPOS_SIZE];
+            GARDATIA.StrDll strDll;
+            strDll = new GARDATIA.StrDll();
+            long pdwReadSize = 0;
+            short dat_syu = GARDATIA.Gardatia32.INT_DF_BA_DATA;
             try
             {
-                //AÀ∞ƒÞª∂›Ë€…€ƒﬁ°“Ê◊∂“›º“Ω≤ºﬁÊÆ›¥›(3000)=‹º“›ƒ€¨ÿº€›Ê◊¥(0300)‹∏ﬁ≤ºÆ›Æ›(4=256)/2=512
                 Array.Resize(ref readText, 8);
                 iRet = ReadBinaryFile(pFileName, ref readText);
             }
@@ -1614,14 +1517,12 @@ namespace TELRAVIO.Data.Pattern
             }
 
             int readCount = readText.Count();
-            //¨ÿªﬁ›Ê◊¥ø•—“›Ñ÷ª≥¿◊Ÿ∆ÃﬁÒõ◊¡«
             if (0 != readCount % 4)
             {
                 iRet = -1;
             }
             else
             {
-                //À∞ƒÞœÆ›ºÿ¿€◊¡«
                 for (int ds = 0; ds < readCount / 4; ds++ )
                 {
                     if ((0x1F & readText[ds * 4]) < 1 || 0x1F < (0x1F & readText[ds * 4]))
@@ -1641,12 +1542,10 @@ namespace TELRAVIO.Data.Pattern
 
                     if (PatternDataType.AData == pType)
                     {
-                        //AÀ∞ƒÞª∂›Ë€…€ƒﬁ°œø•◊œ∞≤
                         dat_syu = GARDATIA.Gardatia32.INT_DF_A_DATA;
                     }
                     else
                     {
-                        //BAÀ∞ƒÞª∂›Ë€…€ƒﬁ°œø•◊œ∞≤
                         dat_syu = GARDATIA.Gardatia32.INT_DF_BA_DATA;
                     }
 
@@ -1654,7 +1553,6 @@ namespace TELRAVIO.Data.Pattern
 
                     if (0 == iRet)
                     {
-                        //»ØÃ›πœ∞ƒﬁÅÀÿ◊…÷º€›    
                         Array.Resize(ref bBATempBuff, (int)pdwReadSize);
                         Array.Resize(ref readText, (int)pdwReadSize);
 
@@ -1686,7 +1584,6 @@ namespace TELRAVIO.Data.Pattern
                             }
                             else
                             {
-                                //Ãﬂ◊Ø›π›ˆ ›Ñƒﬁ‹ÿœ∞
                                 for (int i = 0; i < gadat.Length; i++)
                                 {
                                     pGAData[i].Control = gadat[i].Control;
@@ -1695,14 +1592,11 @@ namespace TELRAVIO.Data.Pattern
                                     pGAData[i].YPos = gadat[i].YPos;
                                     mGATaioDatas[i] = ushGATaioDatas[i];
                                 }
-                                // ÷≤ºÆ›Ãﬂ◊Ø›π›ˆ›œ∞≤
                                 System.IO.FileInfo bFile = new System.IO.FileInfo(pFileName);
                                 int bStitch = (int)(bFile.Length);
 
-                                //÷≤ºÆ›
                                 mADataSize = bStitch.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitByte;
 
-                                //œ∞≤›œ∞≤÷≤ºÆ›
                                 bStitch = bStitch / 4;
                                 mCTotalStitch.Text = mTotalStitches = bStitch.ToString() + TELRAVIO.Properties.Resources.Text_PatternDetailed_UnitStitches;
                             }
@@ -1722,42 +1616,36 @@ namespace TELRAVIO.Data.Pattern
         }
         ///------------------------------
         /// <summary>
-        /// ¿≈€∞ƒÞ◊›ŸÒõË›É
+        /// バイナリファイル読込
         /// </summary>
-        /// <param name="pFileName">“ƒ…≤πÃ±≤◊ÿ</param>
-        /// <param name="pBuffer">“›Ê≥ÇÆ›</param>
-        /// <returns>0:§Ë‹√/-1:’∂œ</returns>
+        /// <param name="pFileName">ファイル名</param>
+        /// <param name="pBuffer">読込バッファ</param>
+        /// <returns>0:正常/-1000:ファイルなし</returns>
         public int ReadBinaryFile(string pFileName, ref Byte[] pBuffer)
         {
             int iRet = -1;
 
             if (System.IO.File.Exists(pFileName))
             {
-                //“ƒ…≤πÃ±≤◊ÿÙºÆ›
                 System.IO.FileStream fs = new System.IO.FileStream(pFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                //“›Ê≥∞€ÿ¿
                 Array.Resize(ref pBuffer, (int)(fs.Length));
-                //“›Ê≥∞€ÿ¿»·“›Éª§
                 fs.Read(pBuffer, 0, (int)fs.Length);
-                //¡É¿€ƒﬁ«€ÿﬂ
                 iRet = 0;
-                //ÙºÆ›µœ∏ﬁ ›úØ
                 fs.Close();
             }
             else
             {
-                //“ƒ…≤πÃ±≤◊ÿûŸŸ
                 iRet = -1000;
             }
 
             return iRet;
         }
         /// <summary>
-        /// Gª¸∞¿+Õæﬁ Ú…œÆÃ››¯=8π›Ω§
+        /// ヘッダの無いGデータをGData配列に変換
         /// </summary>
-        /// <param name="pBuf">ÕΩﬁŸÃﬁ€¿ø∞</param>
-        /// <param name="pGdat">”⁄8πﬁÕƒ›¯Æ›ºM…°ﬁÿﬁÃﬁ€òç</param>
-        /// <param name="pLength">ÃﬁÒõΩ–º–≤ºÆ›…÷È“›Ñ</param>
+        /// <param name="pBuf">変換元バッファ</param>
+        /// <param name="pGdat">変換先のGData配列</param>
+        /// <param name="pLength">配列の長さ</param>
         public void gBufToGdata(Byte[] pBuf, ref GARDATIA.GData[] pGdat, int pLength)
         {
             int ss = pBuf.Length / 8;
@@ -1802,11 +1690,11 @@ namespace TELRAVIO.Data.Pattern
         }
 
         /// <summary>
-        /// Æ›ä»Æ››⁄ƒﬁÕﬁ≤12å◊
+        /// ヘッダ付きGデータをGData配列に変換
         /// </summary>
-        /// <param name="pBuf">ÕΩﬁŸÃﬁ€¿ø∞</param>
-        /// <param name="pGdat">”⁄8πﬁÕƒ›¯Æ›ºM…°ﬁÿﬁÃﬁ€òç</param>
-        /// <param name="pLength">ÃﬁÒõΩ–º–≤ºÆ›…÷È“›Ñ</param>
+        /// <param name="pBuf">変換元バッファ</param>
+        /// <param name="pGdat">変換先のGData配列</param>
+        /// <param name="pLength">配列の長さ</param>
         public void BufToGdata(Byte[] pBuf, ref GARDATIA.GData[] pGdat, int pLength)
         {
             int ss = (pBuf.Length - GARDATIA.Gardatia32.HEADER_SIZE) / 8;
@@ -1863,21 +1751,21 @@ namespace TELRAVIO.Data.Pattern
                 {
                     switch (nuicmd2)
                     {
-                        case 0x08:      //«œ≥€Ë€Üﬁ›Ã
+                        case 0x08:
                             {
                                 gHeadListData.RemoveRange(index, 8);
                                 cellCnt -= 1;
                                 i -= 1;
                             }
                             break;
-                        case 0x18:      //Ã›Œﬁ€Ë€Üﬁ›Ã
+                        case 0x18:
                             {
                                 gHeadListData.RemoveRange(index, 8);
                                 cellCnt -= 1;
                                 i -= 1;
                             }
                             break;
-                        case 0x1E:      //§ÿïÈÕ›¯Æ›ºÏÕﬁ¡ÚﬁÔ›ƒÖå”º›Ñ
+                        case 0x1E:
                             {
                                 if (cellCnt - 1 == i)
                                 {
@@ -1986,12 +1874,12 @@ namespace TELRAVIO.Data.Pattern
             return pHead;
         }
         /// <summary>
-        /// ƒp∆ºﬁ∞ƒﬁœºﬁ÷∞›ƒﬁ⁄¨ÿØ∞¿Ã›Ò›‘İÿﬁÆ››úØ
+        /// ファイル名とパターン情報の表示を初期化
         /// </summary>
         private void updateText()
         {
-            //ƒ^ƒCƒgƒ‹•»
-            string bFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);//mStyleæ¢≥∞($’◊¿◊ØƒţΩ›”×⁄Ã´)
+            //タイトル表示
+            string bFileName = mFilePathName.Remove(0, mFilePathName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
             mCSafeFileName.Text = mFullFileName = bFileName;
             Size aSafeStringSize = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
             mCSafeFileName.Size = new Size(aSafeStringSize.Width, PatternBlock.MARGIN);
@@ -2003,38 +1891,33 @@ namespace TELRAVIO.Data.Pattern
             mCTotalStitch.Size = new Size(aSafeStringSize.Width, PatternBlock.MARGIN);
             mCTotalStitch.Location = new Point(this.Width - 5 - mCTotalStitch.Width, 5);
 
-            mCPatternNo.Text = "";//«÷∞›ﬁÆﬁ◊≤◊¿«›⁄Ÿ
+            mCPatternNo.Text = "";
             mCTitleFileName.Text = TELRAVIO.Properties.Resources.Text_PatternDisp_PatternName;
 
-            //◊ §›Ù
             int index = bFileName.IndexOf('.');
             if (0 <= index)
             {
-                //.PTG«› ◊Ì∞çÑ∏≈
                 mPatternName = bFileName.Remove(index);
             }
             else
             {
                 mPatternName = "";
             }
-            //Øƒ›àÕΩﬁŸ›
             mCFileName.Text = mPatternName;
 
-            mCDataType.Text = "";//◊ §›Ù
-            mCSewingNo.Text = "";//◊¿œ°€∞ƒÞÅÕΩﬁŸœºﬁ÷∞›ƒﬁ⁄¨ÿØ∞¿…÷Æ›Ñ
-            mCNote.Text = "";//◊ §›Ù
+            mCDataType.Text = "";
+            mCSewingNo.Text = "";
+            mCNote.Text = "";
         }
 
         /// <summary>
-        /// ƒRÉìÉgÉçÅ[ÉãÅEÉåÉCÉAÉEÉgÇçƒç\íz
+        /// コントロール・レイアウトを再構築
         /// </summary>
         private void relayoutControl()
         {
-            //ÕŸƒÿ
-            int aSubLabelPadding = 18;//Label≥¿◊∞ΩºÆ›Ãﬂœø›(15+Uº)
-            int aSubLabelMargin = 1;//Labelœ∏ﬂ›Ù(2-1)
+            int aSubLabelPadding = 18;
+            int aSubLabelMargin = 1;
 
-            //ÕŸƒÿ-ⱍ›∑”›ŸÙ
             Size aSafeStringSize = TextRenderer.MeasureText(mCSafeFileName.Text, mCSafeFileName.Font);
             mCSafeFileName.Size = new Size(aSafeStringSize.Width, aSubLabelPadding);
             mCSafeFileName.Location = new Point(5, aSubLabelMargin);
@@ -2048,26 +1931,16 @@ namespace TELRAVIO.Data.Pattern
             mClickMenu.Size = new Size(80, PatternBlock.MARGIN);
             mClickMenu.Location = new Point(7, mCSafeFileName.Location.Y + mCSafeFileName.Height + aSubLabelMargin + 2);
 
-            //Draw¨›√
             mDrawArea.Size = new Size(this.Width - 10, ((this.Width - 10) * 3 / 4));
             mDrawArea.Location = new Point(5, mCSafeFileName.Location.Y + mCSafeFileName.Height + aSubLabelMargin);
 
 
-            //ÕŸƒÿ-±›∞ƒﬁ”› 
-            //width√å§›¨ÿπ›±›∞ﬁﬁ±›∞›¨ÿπ›ºﬁ°
-            //(5 + ⁄Ÿﬁ*2 + ÿÛΩ¬¿’Æ*1 + 5)­(5 + ÿÛΩ¬¿’Æ*1 + 5 + ⁄Ÿﬁ*2 +5)
-            //(20 + ⁄Ÿﬁ*2 + ÿÛΩ¬¿’Æ*1 + 20)('ë‹~ë‹÷‚ŸÆ›Õﬁ≤)
 
-            //10:ⱍ›¥›¨ÿπ›, 
             int pSubLabelMargn = 10;
             int pSubLabelWidth = this.Width / 2 - 10 + pSubLabelMargn;
             int pSubLabelValueWidth = this.Width / 2 - 10 - pSubLabelMargn;
-            //wហब=10ºﬁπﬁ›ﬂÿØ∞¿®›Ãﬁ€Ÿﬁ∞Ãﬂœ›‹À
-            //wហº◊≤ΩﬁºÆ›=(170/2-ﬁ·√ﬁÇÃ´)/2;//10
-               //1íöÇÃè¨Ç≥Ç¢çÇììÇ™Ñ◊Ç¡ÇƒÇ¢ÇﬂÒ÷ª≥≥…‹º“›ƒ€¨ÿº€›•ƒﬁÿÇ◊ƒﬁ≥
-            //Label◊ﬂ¿Ÿ¿ÿØÃ◊ÿœÆÃﬁ€òç
             mCTitlePatternNo.Size = new Size(pSubLabelWidth, aSubLabelPadding);
-            mCTitlePatternNo.Location = new Point(5, mDrawArea.Location.Y + mDrawArea.Height + aSubLabelMargin);//º◊≤œ∞1∑øﬁºÆ›
+            mCTitlePatternNo.Location = new Point(5, mDrawArea.Location.Y + mDrawArea.Height + aSubLabelMargin);
             mCTitleFileName.Size = new Size(pSubLabelWidth, aSubLabelPadding);
             mCTitleFileName.Location = new Point(5, mCTitlePatternNo.Location.Y + mCTitlePatternNo.Height + aSubLabelMargin);
             mCTitleDataType.Size = new Size(pSubLabelWidth, aSubLabelPadding);
@@ -2119,47 +1992,41 @@ namespace TELRAVIO.Data.Pattern
 
             for (int i = 0; i < gad.Length; i++)
             {
-                int nui = 0x1F & mGADatas[i].Control;//NuiÅÀ◊¿œ°€∞ƒÞ≥≤ÿΩﬁºÆ›
+                int nui = 0x1F & mGADatas[i].Control;
                 if (1 == nui)//NUI
                 {
-                    bStitchValue++;//NUI∆ ’“›Ñ‹º“›ƒ€¨ÿº€›Ÿﬁ≤◊ÿ◊ÿØ∞¿πﬁﬁ¨ÿØ∞¿Ãﬁ€òç
+                    bStitchValue++;
                 }
             }
 
-            //π›Ω§÷µŸ
             return bStitchValue;
         }
 
         /// <summary>
-        /// ∆∞¿µÃﬂœø››ŸÙﬁº∞›
+        /// 右クリックメニュー作成
         /// </summary>
-        /// <returns>∆∞¿µÃﬂœø››ŸÙﬁº∞›</returns>
+        /// <returns>右クリックメニュー</returns>
         private ContextMenuStrip makeSelectMenu()
         {
             ContextMenuStrip selectMenu = new ContextMenuStrip();
             Bitmap bitmap = null;
 
-            //∆∞¿µ› ÿÙž-Ã®≤›ÃﬁÌæ¡«
             bitmap = TELRAVIO.Properties.Resources.b16_Rem;
             bitmap.MakeTransparent(Color.FromArgb(bitmap.GetPixel(0, 0).ToArgb()));
             selectMenu.Items.Add(TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Note, bitmap, new EventHandler(mInputNote_Click));
 
-            //∆∞¿µ› ÿÙž-±›ﬁŸŸ¬
             bitmap = TELRAVIO.Properties.Resources.b16_Edit;
             bitmap.MakeTransparent(Color.FromArgb(bitmap.GetPixel(0, 0).ToArgb()));
             selectMenu.Items.Add(TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Edit, bitmap, new EventHandler(mClickMenuEditPattern_Click));
 
-            //∆∞¿µ› ÿÙž-∑—›ÿ¿
             bitmap = TELRAVIO.Properties.Resources.b16_DELETE;
             bitmap.MakeTransparent(Color.FromArgb(bitmap.GetPixel(0, 0).ToArgb()));
             selectMenu.Items.Add(TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Delete, bitmap, new EventHandler(mClickMenuDelete_Click));
 
-            //∆∞¿µ› ÿÙž-Ã‡ÊìŸÛº
             bitmap = TELRAVIO.Properties.Resources.b16_RENAME;
             bitmap.MakeTransparent(Color.FromArgb(bitmap.GetPixel(0, 0).ToArgb()));
             selectMenu.Items.Add(TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Rename, bitmap, new EventHandler(mClickMenuRename_Click));
 
-            //∆∞¿µ› ÿÙž-¨›Ãﬁ®›ÃœØ ››¯
             bitmap = TELRAVIO.Properties.Resources.b16_Details2;
             bitmap.MakeTransparent(Color.FromArgb(bitmap.GetPixel(0, 0).ToArgb()));
             selectMenu.Items.Add(TELRAVIO.Properties.Resources.Text_PatternDispToolChip_Detailed, bitmap, new EventHandler(mPatternInfo_Click));
@@ -2167,7 +2034,7 @@ namespace TELRAVIO.Data.Pattern
             return selectMenu;
         }
         #endregion
-        #region ⁄Ãﬁ≥›Ã·∞›
+        #region 列挙型
         public enum PatternDataType : int
         {
             AData,
