@@ -10,7 +10,7 @@ namespace TELRAVIO.Data {
 			/// <summary>
 			/// 点の連続(ブロックの幅)
 			/// </summary>
-			public const int POINT_CONT = 70;
+			public const int POINT_CONT = Dxf.Block.BLOCK_WIDTH;
 		}
 	}
 }
