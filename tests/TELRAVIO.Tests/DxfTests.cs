@@ -12,7 +12,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Job 4: DXF thumbnails.</summary>
+    /// <summary>DXF thumbnails.</summary>
     public class DxfTests
     {
         /// <summary>A DXF file: $ACADVER in the header, then the entities given as group code / value pairs.</summary>

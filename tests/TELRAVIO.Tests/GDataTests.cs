@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Job 15: the G data helpers.</summary>
+    /// <summary>The G data helpers.</summary>
     public class GDataTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Job 3: pattern thumbnails of G, A, BA and E files; job 7: their details.</summary>
+    /// <summary>Pattern thumbnails of G, A, BA and E files, and their details.</summary>
     public class PatternTests
     {
         /// <summary>A G record as it lies in a G file: command bytes 0-3, then X and Y big-endian.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Job 1: the start.</summary>
+    /// <summary>The start.</summary>
     public class StartTests
     {
         [Fact]

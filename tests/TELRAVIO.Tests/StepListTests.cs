@@ -13,7 +13,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Jobs 13 and 14: the STEP/SET grid.</summary>
+    /// <summary>The STEP/SET grid.</summary>
     public class StepListTests
     {
         // DataGridViewEx's menu items

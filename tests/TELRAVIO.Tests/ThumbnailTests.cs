@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Jobs 5, 6, 8, 9 and 10: what a thumbnail's menu does.</summary>
+    /// <summary>Thumbnail selection and what a thumbnail's menu does.</summary>
     public class ThumbnailTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace TELRAVIO.Tests
 {
-    /// <summary>Jobs 2, 11 and 12: the folder tree, drops on it and its menu.</summary>
+    /// <summary>The folder tree, drops on it and its menu.</summary>
     public class TreeTests
     {
         // TreeViewEx's image indexes: plain, pattern/DXF, STEP/SET, both
