@@ -1047,11 +1047,10 @@ namespace TELRAVIO.Tree
         private void getImageFromPath(string pPath, ref int pidx, ref int pselectedIdx)
         {
             FileAttributes fileAttribute;
-            string[] SplitData = null;
-            SplitData = Directory.GetFiles(pPath);
+            string[] files = Directory.GetFiles(pPath);
             bool blPat = false;
             bool blSTeps = false;
-            foreach (string file in SplitData)
+            foreach (string file in files)
             {
                 FileInfo fileInfo = new FileInfo(file);
                 fileAttribute = File.GetAttributes(file);

@@ -242,29 +242,29 @@ namespace TELRAVIO.Data.Dxf
             }
             else
             {
-                float wPointX = (float)(Math.Cos(Unit.Radians(mBeginAngle)) * mRadius) + mCenter.X;
-                float wPointY = (float)(Math.Sin(Unit.Radians(mBeginAngle)) * mRadius) + mCenter.Y;
-                float wMaxPointX = wPointX;
-                float wMaxPointY = wPointY;
+                float wMinPointX = (float)(Math.Cos(Unit.Radians(mBeginAngle)) * mRadius) + mCenter.X;
+                float wMinPointY = (float)(Math.Sin(Unit.Radians(mBeginAngle)) * mRadius) + mCenter.Y;
+                float wMaxPointX = wMinPointX;
+                float wMaxPointY = wMinPointY;
 
-                float wMinX = 0.0F;
-                float wMinY = 0.0F;
+                float wPointX = 0.0F;
+                float wPointY = 0.0F;
 
-                float firstCakulationAngle = mBeginAngle;
-                float lastCalulationAngle = mFinishAngle < mBeginAngle ? mFinishAngle + 360.0F : mFinishAngle;
+                float firstCalculationAngle = mBeginAngle;
+                float lastCalculationAngle = mFinishAngle < mBeginAngle ? mFinishAngle + 360.0F : mFinishAngle;
 
-                for (float angle = firstCakulationAngle; angle < lastCalulationAngle + 1.0F; angle += 1.0F)
+                for (float angle = firstCalculationAngle; angle < lastCalculationAngle + 1.0F; angle += 1.0F)
                 {
-                    wMinX = (float)(Math.Cos(Unit.Radians(Math.Min(angle, lastCalulationAngle))) * mRadius) + mCenter.X;
-                    wMinY = (float)(Math.Sin(Unit.Radians(Math.Min(angle, lastCalulationAngle))) * mRadius) + mCenter.Y;
+                    wPointX = (float)(Math.Cos(Unit.Radians(Math.Min(angle, lastCalculationAngle))) * mRadius) + mCenter.X;
+                    wPointY = (float)(Math.Sin(Unit.Radians(Math.Min(angle, lastCalculationAngle))) * mRadius) + mCenter.Y;
 
-                    wPointX = wMinX < wPointX ? wMinX : wPointX;
-                    wPointY = wMinY < wPointY ? wMinY : wPointY;
-                    wMaxPointX = wMaxPointX < wMinX ? wMinX : wMaxPointX;
-                    wMaxPointY = wMaxPointY < wMinY ? wMinY : wMaxPointY;
+                    wMinPointX = wPointX < wMinPointX ? wPointX : wMinPointX;
+                    wMinPointY = wPointY < wMinPointY ? wPointY : wMinPointY;
+                    wMaxPointX = wMaxPointX < wPointX ? wPointX : wMaxPointX;
+                    wMaxPointY = wMaxPointY < wPointY ? wPointY : wMaxPointY;
                 }
 
-                mMin = new DxfPoint(wPointX, wPointY);
+                mMin = new DxfPoint(wMinPointX, wMinPointY);
                 mMax = new DxfPoint(wMaxPointX, wMaxPointY);
             }
         }
