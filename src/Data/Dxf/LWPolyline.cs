@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 
 namespace TELRAVIO.Data.Dxf {
-	/// <summary>LWPoyline Data Class</summary>
+	/// <summary>LWPolyline Data Class</summary>
 	internal class LWPolyline : DxfBase, IGetData {
 		// ________________________ Field ________________________
 		
-		/// <summary>Apex Count</summary>
+		/// <summary>Vertex count</summary>
 		private int mVertexNum;
 		/// <summary>Closed or not</summary>
 		private bool mIsClosed;
@@ -16,7 +16,7 @@ namespace TELRAVIO.Data.Dxf {
 		
 		// ________________________ Constructor ________________________
 		/// <summary>Constructor</summary>
-		/// <param name="pVertexNum">Apex Count</param>
+		/// <param name="pVertexNum">Vertex count</param>
 		/// <param name="pIsClosed">Closed or not</param>
 		/// <param name="pVertexes">Vertex List</param>
 		/// <param name="pLayer">Layer</param>
@@ -138,7 +138,7 @@ namespace TELRAVIO.Data.Dxf {
 		}
 		
 		// ________________________ Property ________________________
-		/// <summary>Apex Count</summary>
+		/// <summary>Vertex count</summary>
 		public int VertexNum { get { return mVertexNum; } }
 		/// <summary>Closed or not</summary>
 		public bool IsClosed { get { return mIsClosed; } }
@@ -153,7 +153,7 @@ namespace TELRAVIO.Data.Dxf {
 			
 			for (int i = 1; i < mVertexes.Count; i++) {
 				if (0.0f != mVertexes[i - 1].Bulging) {
-					// Coordinates of arcmake
+					// Extent of the arc
 					float vAX = 0.0f;
 					float vAY = 0.0f;
 					float vASlope = 0.0f;

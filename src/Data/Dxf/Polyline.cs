@@ -157,11 +157,11 @@ namespace TELRAVIO.Data.Dxf {
 		// ________________________ Property ________________________
 		/// <summary>Polyline flag</summary>
 		public int PolylineFlag { get { return mPolylineFlag; } }
-		/// <summary>Apex Count</summary>
+		/// <summary>Vertexes</summary>
 		public List<Vertex> Vertexes { get { return mVertexes; } }
 
 		private void makeVertex() {
-			// Create drawing vertex surgery
+			// Make the vertexes for drawing
 			mInVertexes = new List<Vertex>();
 			foreach (Vertex vVertex in mVertexes) {
 				// Ignore control points
@@ -197,7 +197,7 @@ namespace TELRAVIO.Data.Dxf {
 			
 			for (int i = 1; i < mInVertexes.Count; i++) {
 				if (0.0f != mInVertexes[i - 1].Bulging) {
-					// Coordinates of arcmake
+					// Extent of the arc
 					float vAX = 0.0f;
 					float vAY = 0.0f;
 					float vASlope = 0.0f;

@@ -21,7 +21,7 @@ namespace TELRAVIO.Data.Dxf {
 		private List<DxfPoint> mControlPoint;
 		/// <summary>Fit Point List</summary>
 		private List<DxfPoint> mFitPoint;
-		/// <summary>Apex</summary>
+		/// <summary>Vertexes</summary>
 		private List<DxfPoint> mVertexes;
 		/// <summary>Number of divisions</summary>
 		private int mDivision;
