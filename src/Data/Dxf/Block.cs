@@ -98,7 +98,7 @@ namespace TELRAVIO.Data.Dxf
         // 　●プロパティ
         //--------------------------------------
         /// <summary>
-        /// ムシ指示値の押下有無
+        /// Gデータ
         /// </summary>
         private GARDATIA.GData[] mGDatas;
 
@@ -113,7 +113,7 @@ namespace TELRAVIO.Data.Dxf
         private int mNumber = -1;
 
         /// <summary>
-        /// SDロータリー使用の変更
+        /// コード表示の有無
         /// </summary>
         private bool mIsDispCode;
 

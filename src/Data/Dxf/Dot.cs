@@ -2,12 +2,12 @@ using System.Drawing;
 
 namespace TELRAVIO.Data.Dxf {
 	/// <summary>
-	/// DXFの呼び子
+	/// DXFの点
 	/// </summary>
 	class Dot : DxfBase, IGetData {
 
 		/// <summary>
-		/// 呼び子の極
+		/// 点の座標
 		/// </summary>
 		private DxfPoint mPoint;
 
