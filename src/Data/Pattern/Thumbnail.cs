@@ -73,7 +73,7 @@ namespace TELRAVIO.Data.Pattern {
 		protected ToolStripButton mClickMenuPatInfo;
 
 		/// <summary>
-		/// 備考表示エリア
+		/// ファイル名表示エリア
 		/// </summary>
 		protected Label mCSafeFileName;
 
